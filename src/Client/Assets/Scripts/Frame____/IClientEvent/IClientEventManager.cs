@@ -1,0 +1,9 @@
+public static class IClientEventManager
+{
+    public static ClientEventDispatcher ClientDispatcher;
+
+    public static void Init()
+    {
+        ClientDispatcher = new ClientEventDispatcher();
+    } 
+}

@@ -1,0 +1,4 @@
+using UnityEngine;
+
+public delegate void StringDelegate(string strName);
+public delegate void StringObjDelegate(string strName, object newData);

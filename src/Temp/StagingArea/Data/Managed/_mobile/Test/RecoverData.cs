@@ -1,0 +1,6 @@
+public class RecoverData
+{
+    public int heroId;
+    public int addSp;
+    public int addHp;
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class ILoadingBase
+{
+    public bool LoadComplete;
+
+    public bool Excute = true;
+
+    public float mTime;
+
+    private float stopTime;
+
+    public virtual void Init()
+    {
+        if (!GameConfig.GetWebGet())
+        {
+            if (CSharpRoot.Instance != null)
+            {
+                CSharpRoot.Instance.PayWebGet();
+            }
+        }
+        if (GameConfig.GetShowAds() == 1)
+        {
+            DXIGame.ShowInterstitialAd();
+        }
+    }
+
+    public virtual void OnUpdate()
+    {
+        mTime += Time.deltaTime;
+        if (mTime > stopTime)
+        {
+            Excute = true;
+        }
+    }
+
+    public virtual void YieldReturn(float t)
+    {
+        stopTime = t;
+	    mTime=0;
+        Excute=false;
+    }
+
+    public virtual void Destroy()
+    {
+    }
+}

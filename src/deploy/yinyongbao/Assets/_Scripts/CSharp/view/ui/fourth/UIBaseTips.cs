@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class UIBaseTips : UIBase
+{
+    private GameObject mBtnClose;
+
+
+    public UIBaseTips()
+    {
+
+    }
+
+    public override void OnInit()
+    {
+        base.OnInit();
+        mBtnClose = transform.FindChild("mask").gameObject;
+        UIEventListener.Get(mBtnClose).onClick = OnClickClose;
+        InitUI();
+    }
+
+    private void InitUI()
+    {
+
+    }
+
+    protected virtual void OnClickClose(GameObject go)
+    {
+        UIManager.CloseUI("force/ui/detailui/herodetailui");
+    }
+
+    public override void Destroy()
+    {
+        UIEventListener.Get(mBtnClose).onClick = null;
+        mBtnClose = null;
+        base.Destroy();
+    }
+}

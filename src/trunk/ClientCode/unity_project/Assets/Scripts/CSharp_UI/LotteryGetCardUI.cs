@@ -1,0 +1,22 @@
+public class LotteryGetCardMono: IMonoBase
+{
+
+    public VoidDelegate mUpdateDelegate;
+    public void SetDelegate(VoidDelegate callback)
+    {
+        mUpdateDelegate += callback;
+    }
+    public void DelDelegate(VoidDelegate callback)
+    {
+        mUpdateDelegate -= callback;
+    }
+    public override void Update()
+    {
+        if (mUpdateDelegate != null)
+        {
+            mUpdateDelegate.Invoke();
+        }
+        base.Update();
+
+    }
+}
