@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Lanvorix;
 
 public class EnemyWaveInstance : IMonoBase
 {

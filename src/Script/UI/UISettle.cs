@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using Evritro.Consts;
-using Evritro.Consts.ENUM;
-using Evritro.Service;
-using Evritro.Utility;
 
 
 public class UISettle : UITop {

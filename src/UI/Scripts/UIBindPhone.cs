@@ -1,7 +1,4 @@
 using UnityEngine;
-using Msg.ClientMessage;
-using ClientServiceRequestManager;
-using PlayerData;
 
 public class UIBindPhone : UIBase
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LitJson;
 using Mono.Data.Sqlite;
 using System;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using LitJson;
 using UnityEngine;
 
 public class UserGuideController : IController

@@ -1,8 +1,4 @@
 using UnityEngine;
-using LitJson;
-using JaldeLio;
-using JaldeLio.Table;
-using JaldeLio.Ctrl;
 
 /// <summary>
 /// 恭喜获得之 升星

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Math = System.Math;
-using LitJson;
 
 public class ShopHero : UIDragItem
 {

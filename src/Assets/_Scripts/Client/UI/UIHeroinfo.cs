@@ -1,9 +1,5 @@
 using UnityEngine;
-using Msg.ClientMessage;
-using Company.Role;
 using System.Collections.Generic;
-using ClientServiceRequestManager;
-using PlayerData;
 
 public class UIHeroinfo : UITop
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DG.Tweening;
 public class DrakesItem : UIDragItem {
 	private GameObject mFormationBtn;
 	private Transform mStarTrans;

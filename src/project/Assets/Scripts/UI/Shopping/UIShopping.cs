@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using LitJson;
-using LibCore;
 
 public class UIShopping : UITop
 {

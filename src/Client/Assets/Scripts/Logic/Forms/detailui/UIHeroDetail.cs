@@ -1,5 +1,4 @@
 using UnityEngine;
-using JsonData = LitJson.JsonData;
 
 public class UIHeroDetail : UIBase {
     private Transform mCardTran;

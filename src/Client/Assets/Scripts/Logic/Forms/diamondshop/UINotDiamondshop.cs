@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using JsonData = LitJson.JsonData;
 
 public class UINotDiamondshop : UIBase {
     private UILabel mNum;

@@ -1,4 +1,3 @@
-using Utils;
 using UnityEngine;
 using System;
 using System.Collections.Generic;

@@ -1,12 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public struct PropertyData
-{
-	public int propType;
-	public string propName;
-}
-
 public static class CPropertyTable 
 {
 	static List<PropertyData> propAll = new List<PropertyData>();

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using ProtoBuf;
 using UnityEngine;
-using LuaInterface;
 
 public class UITasks : UIBase
 {

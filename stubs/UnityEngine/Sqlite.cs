@@ -1,0 +1,103 @@
+// Stand-in for Mono.Data.Sqlite (Unity's SQLite binding): the same names, handing on to the
+// NuGet package Microsoft.Data.Sqlite, which carries its own native SQLite.
+using System;
+using System.Data;
+using Ms = Microsoft.Data.Sqlite;
+
+namespace Mono.Data.Sqlite
+{
+    public class SqliteConnection : IDisposable
+    {
+        internal readonly Ms.SqliteConnection mConn;
+
+        /// <summary>Takes Mono's "URI=file:PATH" or "Data Source=PATH".</summary>
+        public SqliteConnection(string connectionString)
+        {
+            string cs = connectionString.Trim();
+            if (cs.StartsWith("URI=file:", StringComparison.OrdinalIgnoreCase)) cs = "Data Source=" + cs.Substring(9);
+            mConn = new Ms.SqliteConnection(cs);
+        }
+        public ConnectionState State { get { return mConn.State; } }
+        public void Open() { mConn.Open(); }
+        public void Close() { mConn.Close(); }
+        public void Dispose() { mConn.Dispose(); }
+        public SqliteCommand CreateCommand() { return new SqliteCommand(null, this); }
+        public SqliteTransaction BeginTransaction() { return new SqliteTransaction(mConn.BeginTransaction()); }
+    }
+
+    public class SqliteTransaction : IDisposable
+    {
+        internal readonly Ms.SqliteTransaction mTx;
+        internal SqliteTransaction(Ms.SqliteTransaction tx) { mTx = tx; }
+        public void Commit() { mTx.Commit(); }
+        public void Rollback() { mTx.Rollback(); }
+        public void Dispose() { mTx.Dispose(); }
+    }
+
+    public class SqliteCommand : IDisposable
+    {
+        readonly Ms.SqliteCommand mCmd;
+        SqliteConnection mConnection;
+        SqliteTransaction mTransaction;
+
+        public SqliteCommand() : this(null, null) { }
+        public SqliteCommand(string commandText) : this(commandText, null) { }
+        public SqliteCommand(string commandText, SqliteConnection connection)
+        {
+            mCmd = new Ms.SqliteCommand();
+            CommandText = commandText;
+            Connection = connection;
+        }
+        public string CommandText { get { return mCmd.CommandText; } set { mCmd.CommandText = value; } }
+        public SqliteConnection Connection
+        {
+            get { return mConnection; }
+            set { mConnection = value; mCmd.Connection = value == null ? null : value.mConn; }
+        }
+        public SqliteTransaction Transaction
+        {
+            get { return mTransaction; }
+            set { mTransaction = value; mCmd.Transaction = value == null ? null : value.mTx; }
+        }
+        public int ExecuteNonQuery() { Attach(); return mCmd.ExecuteNonQuery(); }
+        public object ExecuteScalar() { Attach(); return mCmd.ExecuteScalar(); }
+        public SqliteDataReader ExecuteReader() { Attach(); return new SqliteDataReader(mCmd.ExecuteReader()); }
+        public void Dispose() { mCmd.Dispose(); }
+
+        // Microsoft.Data.Sqlite wants the open transaction on every command; Mono's did not.
+        void Attach()
+        {
+            if (mCmd.Transaction == null && mCmd.Connection != null)
+            {
+                Ms.SqliteTransaction tx = (Ms.SqliteTransaction)typeof(Ms.SqliteConnection)
+                    .GetProperty("Transaction", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    ?.GetValue(mCmd.Connection);
+                if (tx != null) mCmd.Transaction = tx;
+            }
+        }
+    }
+
+    public class SqliteDataReader : IDisposable
+    {
+        readonly Ms.SqliteDataReader mReader;
+        internal SqliteDataReader(Ms.SqliteDataReader reader) { mReader = reader; }
+        public bool Read() { return mReader.Read(); }
+        public bool HasRows { get { return mReader.HasRows; } }
+        public int FieldCount { get { return mReader.FieldCount; } }
+        public bool IsClosed { get { return mReader.IsClosed; } }
+        public object this[int i] { get { return mReader[i]; } }
+        public object this[string name] { get { return mReader[name]; } }
+        public string GetName(int i) { return mReader.GetName(i); }
+        public object GetValue(int i) { return mReader.GetValue(i); }
+        public bool IsDBNull(int i) { return mReader.IsDBNull(i); }
+        public string GetString(int i) { return mReader.GetString(i); }
+        public int GetInt32(int i) { return mReader.GetInt32(i); }
+        public long GetInt64(int i) { return mReader.GetInt64(i); }
+        public short GetInt16(int i) { return mReader.GetInt16(i); }
+        public float GetFloat(int i) { return mReader.GetFloat(i); }
+        public double GetDouble(int i) { return mReader.GetDouble(i); }
+        public bool GetBoolean(int i) { return mReader.GetBoolean(i); }
+        public void Close() { mReader.Close(); }
+        public void Dispose() { mReader.Dispose(); }
+    }
+}
