@@ -138,7 +138,7 @@ public class UIUpStar : UIBase {
             mTitle.text = "英雄一键五星";
         }
 
-        float mcost = costdata.sale;
+        var mcost = costdata.sale;
 
         string desc = TextItemManager.getInstance().GetText("packagecharge");
 
@@ -165,7 +165,7 @@ public class UIUpStar : UIBase {
 
         GiftCostData costdata = null;
 
-        float mcost = costdata.sale;
+        var mcost = costdata.sale;
 
         Debug.Log("level :" + mEquData.quality + " level 2: " + mDataNext.quality);
         //设置星级状态

@@ -20,7 +20,7 @@ namespace Player
                 return 0;
             }
             string line;
-            while ((line = Console.ReadLine()) != null)
+            while (!Engine.HasQuit && (line = Console.ReadLine()) != null)
             {
                 line = line.Trim();
                 if (line.Length == 0 || line.StartsWith("#")) continue;

@@ -125,6 +125,7 @@ namespace UnityEngine
         {
             Component c = (Component)Activator.CreateInstance(type, true);
             c.mGameObject = this;
+            if (c is MonoBehaviour) Engine.InitSerializedFields(c);
             mComponents.Add(c);
             Engine.ComponentAdded(c);
             return c;

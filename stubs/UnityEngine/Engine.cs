@@ -34,6 +34,7 @@ namespace UnityEngine
             sDestroy.Clear();
             sPendingLoad = null;
             sFixedAccum = 0f;
+            HasQuit = false;
             Time.Reset();
             DataPath = dataPath;
             Directory.CreateDirectory(dataPath);
@@ -111,9 +112,14 @@ namespace UnityEngine
 
         static bool Alive(Component c) { return !c.mDestroyed && c.gameObject != null && c.gameObject.activeInHierarchy; }
 
-        /// <summary>Sends OnApplicationQuit to every live behaviour and saves PlayerPrefs.</summary>
+        /// <summary>Set once the application has quit (Application.Quit or the player's end).</summary>
+        public static bool HasQuit;
+
+        /// <summary>Sends OnApplicationQuit to every live behaviour and saves PlayerPrefs, once.</summary>
         public static void Quit()
         {
+            if (HasQuit) return;
+            HasQuit = true;
             foreach (MonoBehaviour b in LiveBehaviours()) Call(b, "OnApplicationQuit", null);
             PlayerPrefs.Save();
         }
@@ -247,6 +253,22 @@ namespace UnityEngine
                 return;
             }
             o.mDestroyed = true;
+        }
+
+        /// <summary>As Unity's serialization does: a behaviour's serialized strings, arrays and lists are never null.</summary>
+        internal static void InitSerializedFields(Component c)
+        {
+            for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsInitOnly || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) || f.GetValue(c) != null) continue;
+                    Type ft = f.FieldType;
+                    if (ft == typeof(string)) f.SetValue(c, string.Empty);
+                    else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+                }
+            }
         }
 
         internal static object MemberwiseCopy(object o)

@@ -1,6 +1,7 @@
 // Stand-in for Unity's Resources and its asset types (TextAsset, Texture, Texture2D,
 // RenderTexture, AudioClip): Resources.Load(path) reads Resources/<path>.<ext> from the build
-// output; a .prefab is a text view (one node a line: path, component types, !inactive).
+// output; a .prefab is a text view (one node a line: path (in quotes if it holds a space),
+// component types, tag=TAG, !inactive).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -75,7 +76,15 @@ namespace UnityEngine
                 {
                     string line = raw.Trim();
                     if (line.Length == 0 || line.StartsWith("#")) continue;
+                    string quoted = null;
+                    if (line.StartsWith("\""))
+                    {
+                        int end = line.IndexOf('"', 1);
+                        quoted = line.Substring(1, end - 1);
+                        line = "." + line.Substring(end + 1);
+                    }
                     string[] parts = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                    if (quoted != null) parts[0] = quoted;
                     GameObject go = root;
                     if (parts[0] != ".")
                     {
@@ -94,6 +103,7 @@ namespace UnityEngine
                     for (int i = 1; i < parts.Length; i++)
                     {
                         if (parts[i] == "!inactive") { go.mActive = false; continue; }
+                        if (parts[i].StartsWith("tag=")) { go.tag = parts[i].Substring(4); continue; }
                         Type t = FindType(parts[i]);
                         if (t == null) throw new InvalidOperationException("view " + rootName + ": no component type " + parts[i]);
                         if (go.GetComponent(t) == null || t == typeof(Transform)) go.AddComponent(t);

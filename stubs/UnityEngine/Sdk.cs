@@ -22,6 +22,10 @@ public static class DXIGame
     public static void ShowInterstitialAd() { Debug.Log("DXIGame.ShowInterstitialAd (ad stand-in)"); }
     public static void ComeInUserCenter() { Debug.Log("DXIGame.ComeInUserCenter (user centre stand-in)"); }
     public static void SendRoleData(string kind) { Debug.Log("DXIGame.SendRoleData " + kind); }
+    /// <summary>The channel's pay switches come from its server, which can't be had: the game keeps its own.</summary>
+    public static void GetPaySwitch() { Debug.Log("DXIGame.GetPaySwitch: no server (SDK stand-in)"); }
+    /// <summary>The SDK's exit dialog, answered yes: the application quits.</summary>
+    public static void Exit() { Debug.Log("DXIGame.Exit"); Application.Quit(); }
 }
 
 public static class PelriNix
@@ -43,6 +47,8 @@ public class FA
     static readonly FA sInstance = new FA();
     public static FA Instance { get { return sInstance; } }
     public void Login() { Debug.Log("FA.Login (analytics stand-in)"); }
+    /// <summary>Analytics: logged, nothing else.</summary>
+    public void Track(string kind, string detail) { Debug.Log("FA.Track " + kind + " " + detail + " (analytics stand-in)"); }
     /// <summary>The exchange-code server can't be had: every code is answered as not valid ("-1").</summary>
     public void Exchange(string code)
     {

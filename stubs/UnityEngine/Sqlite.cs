@@ -59,22 +59,10 @@ namespace Mono.Data.Sqlite
             get { return mTransaction; }
             set { mTransaction = value; mCmd.Transaction = value == null ? null : value.mTx; }
         }
-        public int ExecuteNonQuery() { Attach(); return mCmd.ExecuteNonQuery(); }
-        public object ExecuteScalar() { Attach(); return mCmd.ExecuteScalar(); }
-        public SqliteDataReader ExecuteReader() { Attach(); return new SqliteDataReader(mCmd.ExecuteReader()); }
+        public int ExecuteNonQuery() { return mCmd.ExecuteNonQuery(); }
+        public object ExecuteScalar() { return mCmd.ExecuteScalar(); }
+        public SqliteDataReader ExecuteReader() { return new SqliteDataReader(mCmd.ExecuteReader()); }
         public void Dispose() { mCmd.Dispose(); }
-
-        // Microsoft.Data.Sqlite wants the open transaction on every command; Mono's did not.
-        void Attach()
-        {
-            if (mCmd.Transaction == null && mCmd.Connection != null)
-            {
-                Ms.SqliteTransaction tx = (Ms.SqliteTransaction)typeof(Ms.SqliteConnection)
-                    .GetProperty("Transaction", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                    ?.GetValue(mCmd.Connection);
-                if (tx != null) mCmd.Transaction = tx;
-            }
-        }
     }
 
     public class SqliteDataReader : IDisposable

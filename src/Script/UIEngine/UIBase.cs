@@ -29,6 +29,8 @@ public class UIBase {
         IClientEventManager.ClientDispatcher.AddEventListener("Event_UIReFresh", UIFresh);
     }
 
+    public T GetComponent<T>() { return UIRoot.GetComponent<T>(); }
+
     public virtual void SetSortOrder(UIPanel panel)
     {
         panel.depth = UIDepth + 1;

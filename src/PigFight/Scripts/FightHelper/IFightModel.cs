@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 public class IFightModel
 {
+	public enum STATE { NORMAL, DEAD }
 	public int id ;
 	public int heroId;
 	public int state;

@@ -83,7 +83,7 @@ public class TeamFormationControllerNew : IController
         {
             return;
         }
-        TeamFormationUI ui = new TeamFormationUI();
+        UITeamFormation ui = new UITeamFormation();
         base.InitUI(ui);
     }
 

@@ -22,9 +22,9 @@ public class ComposeStuffCard {
 		mCard.Init();
 		return mCard;
 	} 
-	public void SetData(StuffStateData _data)
+	public void SetData(StuffStateData __data)
 	{
-		data = _data;
+		data = __data;
 		Transform mCcTransform;
 		if(data.state == StuffType.UnGet)
 		{

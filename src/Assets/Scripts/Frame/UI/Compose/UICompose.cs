@@ -541,9 +541,9 @@ public class UICompose : UITop
                 isGeting = true;
                 for (int i = 0; i < mPreItem.mStuffs.Count; i++)
                 {
-                    StuffStateData data = mPreItem.mStuffs[i];
-                    ItemObject weapon = ServiceManager.ServiceScene.GetMainRole().GetWeaponByEquitHeroId(data.herodata.id);
-                    ItemObject equipment = ServiceManager.ServiceScene.GetMainRole().GetEquipmentByEquitHeroId(data.herodata.id);
+                    StuffStateData _data = mPreItem.mStuffs[i];
+                    ItemObject weapon = ServiceManager.ServiceScene.GetMainRole().GetWeaponByEquitHeroId(_data.herodata.id);
+                    ItemObject equipment = ServiceManager.ServiceScene.GetMainRole().GetEquipmentByEquitHeroId(_data.herodata.id);
 
                     if (weapon != null)
                     {
@@ -658,8 +658,8 @@ public class UICompose : UITop
                 isGeting = true;
                 for (int i = 0; i < mPreItem.mStuffs.Count; i++)
                 {
-                    StuffStateData data = mPreItem.mStuffs[i];
-                    List<ItemObject> diamonds = ServiceManager.ServiceScene.GetMainRole().GetDiamonodsByEquipmentId(data.equitdata.id);
+                    StuffStateData _data = mPreItem.mStuffs[i];
+                    List<ItemObject> diamonds = ServiceManager.ServiceScene.GetMainRole().GetDiamonodsByEquipmentId(_data.equitdata.id);
                     foreach (ItemObject diamond in diamonds)
                     {
                         diamond.equipitemid = 0;

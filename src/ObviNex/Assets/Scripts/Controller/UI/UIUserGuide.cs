@@ -406,7 +406,7 @@ public class UIUserGuide : UIBase
         {
             if (!haveUIWidget)
             {
-                Destroy(go.GetComponent<UIWidget>());
+                Object.Destroy(go.GetComponent<UIWidget>());
             }
         }
 

@@ -219,7 +219,7 @@ public class SkillMonoType0 : ISkillMono
             if (mSkillData != null)
             {
                 int currentAttack = 0 - mAttack;
-                model.SetDamageAction(mAttackModelPosion, currentAttack, false, hitFlyData: flydata);
+                model.SetDamageAction(mAttackModelPosion, currentAttack, false, false, flydata);
             }
             state = -1;
             time = 0;
@@ -335,7 +335,7 @@ public class SkillMonoType1 : ISkillMono
             if (mSkillData != null)
             {
                 int currentAttack = 0 - mAttack;
-                model.SetDamageAction(mAttackModelPosion, currentAttack, false, hitFlyData: flydata);
+                model.SetDamageAction(mAttackModelPosion, currentAttack, false, false, flydata);
             }
             state = -1;
             time = 0;

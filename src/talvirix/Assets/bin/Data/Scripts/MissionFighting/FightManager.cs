@@ -3,6 +3,7 @@ using UnityEngine;
 
 public class FightManager
 {
+	public enum FightType { PVE = 1 }
 	private string mMap = string.Empty;
 
 	private int mSceneType = 1;

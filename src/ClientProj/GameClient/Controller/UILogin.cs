@@ -1,0 +1,56 @@
+using UnityEngine;
+
+/// <summary>
+/// 登录界面：点击开始游戏，读取（或新建）本地玩家数据后进入主城
+/// </summary>
+public class UILogin : UIBase
+{
+    private GameObject mStartBtn;
+
+    public UILogin()
+    {
+
+    }
+
+    public override void OnInit()
+    {
+        base.OnInit();
+        Init();
+    }
+
+    private void Init()
+    {
+        mStartBtn = transform.FindChild("content/CC/startbtn").gameObject;
+        RisEventListener();
+    }
+
+    private void RisEventListener()
+    {
+        UIEventListener.Get(mStartBtn).onClick = StartBtn;
+    }
+
+    private void RemoveListener()
+    {
+        UIEventListener.Get(mStartBtn).onClick = null;
+    }
+
+    private void StartBtn(GameObject go)
+    {
+        //防止重复点击
+        if (LoginController.getInstance().GetLogin())
+        {
+            return;
+        }
+        LoginController.getInstance().SetLogin(true);
+
+        ServiceManager.InitService();
+        SwitchLevel.LoadLevel("Main");
+    }
+
+    public override void Destroy()
+    {
+        RemoveListener();
+        mStartBtn = null;
+        base.Destroy();
+    }
+}

@@ -1,0 +1,1 @@
+public delegate void IntIntDelegate(int id, int num);
