@@ -20,7 +20,7 @@ namespace UnityEngine
         static AsyncOperation sPendingLoad;
         static float sFixedAccum;
 
-        /// <summary>The folder that holds Resources/ and Scenes/ (the build output).</summary>
+        /// <summary>The folder that holds Assets/Resources/ and Assets/Scenes/ (the build output).</summary>
         public static string ContentPath = AppContext.BaseDirectory;
         /// <summary>Application.persistentDataPath: the player's --data folder.</summary>
         public static string DataPath = Path.Combine(Path.GetTempPath(), "unity-data");
@@ -138,7 +138,7 @@ namespace UnityEngine
             foreach (GameObject go in sRoots.ToArray()) if (!go.mKeep) DestroyNow(go);
             SceneName = op.mScene;
             if (!sSceneNames.Contains(op.mScene)) sSceneNames.Add(op.mScene);
-            string file = Path.Combine(ContentPath, "Scenes", op.mScene + ".prefab");
+            string file = Path.Combine(ContentPath, "Assets", "Scenes", op.mScene + ".prefab");
             if (File.Exists(file))
             {
                 GameObject scene = ViewBuilder.Build(File.ReadAllText(file), op.mScene);
@@ -380,7 +380,7 @@ namespace UnityEngine
         public static string persistentDataPath { get { return Engine.DataPath; } }
         public static string temporaryCachePath { get { return Engine.DataPath; } }
         public static string dataPath { get { return Engine.ContentPath; } }
-        public static string streamingAssetsPath { get { return Path.Combine(Engine.ContentPath, "Resources"); } }
+        public static string streamingAssetsPath { get { return Path.Combine(Engine.ContentPath, "Assets", "Resources"); } }
         public static string loadedLevelName { get { return Engine.SceneName; } }
         public static int loadedLevel { get { return Engine.LevelIndex; } }
 

@@ -24,7 +24,7 @@ namespace UnityEngine
             if (string.IsNullOrEmpty(path)) return null;
             foreach (string ext in sExtensions)
             {
-                string file = Path.Combine(Engine.ContentPath, "Resources", path + ext);
+                string file = Path.Combine(Engine.ContentPath, "Assets", "Resources", path + ext);
                 if (!File.Exists(file)) continue;
                 Object asset;
                 if (!sCache.TryGetValue(file, out asset) || asset == null)

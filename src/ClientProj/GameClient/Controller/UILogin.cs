@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 登录界面：点击开始游戏，读取（或新建）本地玩家数据后进入主城
+/// 登录界面：点击开始游戏，读取（或新建）本地玩家数据后进入新手战斗或主城
 /// </summary>
 public class UILogin : UIBase
 {
@@ -44,7 +44,22 @@ public class UILogin : UIBase
         LoginController.getInstance().SetLogin(true);
 
         ServiceManager.InitService();
-        SwitchLevel.LoadLevel("Main");
+        //新手先打两场引导战斗，中途退出的从保存的步骤继续
+        int step = UserGuideController.getInstance().GetStep();
+        if (step == 0)
+        {
+            UserGuideController.getInstance().InitFirstFightData();
+            SwitchLevel.LoadLevel(ConfigManager.Instance.MissionConfigClass.GetSubMissionData(0, 1).map);
+        }
+        else if (step == 1)
+        {
+            UserGuideController.getInstance().InitSecondFightData();
+            SwitchLevel.LoadLevel(ConfigManager.Instance.MissionConfigClass.GetSubMissionData(0, 2).map);
+        }
+        else
+        {
+            SwitchLevel.LoadLevel("Main");
+        }
     }
 
     public override void Destroy()
