@@ -44,6 +44,8 @@ public class UILogin : UIBase
         LoginController.getInstance().SetLogin(true);
 
         ServiceManager.InitService();
+        //本次登录第一次进主城（显示公告、新手礼包）
+        MainCityController.isfirstToMain = true;
         //新手先打两场引导战斗，中途退出的从保存的步骤继续
         int step = UserGuideController.getInstance().GetStep();
         if (step == 0)

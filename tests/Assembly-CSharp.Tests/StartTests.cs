@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class StartTests
+    {
+        /// <summary>Marks the guide passed and gives the main hero, name and coin, through the game's own save calls.</summary>
+        static void PassGuide(string dataDir, string name, int coin)
+        {
+            Engine.Reset(dataDir, "Start");
+            DBUserInfoManager.OpenLocalDB();
+            DBUserInfoManager.UpdateInfo("UserGuideStepTable", new[] { "ispass" }, new[] { "1" }, "ispass", "0", true);
+            DBUserInfoManager.InsertInfo("UserNpcTable", new[] { "900001", "3000015", "1", "1", "1", "0", "0", "0" }, true);
+            DBUserInfoManager.UpdateInfo("UserInfoTable", new[] { "username", "coin" }, new[] { "'" + name + "'", coin.ToString() }, "level", "1", true);
+            DBUserInfoManager.CloseLocalDB();
+        }
+
+        [Fact]
+        public void ANewPlayerLoadsToTheLoginAndIsSentToTheGuidedFightWithANewSave()
+        {
+            string dir = PlayerProcess.NewDataDir();
+            List<string> lines = PlayerProcess.Run(dir, "wait 3", "scene", "show", "click " + PlayerProcess.Start, "wait 4", "scene");
+
+            Assert.Equal("Login", lines[0]);
+            Assert.EndsWith("click", PlayerProcess.Line(lines, PlayerProcess.Start));
+            Assert.Contains("Fight", lines[lines.Count - 1]);
+
+            Engine.Reset(dir, "Start");
+            DBUserInfoManager.OpenLocalDB();
+            UserInfo info = DBUserInfoManager.GetUserInfo(SystemInfo.deviceUniqueIdentifier);
+            int items = DBUserInfoManager.GetUserItems().Count;
+            DBUserInfoManager.CloseLocalDB();
+            Assert.Equal(2000, info.coin);
+            Assert.Equal(4000013, info.occ);
+            Assert.Equal(5, items);
+        }
+
+        [Fact]
+        public void AReturningPlayerPastTheGuideBootsToTheMainCityWithTheSavedNameAndMoney()
+        {
+            string dir = PlayerProcess.NewDataDir();
+            PlayerProcess.Run(dir, "wait 3", "click " + PlayerProcess.Start, "wait 1");
+            PassGuide(dir, "Ann", 777);
+
+            List<string> lines = PlayerProcess.Run(dir, "wait 3", "click " + PlayerProcess.Start, "wait 4", "scene", "show");
+
+            Assert.Equal("Main", lines[0]);
+            Assert.Contains("label \"Ann\"", PlayerProcess.Line(lines, "UI Root/uimaincity(Clone)/content/LT/content/hero/heroname/label"));
+            Assert.Contains("label \"777\"", PlayerProcess.Line(lines, "UI Root/uimaincity(Clone)/content/CT/content/golditems/txt"));
+        }
+    }
+}
