@@ -48,6 +48,13 @@ public class UILabel : UIWidget
 
 public class UIAtlas : MonoBehaviour { }
 
+/// <summary>NGUI's root: scales the UI so that its height in pixels (manualHeight) is two world units.</summary>
+public class UIRoot : MonoBehaviour
+{
+    public int manualHeight = 640;
+    void Awake() { transform.localScale = Vector3.one * (2f / manualHeight); }
+}
+
 public class UISprite : UIWidget
 {
     public enum Type { Simple, Sliced, Tiled, Filled, Advanced }

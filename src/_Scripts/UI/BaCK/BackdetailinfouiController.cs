@@ -33,12 +33,14 @@ public class BackdetailinfouiController : IController
     }
     public override string GetUIPath()
     {
-        return base.GetUIPath();
+        return "force/ui/backpackui/backdetailinfoui";
     }
     public void InitUi()
     {
         if (GetUIInited)
             return;
+        UIBackdetailinfo ui = new UIBackdetailinfo();
+        InitUI(ui);
     }
     public override void DestroyUI()
     {

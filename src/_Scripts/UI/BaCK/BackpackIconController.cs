@@ -34,12 +34,14 @@ public class BackpackIconController : IController
     }
     public override string GetUIPath()
     {
-        return base.GetUIPath();
+        return "force/ui/backpackui/backpackiconui";
     }
     public void InitUi()
     {
         if (GetUIInited)
             return;
+        UITop ui = new UITop();
+        InitUI(ui);
     }
     public override void DestroyUI()
     {

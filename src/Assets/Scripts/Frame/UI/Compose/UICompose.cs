@@ -547,11 +547,11 @@ public class UICompose : UITop
 
                     if (weapon != null)
                     {
-                        weapon.equipheroid = 0;
+                        weapon.equipheroid = 0; ServiceManager.UpdateItemInfo(weapon);
                     }
                     if (equipment != null)
                     {
-                        equipment.equipheroid = 0;
+                        equipment.equipheroid = 0; ServiceManager.UpdateItemInfo(equipment);
                     }
                     ServiceManager.ServiceScene.GetMainRole().DelNpc(mPreItem.mStuffs[i].herodata.id);
                 }
@@ -662,7 +662,7 @@ public class UICompose : UITop
                     List<ItemObject> diamonds = ServiceManager.ServiceScene.GetMainRole().GetDiamonodsByEquipmentId(_data.equitdata.id);
                     foreach (ItemObject diamond in diamonds)
                     {
-                        diamond.equipitemid = 0;
+                        diamond.equipitemid = 0; ServiceManager.UpdateItemInfo(diamond);
                     }
 
                     ServiceManager.ServiceScene.GetMainRole().DelItem(mPreItem.mStuffs[i].equitdata.itemid, 1);
