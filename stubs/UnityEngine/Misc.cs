@@ -81,7 +81,7 @@ namespace UnityEngine
             return sValues.TryGetValue(key, out v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out f) ? f : defaultValue;
         }
         public static string GetString(string key) { return GetString(key, string.Empty); }
-        public static string GetString(string key, string defaultValue) { string v; return sValues.TryGetValue(key, out v) ? v : defaultValue; }
+        public static string GetString(string key, string defaultValue) { string v; return sValues.TryGetValue(key, out v) ? v : defaultValue ?? string.Empty; }
     }
 
     public static class Screen

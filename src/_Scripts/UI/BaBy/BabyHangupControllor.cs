@@ -280,8 +280,8 @@ public class BabaHangUpMono : IMonoBase
     public override void Update()
     {
         base.Update();
-        mIndex += Time.fixedDeltaTime;
-        timeremaining -= Time.fixedDeltaTime;
+        mIndex += Time.deltaTime;
+        timeremaining -= Time.deltaTime;
         if (timeremaining > 0)
         {
             if (mIndex >= 1)
