@@ -251,14 +251,14 @@ public class UIVip : UIBase
                             VipData vipData = ConfigManager.Instance.VipConfigClass.GetVipData(mID);
                             if (vipData.item1 == 1)
                             {
-                                ServiceManager.ServiceScene.GetMainRole().AddCoin(vipData.num);
-                                string mName1 = TextItemManager.getInstance().GetText("gold");
+                                ServiceManager.ServiceScene.GetMainRole().AddGold(vipData.num);
+                                string mName1 = TextItemManager.getInstance().GetText("diamond");
                                 VipController.getInstance().ShowVipEffect(mIcon, mName1);
                             }
                             else if (vipData.item1 == 2)
                             {
                                 ServiceManager.ServiceScene.GetMainRole().AddCoin(vipData.num);
-                                string mName1 = TextItemManager.getInstance().GetText("diamond");
+                                string mName1 = TextItemManager.getInstance().GetText("gold");
                                 VipController.getInstance().ShowVipEffect(mIcon, mName1);
                             }
                             else if (vipData.item1 == 4000007)
