@@ -1131,7 +1131,7 @@ public class RoleObject : IBaseObject
 
                 if (pos == 1)
                 {
-                    IClientEventManager.ClientDispatcher.DispatchEvent("Event_OccChange", null);
+                    IClientEventManager.ClientDispatcher.DispatchEvent("Event_OccChange", data.npcId);
                 }
             }
         }

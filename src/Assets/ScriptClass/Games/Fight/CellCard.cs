@@ -259,7 +259,7 @@ public class HeroCardData : ICard
 			return false;
 		}
 
-		if(PayUpgradeCost(1, mData.level) && !isStarUp)
+		if(!isStarUp && PayUpgradeCost(1, mData.level))
 		{
 			ServiceManager.ServiceScene.GetMainRole().SetHeroLevelUp(mData);
 			return true;

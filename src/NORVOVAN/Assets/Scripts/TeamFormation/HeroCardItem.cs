@@ -71,7 +71,7 @@ public class HeroCardItem : UIDragItem
 
     void RisEventListener()
     {
-        UIEventListener.Get(mFormationBtn).onClick = NewFormationEvent;
+        UIEventListener.Get(mFormationBtn).onClick = FormationEvent;
         UIEventListener.Get(root).onClick = ShowFormationInfo;
     }
 

@@ -67,7 +67,7 @@ public class WeaponCardItem : UIDragItem
     void RisEventListener()
     {
         UIEventListener.Get(root).onClick = ShowFormationInfo;
-        UIEventListener.Get(mFormationBtn).onClick = NewFormationEvent;
+        UIEventListener.Get(mFormationBtn).onClick = FormationEvent;
     }
 
     void RemoveListener()

@@ -267,7 +267,7 @@ public class UITeamFormation : UITop
         mBabyCardList = new List<BabyCardItem>();
         mWeaponCardList = new List<WeaponCardItem>();
         mEquipCardList = new List<EquipCardItem>();
-        mUiType = TeamFormationController.getInstance().GetType();
+        mUiType = TeamFormationControllerNew.GetInstance().GetType();
         position = 1;
         lastPosition = 1;
         mContentPage = -1;
@@ -1373,6 +1373,7 @@ public class UITeamFormation : UITop
         if (mHeroCardUI.HeroLevelUpEvent())
         {
             mLevelUpEffect.gameObject.SetActive(true);
+            FrushHeroCard();
         }
     }
 
@@ -1511,7 +1512,7 @@ public class UITeamFormation : UITop
             return;
         }
         FrushHeroCard();
-        ClearEquitList();
+        ClearWeaponList();
         HideBtmContent();
     }
 

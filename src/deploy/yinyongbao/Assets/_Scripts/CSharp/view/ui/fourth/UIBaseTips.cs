@@ -25,7 +25,7 @@ public class UIBaseTips : UIBase
 
     protected virtual void OnClickClose(GameObject go)
     {
-        UIManager.CloseUI("force/ui/detailui/herodetailui");
+        UIManager.CloseUI("force/ui/tipsui/herotipsui");
     }
 
     public override void Destroy()
