@@ -6,17 +6,6 @@ namespace Tests
 {
     public class StartTests
     {
-        /// <summary>Marks the guide passed and gives the main hero, name and coin, through the game's own save calls.</summary>
-        static void PassGuide(string dataDir, string name, int coin)
-        {
-            Engine.Reset(dataDir, "Start");
-            DBUserInfoManager.OpenLocalDB();
-            DBUserInfoManager.UpdateInfo("UserGuideStepTable", new[] { "ispass" }, new[] { "1" }, "ispass", "0", true);
-            DBUserInfoManager.InsertInfo("UserNpcTable", new[] { "900001", "3000015", "1", "1", "1", "0", "0", "0" }, true);
-            DBUserInfoManager.UpdateInfo("UserInfoTable", new[] { "username", "coin" }, new[] { "'" + name + "'", coin.ToString() }, "level", "1", true);
-            DBUserInfoManager.CloseLocalDB();
-        }
-
         [Fact]
         public void ANewPlayerLoadsToTheLoginAndIsSentToTheGuidedFightWithANewSave()
         {
@@ -40,9 +29,8 @@ namespace Tests
         [Fact]
         public void AReturningPlayerPastTheGuideBootsToTheMainCityWithTheSavedNameAndMoney()
         {
-            string dir = PlayerProcess.NewDataDir();
-            PlayerProcess.Run(dir, "wait 3", "click " + PlayerProcess.Start, "wait 1");
-            PassGuide(dir, "Ann", 777);
+            string dir = Saves.PastGuide(777);
+            Saves.Change(dir, () => DBUserInfoManager.UpdateInfo("UserInfoTable", new[] { "username" }, new[] { "'Ann'" }, "level", "1", true));
 
             List<string> lines = PlayerProcess.Run(dir, "wait 3", "click " + PlayerProcess.Start, "wait 4", "scene", "show");
 

@@ -39,7 +39,12 @@ public class CSharpEnumerator : MonoBehaviour
 
     private IEnumerator DelayCall(float delay, VoidDelegate callBack)
     {
-        yield return new WaitForSeconds(delay);
+        //按真实时间等待：剧情等暂停时（timeScale为0）也要回调
+        float end = Time.realtimeSinceStartup + delay;
+        while (Time.realtimeSinceStartup < end)
+        {
+            yield return null;
+        }
         if (callBack != null)
         {
             callBack();
