@@ -27,7 +27,7 @@ namespace Tests
         }
 
         [Fact]
-        public void AReturningPlayerPastTheGuideBootsToTheMainCityWithTheSavedNameAndMoney()
+        public void AReturningPlayerPastTheGuideBootsToTheMainCityWithTheSavedNameAndMoneyAndTheNotice()
         {
             string dir = Saves.PastGuide(777);
             Saves.Change(dir, () => DBUserInfoManager.UpdateInfo("UserInfoTable", new[] { "username" }, new[] { "'Ann'" }, "level", "1", true));
@@ -37,6 +37,7 @@ namespace Tests
             Assert.Equal("Main", lines[0]);
             Assert.Contains("label \"Ann\"", PlayerProcess.Line(lines, "UI Root/uimaincity(Clone)/content/LT/content/hero/heroname/label"));
             Assert.Contains("label \"777\"", PlayerProcess.Line(lines, "UI Root/uimaincity(Clone)/content/CT/content/golditems/txt"));
+            Assert.Contains("label \"Notice\"", PlayerProcess.Line(lines, "UI Root/noticeui(Clone)/content/CC/GameObject/LabelTitle"));
         }
     }
 }
