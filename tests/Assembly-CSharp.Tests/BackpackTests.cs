@@ -1,0 +1,471 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Issue 8: the backpack, equipment growth, gems and compose, run in the player from the main city.</summary>
+    public class BackpackTests
+    {
+        const string B = "UI Root/backpackui(Clone)/content/";
+        const string Grid = B + "CC/content/ItemList/UIGrid/";
+        const string E = "UI Root/equipgrowupui(Clone)/content/";
+        const string C = "UI Root/composeui(Clone)/content/";
+        const string Chooser = "UI Root/choosegemui(Clone)/content/CC/content/ItemList/UIGrid/";
+
+        /// <summary>The save of these tests: item rows (row id, item id, count) beside a new player's props and Training Sword (row 1000005).</summary>
+        static string Seeded(int coin, int diamonds, params int[][] rows)
+        {
+            string dir = Saves.PastGuide(coin, diamonds);
+            Saves.Change(dir, () =>
+            {
+                foreach (int[] r in rows) Saves.AddItem(r[0], r[1], r[2]);
+            });
+            return dir;
+        }
+
+        /// <summary>The brief's save: two Rubies, an Emerald, Knight Sword (9004), Leather Vest (9005), Knight Sword + (9006), 10 Storm Archer shards, 5 Frost Mage shards, 10 Knight Sword fragments.</summary>
+        static string Seeded(int coin, int diamonds)
+        {
+            return Seeded(coin, diamonds, new[] { 9001, 5001, 1 }, new[] { 9002, 5002, 1 }, new[] { 9003, 5001, 1 }, new[] { 9004, 2002, 1 },
+                new[] { 9005, 2101, 1 }, new[] { 9006, 2003, 1 }, new[] { 9007, 3101, 10 }, new[] { 9008, 3102, 5 }, new[] { 9009, 3201, 10 });
+        }
+
+        static readonly string[] OpenBackpack = { "click " + Saves.MainCity + "LB/content/items01/pic", "wait 2" };
+        static readonly string[] OpenCompose = { "click " + Saves.MainCity + "LB/content/items03/pic", "wait 2" };
+
+        /// <summary>The backpack's equipment tab lists by item id, highest first: with the brief's save 0 Leather Vest, 1 Knight Sword +, 2 Knight Sword, 3 Training Sword.</summary>
+        static string[] OpenEquipment(int index)
+        {
+            return OpenBackpack.Concat(new[] { "click " + B + "LB/content/tab/2/off", "wait 1", "click " + Grid + "equipment/" + index + "/content/btn", "wait 1" }).ToArray();
+        }
+
+        static string[] Then(string[] first, params string[] more)
+        {
+            return first.Concat(more).ToArray();
+        }
+
+        /// <summary>"show" after "scene" (which prints the scene's name): Shows splits a run's lines there.</summary>
+        const string Show = "scene\nshow";
+
+        /// <summary>Reaches the main city, runs the commands and returns the lines of each show.</summary>
+        static List<List<string>> Play(string dir, params string[] commands)
+        {
+            return Shows(Saves.InMainCity(dir, Commands(commands)));
+        }
+
+        static string[] Commands(string[] commands)
+        {
+            return commands.SelectMany(c => c.Split('\n')).ToArray();
+        }
+
+        /// <summary>The lines of each show of a run, in order.</summary>
+        static List<List<string>> Shows(List<string> lines)
+        {
+            List<List<string>> shows = new List<List<string>>();
+            foreach (string l in lines)
+            {
+                if (l == "Main") shows.Add(new List<string>());
+                else if (shows.Count > 0) shows[shows.Count - 1].Add(l);
+            }
+            return shows;
+        }
+
+        static string Path(string line)
+        {
+            return line.Substring(0, line.IndexOf("  "));
+        }
+
+        static string Text(string line)
+        {
+            int start = line.IndexOf("label \"") + 7;
+            return line.Substring(start, line.LastIndexOf('"') - start);
+        }
+
+        static string Label(List<string> lines, string path)
+        {
+            string line = PlayerProcess.Line(lines, path);
+            Assert.True(line != null, "no line for " + path);
+            return Text(line);
+        }
+
+        /// <summary>The labels of the objects whose path starts with prefix and ends with suffix, in show order.</summary>
+        static List<string> Labels(List<string> lines, string prefix, string suffix)
+        {
+            return lines.Where(l => l.StartsWith(prefix) && Path(l).EndsWith(suffix) && l.Contains("label \"")).Select(Text).ToList();
+        }
+
+        static List<string> Hints(List<string> lines)
+        {
+            return Labels(lines, "UI Root/hintui(Clone)", "/label");
+        }
+
+        static bool Opened(List<string> lines, string ui)
+        {
+            return lines.Any(l => l.StartsWith("UI Root/" + ui + "(Clone)/"));
+        }
+
+        static List<ItemObject> Items(string dir)
+        {
+            List<ItemObject> items = null;
+            Saves.Change(dir, () => items = DBUserInfoManager.GetUserItems());
+            return items;
+        }
+
+        static ItemObject Row(List<ItemObject> items, int id)
+        {
+            return items.FirstOrDefault(i => i.id == id);
+        }
+
+        static UserInfo Info(string dir)
+        {
+            UserInfo info = null;
+            Saves.Change(dir, () => info = DBUserInfoManager.GetUserInfo(SystemInfo.deviceUniqueIdentifier));
+            return info;
+        }
+
+        static List<NpcObject> Npcs(string dir)
+        {
+            List<NpcObject> npcs = null;
+            Saves.Change(dir, () => npcs = DBUserInfoManager.GetUserNpcs());
+            return npcs;
+        }
+
+        // ---- the jobs ----
+
+        [Fact]
+        public void TheBackpackTabsListTheSavedHeroesEquipmentGemsPropsAndPieces()
+        {
+            string dir = Seeded(2000, 100);
+            List<string> commands = new List<string>(OpenBackpack);
+            commands.Add(Show);
+            for (int t = 2; t <= 5; t++) commands.AddRange(new[] { "click " + B + "LB/content/tab/" + t + "/off", "wait 1", Show });
+
+            List<List<string>> tabs = Play(dir, commands.ToArray());
+
+            Assert.Equal(new[] { "Ash Knight" }, Labels(tabs[0], Grid + "hero/", "/content/name"));
+            Assert.Equal(new[] { "Leather Vest", "Knight Sword +", "Knight Sword", "Training Sword" }, Labels(tabs[1], Grid + "equipment/", "/content/name"));
+            Assert.Equal("Not equipped", Label(tabs[1], Grid + "equipment/2/content/hint"));
+            Assert.Equal(new[] { "Emerald", "Ruby", "Ruby" }, Labels(tabs[2], Grid + "gem/", "/content/name"));
+            Assert.Equal(new[] { "Element Boost", "Thunder Charm", "Mana Potion", "Health Potion" }, Labels(tabs[3], Grid + "prop/", "/content/name"));
+            Assert.Equal("2", Label(tabs[3], Grid + "prop/3/content/head/num/num"));
+            Assert.Equal(new[] { "Storm Archer Shard", "Frost Mage Shard", "Knight Sword Fragment" }, Labels(tabs[4], Grid + "patch/", "/content/name"));
+            Assert.Equal("10/10", Label(tabs[4], Grid + "patch/0/content/prop/num/num"));
+            Assert.Equal("5/20 (not enough)", Label(tabs[4], Grid + "patch/1/content/prop/num/num"));
+        }
+
+        [Fact]
+        public void LevellingAnEquipmentUpTakesTheCoinsOfItsLevelAndIsSaved()
+        {
+            string dir = Seeded(2000, 100);
+
+            List<List<string>> shows = Play(dir, Then(OpenEquipment(2), Show, "click " + E + "CC/content/upgrade/btn", "wait 1", Show, "wait 2"));
+
+            Assert.Equal("Knight Sword", Label(shows[0], E + "CC/content/equipment/name"));
+            Assert.Equal("Lv.1/20", Label(shows[0], E + "CC/content/upgrade/level/num"));
+            Assert.Equal("200", Label(shows[0], E + "CC/content/upgrade/cost/coin/num"));
+            Assert.Equal("0", Label(shows[0], E + "CC/content/upgrade/cost/demo/num"));
+            Assert.Equal("120", Label(shows[0], E + "CC/content/upgrade/attack/num"));
+            Assert.Equal("Lv.2/20", Label(shows[1], E + "CC/content/upgrade/level/num"));
+            Assert.Equal("140", Label(shows[1], E + "CC/content/upgrade/attack/num"));
+            Assert.Equal("1800", Label(shows[1], E + "RT/coin/Label"));
+            Assert.Equal("100", Label(shows[1], E + "RT/gold/Label"));
+
+            Assert.Equal(1, Row(Items(dir), 9004).addlevel);
+            UserInfo info = Info(dir);
+            Assert.Equal(1800, info.coin);
+            Assert.Equal(100, info.gold);
+        }
+
+        [Fact]
+        public void AGemSetInAnEquipmentIsSavedAndTakenOutAgain()
+        {
+            string dir = Seeded(2000, 100);
+            string[] inlayTab = Then(OpenEquipment(2), "click " + E + "LB/content/tab/2/off");
+
+            List<List<string>> set = Play(dir, Then(inlayTab, "click " + E + "CC/content/inlay/icon/0/btn", "wait 1", Show,
+                "click " + Chooser + "0/content/btn", "wait 1", Show, "wait 2"));
+
+            Assert.Equal("Emerald", Label(set[0], Chooser + "0/content/head/name"));
+            Assert.Contains("sprite r03", PlayerProcess.Line(set[1], E + "CC/content/inlay/icon/0/pic"));
+            Assert.Equal("300", Label(set[1], E + "CC/content/inlay/gems/0/prop/hp/num"));
+            Assert.Equal(9004, Row(Items(dir), 9002).equipitemid);
+
+            List<List<string>> removed = Play(dir, Then(inlayTab, Show, "click " + E + "CC/content/inlay/gems/0/0", Show, "wait 2"));
+
+            Assert.NotNull(PlayerProcess.Line(removed[0], E + "CC/content/inlay/icon/0/pic"));
+            Assert.Null(PlayerProcess.Line(removed[1], E + "CC/content/inlay/icon/0/pic"));
+            Assert.Null(PlayerProcess.Line(removed[1], E + "CC/content/inlay/gems/0/0"));
+            Assert.Equal(0, Row(Items(dir), 9002).equipitemid);
+        }
+
+        [Fact]
+        public void PiecesMakeAHeroOnlyWhenThereAreEnough()
+        {
+            string dir = Seeded(2000, 100);
+            string patch = Grid + "patch/";
+
+            List<List<string>> shows = Play(dir, Then(OpenBackpack, "click " + B + "LB/content/tab/5/off", "wait 1",
+                "click " + patch + "1/content/btn2", Show, "wait 3", "click " + patch + "0/content/btn", "wait 1.5", Show, "wait 3",
+                "click " + B + "LB/content/tab/1/off", "wait 1", Show, "wait 2"));
+
+            Assert.Equal(new[] { "Not enough pieces to combine." }, Hints(shows[0]));
+            Assert.Equal(new[] { "Combined into Storm Archer!" }, Hints(shows[1]));
+            Assert.Equal(new[] { "Ash Knight", "Storm Archer" }, Labels(shows[2], Grid + "hero/", "/content/name"));
+
+            List<ItemObject> items = Items(dir);
+            Assert.Null(Row(items, 9007));
+            Assert.Equal(5, Row(items, 9008).itemnum);
+            Assert.Equal(new[] { 3000015, 3000016 }, Npcs(dir).Select(n => n.npcId).ToArray());
+        }
+
+        [Fact]
+        public void ComposingEquipmentTakesTheStuffAndSavesTheNewPiece()
+        {
+            string dir = Seeded(2000, 100);
+
+            List<List<string>> shows = Play(dir, Then(OpenCompose, "click " + C + "CB/bottom/btns/btn02",
+                "click " + C + "CT/compose/scrollview/equitparent/1", Show, "click " + C + "CC/equitpanel/btn", "wait 3", Show, "wait 2"));
+
+            Assert.Equal(new[] { "Leather Vest", "Training Sword" }, Labels(shows[0], C + "CC/equitpanel/stuffcards/itemcard", "/name"));
+            Assert.Equal("Chain Mail", Label(shows[1], C + "CC/getcomposepanel/card2/name"));
+
+            List<ItemObject> items = Items(dir);
+            Assert.Null(Row(items, 9005));
+            Assert.Null(Row(items, 1000005));
+            Assert.Single(items, i => i.itemid == 2102);
+        }
+
+        [Fact]
+        public void AGoGetItLinkClosesComposeAndOpensTheLottery()
+        {
+            string dir = Seeded(2000, 100);
+
+            List<List<string>> shows = Play(dir, Then(OpenCompose, Show, "click " + C + "CC/heropanel/stuffcards/graycard1", "wait 1", Show));
+
+            Assert.Equal("Storm Archer", Label(shows[0], C + "CC/heropanel/stuffcards/graycard1/name"));
+            Assert.False(Opened(shows[1], "composeui"));
+            Assert.True(Opened(shows[1], "lotteryui"));
+        }
+
+        [Fact]
+        public void LevelsComposedHeroesAndComposedEquipmentAreStillThereAfterARestart()
+        {
+            string dir = Seeded(2000, 100);
+            Play(dir, Then(OpenEquipment(2), "click " + E + "CC/content/upgrade/btn", "wait 1", "click " + E + "LT/topcommes/close/returnbtn",
+                "click " + B + "LB/content/tab/5/off", "wait 1", "click " + Grid + "patch/0/content/btn", "wait 3", "click " + B + "LT/topcommes/close/returnbtn", "wait 1",
+                "click " + Saves.MainCity + "LB/content/items03/pic", "wait 2", "click " + C + "CB/bottom/btns/btn02", "click " + C + "CT/compose/scrollview/equitparent/1",
+                "click " + C + "CC/equitpanel/btn", "wait 5"));
+
+            List<List<string>> tabs = Play(dir, Then(OpenBackpack, Show, "click " + B + "LB/content/tab/2/off", "wait 1", Show,
+                "click " + B + "LB/content/tab/5/off", "wait 1", Show));
+
+            Assert.Equal("1800", Label(tabs[0], B + "RT/coin/Label"));
+            Assert.Equal(new[] { "Ash Knight", "Storm Archer" }, Labels(tabs[0], Grid + "hero/", "/content/name"));
+            Assert.Equal(new[] { "Chain Mail", "Knight Sword +", "Knight Sword" }, Labels(tabs[1], Grid + "equipment/", "/content/name"));
+            Assert.Equal("2", Label(tabs[1], Grid + "equipment/2/content/head/level/num"));
+            Assert.Equal(new[] { "Frost Mage Shard", "Knight Sword Fragment" }, Labels(tabs[2], Grid + "patch/", "/content/name"));
+        }
+
+        // ---- the rules ----
+
+        static void SetItem(string dir, int id, string column, int value)
+        {
+            Saves.Change(dir, () => DBUserInfoManager.UpdateInfo("UserItemTable", new[] { column }, new[] { value.ToString() }, "id", id.ToString(), true));
+        }
+
+        [Fact]
+        public void LevelUpIsRefusedWithoutTheCoinsOrTheDiamondsOfThatLevel()
+        {
+            string dir = Seeded(1500, 5);
+            SetItem(dir, 9004, "addlevel", 5);
+            SetItem(dir, 9005, "addlevel", 8);
+            string[] levelUp = { "click " + E + "CC/content/upgrade/btn", Show, "wait 2" };
+
+            List<string> sword = Play(dir, Then(OpenEquipment(2), levelUp))[0];
+            List<string> vest = Play(dir, Then(OpenEquipment(0), levelUp))[0];
+
+            Assert.Equal("6", Label(sword, E + "CC/content/upgrade/cost/demo/num"));
+            Assert.Equal(new[] { "Not enough diamonds. Get more?" }, Hints(sword));
+            Assert.Equal("Lv.6/20", Label(sword, E + "CC/content/upgrade/level/num"));
+            Assert.Equal("1800", Label(vest, E + "CC/content/upgrade/cost/coin/num"));
+            Assert.Equal(new[] { "Not enough coins. Get more?" }, Hints(vest));
+            Assert.Equal("Lv.9/20", Label(vest, E + "CC/content/upgrade/level/num"));
+            List<ItemObject> items = Items(dir);
+            Assert.Equal(5, Row(items, 9004).addlevel);
+            Assert.Equal(8, Row(items, 9005).addlevel);
+            UserInfo info = Info(dir);
+            Assert.Equal(1500, info.coin);
+            Assert.Equal(5, info.gold);
+        }
+
+        [Fact]
+        public void AnEquipmentStopsAtItsLevelCapAndTheLastLevelCostsCoinsAndDiamonds()
+        {
+            string dir = Seeded(5000, 100);
+            SetItem(dir, 9004, "addlevel", 18);
+
+            List<string> lines = Saves.InMainCity(dir, Commands(Then(OpenEquipment(2), Show, "click " + E + "CC/content/upgrade/btn", "wait 1", Show,
+                "click " + E + "CC/content/upgrade/btn", "wait 2")));
+            List<List<string>> shows = Shows(lines);
+
+            Assert.Equal("Lv.19/20", Label(shows[0], E + "CC/content/upgrade/level/num"));
+            Assert.Equal("3800", Label(shows[0], E + "CC/content/upgrade/cost/coin/num"));
+            Assert.Equal("19", Label(shows[0], E + "CC/content/upgrade/cost/demo/num"));
+            Assert.Equal("500", Label(shows[1], E + "CC/content/upgrade/attack/num"));
+            Assert.Null(PlayerProcess.Line(shows[1], E + "CC/content/upgrade/cost/coin/num"));
+            Assert.Null(PlayerProcess.Line(shows[1], E + "CC/content/upgrade/btn"));
+            Assert.Equal("1200", Label(shows[1], E + "RT/coin/Label"));
+            Assert.Equal("81", Label(shows[1], E + "RT/gold/Label"));
+            Assert.Contains("no active object " + E + "CC/content/upgrade/btn", lines);
+            Assert.Equal(19, Row(Items(dir), 9004).addlevel);
+            UserInfo info = Info(dir);
+            Assert.Equal(1200, info.coin);
+            Assert.Equal(81, info.gold);
+        }
+
+        [Fact]
+        public void AnEquipmentHoldsThreeGemsAtMostAndTheyAddToItsAttack()
+        {
+            string dir = Seeded(2000, 0, new[] { 9004, 2002, 1 }, new[] { 9011, 5001, 1 }, new[] { 9012, 5001, 1 }, new[] { 9013, 5001, 1 }, new[] { 9014, 5001, 1 });
+            List<string> commands = new List<string>(OpenEquipment(0));
+            commands.Add("click " + E + "LB/content/tab/2/off");
+            for (int k = 0; k < 4; k++)
+                commands.AddRange(new[] { "click " + E + "CC/content/inlay/icon/" + System.Math.Min(k, 2) + "/btn", "wait 1", "click " + Chooser + "0/content/btn", "wait 1" });
+            commands.AddRange(new[] { Show, "click " + E + "LB/content/tab/1/off", Show, "wait 2" });
+
+            List<List<string>> shows = Play(dir, commands.ToArray());
+
+            Assert.Equal(new[] { "50", "50", "50" }, Labels(shows[0], E + "CC/content/inlay/gems/", "/prop/attack/num"));
+            Assert.Equal("Knight Sword", Label(shows[1], E + "CC/content/equipment/name"));
+            Assert.Equal("270", Label(shows[1], E + "CC/content/upgrade/attack/num"));
+            List<ItemObject> gems = Items(dir).Where(i => i.itemid == 5001).ToList();
+            Assert.Equal(3, gems.Count(g => g.equipitemid == 9004));
+            Assert.Equal(1, gems.Count(g => g.equipitemid == 0));
+        }
+
+        [Fact]
+        public void PiecesBeyondTheRecipeCountAreKeptAndEquipmentPiecesMakeEquipment()
+        {
+            string dir = Seeded(2000, 0, new[] { 9007, 3101, 13 }, new[] { 9009, 3201, 10 });
+            string patch = Grid + "patch/";
+
+            List<List<string>> shows = Play(dir, Then(OpenBackpack, "click " + B + "LB/content/tab/5/off", "wait 1",
+                "click " + patch + "0/content/btn", "wait 1.5", Show, "wait 3", "click " + patch + "1/content/btn", "wait 1.5", Show, "wait 3"));
+
+            Assert.Equal("3/10 (not enough)", Label(shows[0], patch + "0/content/prop/num/num"));
+            Assert.Equal("Knight Sword Fragment", Label(shows[0], patch + "1/content/name"));
+            Assert.Equal(new[] { "Combined into Knight Sword!" }, Hints(shows[1]));
+            List<ItemObject> items = Items(dir);
+            Assert.Equal(3, Row(items, 9007).itemnum);
+            Assert.Null(Row(items, 9009));
+            Assert.Single(items, i => i.itemid == 2002);
+            Assert.Contains(Npcs(dir), n => n.npcId == 3000016);
+        }
+
+        static readonly string[] ComposeChainMail = Then(OpenCompose, "click " + C + "CB/bottom/btns/btn02", "click " + C + "CT/compose/scrollview/equitparent/1",
+            "click " + C + "CC/equitpanel/btn", Show, "wait 3", Show, "wait 2");
+
+        [Fact]
+        public void ComposingEquipmentIsRefusedWhenAStuffIsMissingOrEquipped()
+        {
+            string missing = Seeded(2000, 0, new[] { 9004, 2002, 1 });
+            string equipped = Seeded(2000, 100);
+            SetItem(equipped, 1000005, "equipheroid", 900001);
+
+            List<List<string>> withoutVest = Play(missing, ComposeChainMail);
+            List<List<string>> withSwordOn = Play(equipped, ComposeChainMail);
+
+            Assert.Equal("Leather Vest", Label(withoutVest[0], C + "CC/equitpanel/stuffcards/graycard0/name"));
+            Assert.Null(PlayerProcess.Line(withoutVest[1], C + "CC/getcomposepanel/card2/name"));
+            Assert.NotNull(Row(Items(missing), 1000005));
+            Assert.Contains(Hints(withSwordOn[0]), h => h.EndsWith(" is equipped. Unequip it first."));
+            Assert.Null(PlayerProcess.Line(withSwordOn[1], C + "CC/getcomposepanel/card2/name"));
+            List<ItemObject> items = Items(equipped);
+            Assert.NotNull(Row(items, 9005));
+            Assert.Equal(900001, Row(items, 1000005).equipheroid);
+            Assert.DoesNotContain(items, i => i.itemid == 2102);
+        }
+
+        [Fact]
+        public void ComposingAHeroTakesTheStuffHeroesButNotOneInTheTeam()
+        {
+            string dir = Saves.PastGuide(2000, 0);
+            Saves.Change(dir, () => DBUserInfoManager.InsertInfo("UserNpcTable", new[] { "900003", "3000016", "1", "0", "0", "0", "0", "0" }, true));
+            string[] composeFrostMage = Then(OpenCompose, "click " + C + "CT/compose/scrollview/heroparent/1", "click " + C + "CC/heropanel/btn", Show, "wait 3", Show, "wait 2");
+
+            List<List<string>> refused = Play(dir, composeFrostMage);
+            Assert.Equal(new[] { "Ash Knight is in your team. Remove it from the team first." }, Hints(refused[0]));
+            Assert.Equal(new[] { 900001, 900003 }, Npcs(dir).Select(n => n.id).ToArray());
+
+            Saves.Change(dir, () => DBUserInfoManager.InsertInfo("UserNpcTable", new[] { "900002", "3000015", "1", "0", "0", "0", "0", "0" }, true));
+            List<List<string>> composed = Play(dir, composeFrostMage);
+
+            Assert.Equal("Frost Mage", Label(composed[1], C + "CC/getcomposepanel/card/name"));
+            List<NpcObject> npcs = Npcs(dir);
+            Assert.Equal(new[] { 3000015, 3000019 }, npcs.Select(n => n.npcId).ToArray());
+            Assert.Equal(900001, npcs[0].id);
+        }
+
+        [Fact]
+        public void TheOrphanBackpackControllersOpenTheirScreensWhenCalled()
+        {
+            string dir = Saves.PastGuide(2000, 0);
+            Debug.Quiet = true;
+            Player.Runner runner = new Player.Runner(dir);
+            Assert.True(runner.Start());
+            runner.Wait(3);
+            runner.Click(PlayerProcess.Start);
+            runner.Wait(4);
+
+            BackdetailinfouiController.getInstance().SetId(2002);
+            BackdetailinfouiController.getInstance().InitUi();
+            BackpackIconController.getInstance().InitUi();
+            runner.Frames(1);
+            List<string> open = runner.Show();
+            runner.Click("UI Root/backdetailinfoui(Clone)/content/CC/content/close");
+            runner.Click("UI Root/backpackiconui(Clone)/content/LT/topcommes/close/returnbtn");
+            runner.Wait(1);
+            List<string> closed = runner.Show();
+            runner.Quit();
+
+            Assert.Equal("Knight Sword", Label(open, "UI Root/backdetailinfoui(Clone)/content/CC/content/name"));
+            Assert.Equal("120", Label(open, "UI Root/backdetailinfoui(Clone)/content/CC/content/attack/num"));
+            Assert.Equal("2000", Label(open, "UI Root/backpackiconui(Clone)/content/RT/coin/Label"));
+            Assert.False(Opened(closed, "backdetailinfoui"));
+            Assert.False(Opened(closed, "backpackiconui"));
+        }
+
+        // ---- faults found (skipped until the game is fixed) ----
+
+        [Fact(Skip = "Fault: UICompose.cs:668 DelItem(itemid, 1) removes the first copy of that item id (RoleObject.DelItem), not the stuff the screen chose (equitdata, the last copy: composeitem.cs:108-119); a levelled copy goes and its gems stay set in a row that no longer exists")]
+        public void ComposingEquipmentTakesTheCopyItShowsAndFreesItsGems()
+        {
+            string dir = Seeded(2000, 0, new[] { 9001, 5001, 1 }, new[] { 9005, 2101, 1 }, new[] { 9010, 2001, 1 });
+            SetItem(dir, 1000005, "addlevel", 4);
+            SetItem(dir, 9001, "equipitemid", 1000005);
+
+            Play(dir, ComposeChainMail);
+
+            List<ItemObject> items = Items(dir);
+            Assert.Single(items, i => i.itemid == 2102);
+            Assert.Single(items, i => i.itemid == 2001);
+            Assert.Contains(items, i => i.id == 1000005 && i.addlevel == 4);
+            ItemObject ruby = Row(items, 9001);
+            Assert.True(ruby.equipitemid == 0 || items.Any(i => i.id == ruby.equipitemid), "the Ruby is set in equipment row " + ruby.equipitemid + ", which is gone");
+        }
+
+        [Fact(Skip = "Fault: UICompose.cs:707 looks for the equipped stuff by state 3 (IsFormation), not 4 (IsEquip), so the hint reads \" is equipped...\" with no name; composeitem.cs:126 makes an equipped first stuff refuse with no hint at all")]
+        public void TheEquippedStuffHintNamesThePiece()
+        {
+            string swordOn = Seeded(2000, 100);
+            SetItem(swordOn, 1000005, "equipheroid", 900001);
+            string vestOn = Seeded(2000, 100);
+            SetItem(vestOn, 9005, "equipheroid", 900001);
+
+            Assert.Equal(new[] { "Training Sword is equipped. Unequip it first." }, Hints(Play(swordOn, ComposeChainMail)[0]));
+            Assert.Equal(new[] { "Leather Vest is equipped. Unequip it first." }, Hints(Play(vestOn, ComposeChainMail)[0]));
+        }
+    }
+}
