@@ -28,6 +28,8 @@ public class DBUserInfoManager
     {
         if (mLocalDBInstance != null)
         {
+            //关闭前写完排队的改动
+            while (mListInsert.Count + mListUpdate.Count + mListDelete.Count > 0) { mTimeIndex = mTime; Update(); }
             mLocalDBInstance.Close();
         }
     }
