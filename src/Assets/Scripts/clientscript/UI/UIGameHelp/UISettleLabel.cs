@@ -277,6 +277,8 @@ private void RisEventListener()
         UIEventListener.Get(mBtnAgain).onClick = AgainBtn;
         UIEventListener.Get(mBtnShop).onClick = GoShopBtn;
         UIEventListener.Get(mBtnRank).onClick = GoRankBtn;
+        for (int i = 0; i < mUpGradePanel.Count; i++)
+            UIEventListener.Get(mUpGradePanel[i].gameObject).onClick = UpdateHeroBtn;
         IClientEventManager.ClientDispatcher.AddEventListener("Event_PayCallBack", SuperLevelUpSuccess);
     }
 

@@ -1507,7 +1507,7 @@ public class FightManager
 					}
 					else
 					{
-						ServiceManager.ServiceScene.GetMainRole().AddItem(kv.Value.RewardType, kv.Value.RewardNum);
+						ServiceManager.AddItem(kv.Value.RewardType, kv.Value.RewardNum);
 					}
 				}
 			}
