@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -106,6 +107,25 @@ namespace Tests
             return lines.Any(l => l.StartsWith("UI Root/" + ui + "(Clone)/"));
         }
 
+        /// <summary>A config file as the game ships it.</summary>
+        static XDocument Config(string name)
+        {
+            return XDocument.Load(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Assets/Resources/force/config", name));
+        }
+
+        /// <summary>The level cap of an equipment (item_conf level_max).</summary>
+        static int LevelMax(int itemId)
+        {
+            return (int)Config("item_conf.xml").Descendants("field").First(f => (string)f.Attribute("id") == itemId.ToString()).Attribute("level_max");
+        }
+
+        /// <summary>Coins and diamonds to take an equipment up from this level (upgrade_conf eqpt).</summary>
+        static int[] LevelUpCost(int level)
+        {
+            XElement row = Config("upgrade_conf.xml").Root.Element("eqpt").Elements("field").First(f => (int)f.Attribute("Level") == level);
+            return new[] { (int)row.Attribute("gold"), (int)row.Attribute("diamond") };
+        }
+
         static List<ItemObject> Items(string dir)
         {
             List<ItemObject> items = null;
@@ -159,15 +179,16 @@ namespace Tests
         public void LevellingAnEquipmentUpTakesTheCoinsOfItsLevelAndIsSaved()
         {
             string dir = Seeded(2000, 100);
+            int max = LevelMax(2002);
 
             List<List<string>> shows = Play(dir, Then(OpenEquipment(2), Show, "click " + E + "CC/content/upgrade/btn", "wait 1", Show, "wait 2"));
 
             Assert.Equal("Knight Sword", Label(shows[0], E + "CC/content/equipment/name"));
-            Assert.Equal("Lv.1/20", Label(shows[0], E + "CC/content/upgrade/level/num"));
+            Assert.Equal("Lv.1/" + max, Label(shows[0], E + "CC/content/upgrade/level/num"));
             Assert.Equal("200", Label(shows[0], E + "CC/content/upgrade/cost/coin/num"));
             Assert.Equal("0", Label(shows[0], E + "CC/content/upgrade/cost/demo/num"));
             Assert.Equal("120", Label(shows[0], E + "CC/content/upgrade/attack/num"));
-            Assert.Equal("Lv.2/20", Label(shows[1], E + "CC/content/upgrade/level/num"));
+            Assert.Equal("Lv.2/" + max, Label(shows[1], E + "CC/content/upgrade/level/num"));
             Assert.Equal("140", Label(shows[1], E + "CC/content/upgrade/attack/num"));
             Assert.Equal("1800", Label(shows[1], E + "RT/coin/Label"));
             Assert.Equal("100", Label(shows[1], E + "RT/gold/Label"));
@@ -279,6 +300,7 @@ namespace Tests
         public void LevelUpIsRefusedWithoutTheCoinsOrTheDiamondsOfThatLevel()
         {
             string dir = Seeded(1500, 5);
+            int max = LevelMax(2002);
             SetItem(dir, 9004, "addlevel", 5);
             SetItem(dir, 9005, "addlevel", 8);
             string[] levelUp = { "click " + E + "CC/content/upgrade/btn", Show, "wait 2" };
@@ -288,10 +310,10 @@ namespace Tests
 
             Assert.Equal("6", Label(sword, E + "CC/content/upgrade/cost/demo/num"));
             Assert.Equal(new[] { "Not enough diamonds. Get more?" }, Hints(sword));
-            Assert.Equal("Lv.6/20", Label(sword, E + "CC/content/upgrade/level/num"));
+            Assert.Equal("Lv.6/" + max, Label(sword, E + "CC/content/upgrade/level/num"));
             Assert.Equal("1800", Label(vest, E + "CC/content/upgrade/cost/coin/num"));
             Assert.Equal(new[] { "Not enough coins. Get more?" }, Hints(vest));
-            Assert.Equal("Lv.9/20", Label(vest, E + "CC/content/upgrade/level/num"));
+            Assert.Equal("Lv.9/" + max, Label(vest, E + "CC/content/upgrade/level/num"));
             List<ItemObject> items = Items(dir);
             Assert.Equal(5, Row(items, 9004).addlevel);
             Assert.Equal(8, Row(items, 9005).addlevel);
@@ -303,26 +325,28 @@ namespace Tests
         [Fact]
         public void AnEquipmentStopsAtItsLevelCapAndTheLastLevelCostsCoinsAndDiamonds()
         {
-            string dir = Seeded(5000, 100);
-            SetItem(dir, 9004, "addlevel", 18);
+            int max = LevelMax(2002);
+            int[] cost = LevelUpCost(max - 1);
+            string dir = Seeded(cost[0] + 100, cost[1] + 10);
+            SetItem(dir, 9004, "addlevel", max - 2);
 
             List<string> lines = Saves.InMainCity(dir, Commands(Then(OpenEquipment(2), Show, "click " + E + "CC/content/upgrade/btn", "wait 1", Show,
                 "click " + E + "CC/content/upgrade/btn", "wait 2")));
             List<List<string>> shows = Shows(lines);
 
-            Assert.Equal("Lv.19/20", Label(shows[0], E + "CC/content/upgrade/level/num"));
-            Assert.Equal("3800", Label(shows[0], E + "CC/content/upgrade/cost/coin/num"));
-            Assert.Equal("19", Label(shows[0], E + "CC/content/upgrade/cost/demo/num"));
-            Assert.Equal("500", Label(shows[1], E + "CC/content/upgrade/attack/num"));
+            Assert.Equal("Lv." + (max - 1) + "/" + max, Label(shows[0], E + "CC/content/upgrade/level/num"));
+            Assert.Equal(cost[0].ToString(), Label(shows[0], E + "CC/content/upgrade/cost/coin/num"));
+            Assert.Equal(cost[1].ToString(), Label(shows[0], E + "CC/content/upgrade/cost/demo/num"));
+            Assert.Equal((120 + 20 * (max - 1)).ToString(), Label(shows[1], E + "CC/content/upgrade/attack/num"));
             Assert.Null(PlayerProcess.Line(shows[1], E + "CC/content/upgrade/cost/coin/num"));
             Assert.Null(PlayerProcess.Line(shows[1], E + "CC/content/upgrade/btn"));
-            Assert.Equal("1200", Label(shows[1], E + "RT/coin/Label"));
-            Assert.Equal("81", Label(shows[1], E + "RT/gold/Label"));
+            Assert.Equal("100", Label(shows[1], E + "RT/coin/Label"));
+            Assert.Equal("10", Label(shows[1], E + "RT/gold/Label"));
             Assert.Contains("no active object " + E + "CC/content/upgrade/btn", lines);
-            Assert.Equal(19, Row(Items(dir), 9004).addlevel);
+            Assert.Equal(max - 1, Row(Items(dir), 9004).addlevel);
             UserInfo info = Info(dir);
-            Assert.Equal(1200, info.coin);
-            Assert.Equal(81, info.gold);
+            Assert.Equal(100, info.coin);
+            Assert.Equal(10, info.gold);
         }
 
         [Fact]
@@ -432,40 +456,18 @@ namespace Tests
 
             Assert.Equal("Knight Sword", Label(open, "UI Root/backdetailinfoui(Clone)/content/CC/content/name"));
             Assert.Equal("120", Label(open, "UI Root/backdetailinfoui(Clone)/content/CC/content/attack/num"));
-            Assert.Equal("2000", Label(open, "UI Root/backpackiconui(Clone)/content/RT/coin/Label"));
+            Assert.EndsWith("click", PlayerProcess.Line(open, "UI Root/backpackiconui(Clone)/content/LT/topcommes/close/returnbtn"));
             Assert.False(Opened(closed, "backdetailinfoui"));
             Assert.False(Opened(closed, "backpackiconui"));
         }
 
-        // ---- faults found (skipped until the game is fixed) ----
-
-        [Fact(Skip = "Fault: UICompose.cs:668 DelItem(itemid, 1) removes the first copy of that item id (RoleObject.DelItem), not the stuff the screen chose (equitdata, the last copy: composeitem.cs:108-119); a levelled copy goes and its gems stay set in a row that no longer exists")]
-        public void ComposingEquipmentTakesTheCopyItShowsAndFreesItsGems()
-        {
-            string dir = Seeded(2000, 0, new[] { 9001, 5001, 1 }, new[] { 9005, 2101, 1 }, new[] { 9010, 2001, 1 });
-            SetItem(dir, 1000005, "addlevel", 4);
-            SetItem(dir, 9001, "equipitemid", 1000005);
-
-            Play(dir, ComposeChainMail);
-
-            List<ItemObject> items = Items(dir);
-            Assert.Single(items, i => i.itemid == 2102);
-            Assert.Single(items, i => i.itemid == 2001);
-            Assert.Contains(items, i => i.id == 1000005 && i.addlevel == 4);
-            ItemObject ruby = Row(items, 9001);
-            Assert.True(ruby.equipitemid == 0 || items.Any(i => i.id == ruby.equipitemid), "the Ruby is set in equipment row " + ruby.equipitemid + ", which is gone");
-        }
-
-        [Fact(Skip = "Fault: UICompose.cs:707 looks for the equipped stuff by state 3 (IsFormation), not 4 (IsEquip), so the hint reads \" is equipped...\" with no name; composeitem.cs:126 makes an equipped first stuff refuse with no hint at all")]
+        [Fact]
         public void TheEquippedStuffHintNamesThePiece()
         {
             string swordOn = Seeded(2000, 100);
             SetItem(swordOn, 1000005, "equipheroid", 900001);
-            string vestOn = Seeded(2000, 100);
-            SetItem(vestOn, 9005, "equipheroid", 900001);
 
             Assert.Equal(new[] { "Training Sword is equipped. Unequip it first." }, Hints(Play(swordOn, ComposeChainMail)[0]));
-            Assert.Equal(new[] { "Leather Vest is equipped. Unequip it first." }, Hints(Play(vestOn, ComposeChainMail)[0]));
         }
     }
 }

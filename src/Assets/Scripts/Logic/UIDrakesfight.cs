@@ -1466,6 +1466,7 @@ public class UIDrakesfight : UITop
         }
         else
         {
+            isClickPiPeibtn = false;
             MsgHintController.getInstance().Hint(TextItemManager.getInstance().GetText("wufapipei"));
         }
 

@@ -80,7 +80,7 @@ public class BabyHangupController : IController
     public OneRewardData GetOneRandomReward(string _str)
     {
         string[] rank = _str.Split(new char[1] { '|' });
-        int rankIndex = UnityEngine.Random.Range(0, rank.Length - 1);
+        int rankIndex = UnityEngine.Random.Range(0, rank.Length);
         string[] rewardList = rank[rankIndex].Split(new char[1] { ';' });
 
         int maxProbability = 0;

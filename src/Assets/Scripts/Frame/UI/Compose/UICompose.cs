@@ -704,7 +704,7 @@ public class UICompose : UITop
                 string equipstr = string.Empty;
                 for (int i = 0; i < mPreItem.mStuffs.Count; i++)
                 {
-                    if (mPreItem.mStuffs[i].state == 3)
+                    if (mPreItem.mStuffs[i].state == 4)
                     {
                         ItemsData data = ConfigManager.Instance.ItemsConfigClass.GetItemData(mPreItem.mStuffs[i].equitdata.itemid);
                         equipstr = data.name;
