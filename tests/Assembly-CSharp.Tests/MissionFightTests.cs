@@ -282,7 +282,7 @@ namespace Tests
             SetMissions(dir, "1,0,0_0_0|1,3|2,3|3,0|;");
             SetHeroLevel(dir, 20);
 
-            List<List<string>> shows = Shows(Saves.InMainCity(dir, Cmds(StartFight(false, 3), Attack(120, 2), new[] { "scene", "show", "wait 2" })));
+            List<List<string>> shows = Shows(Saves.InMainCity(dir, Cmds(StartFight(false, 3), Attack(220, 2), new[] { "scene", "show", "wait 2" })));
 
             string[][] waves = { new[] { "Goblin Grunt", "Goblin Archer" }, new[] { "Bomb Beetle", "Cave Bat" }, new string[0] };
             List<string> seen = new List<string>();

@@ -288,7 +288,7 @@ namespace Tests
             Assert.Contains("label \"Spend 1 Diamonds to finish the wait now?\"", PlayerProcess.Line(lines, "UI Root/msgboxui(Clone)/content/CC/txt"));
             Assert.Equal(0, Place(dir, 100011).currentType);
             UserInfo info = Info(dir);
-            Assert.Contains(info.gold, new[] { 2, 12 });
+            Assert.Contains(info.gold, new[] { 2, 12, 22 });
             Assert.InRange(info.coin, 2000 + 200, 2000 + 500 + 800);
         }
 

@@ -26,16 +26,20 @@ namespace Tests
                 RedirectStandardError = true,
                 UseShellExecute = false,
             };
-            using (Process p = Process.Start(psi))
+            List<string> lines = new List<string>();
+            using (Process p = new Process { StartInfo = psi })
             {
+                // read both outputs while the commands are written, so that neither pipe fills up
+                p.OutputDataReceived += (s, e) => { if (!string.IsNullOrEmpty(e.Data)) lock (lines) lines.Add(e.Data.TrimEnd('\r')); };
                 p.ErrorDataReceived += (s, e) => { };
+                p.Start();
+                p.BeginOutputReadLine();
                 p.BeginErrorReadLine();
                 foreach (string c in commands) p.StandardInput.WriteLine(c);
                 p.StandardInput.Close();
-                string output = p.StandardOutput.ReadToEnd();
                 p.WaitForExit();
-                return output.Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.Length > 0).ToList();
             }
+            return lines;
         }
 
         /// <summary>The show line of the object at this path (paths end where the line's fields begin).</summary>
