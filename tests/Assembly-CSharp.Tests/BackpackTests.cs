@@ -3,6 +3,7 @@ using System.Linq;
 using System.Xml.Linq;
 using UnityEngine;
 using Xunit;
+using static Tests.Saves;
 
 namespace Tests
 {
@@ -138,12 +139,6 @@ namespace Tests
             return items.FirstOrDefault(i => i.id == id);
         }
 
-        static UserInfo Info(string dir)
-        {
-            UserInfo info = null;
-            Saves.Change(dir, () => info = DBUserInfoManager.GetUserInfo(SystemInfo.deviceUniqueIdentifier));
-            return info;
-        }
 
         static List<NpcObject> Npcs(string dir)
         {

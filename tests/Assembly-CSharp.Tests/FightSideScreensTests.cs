@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Tests.Saves;
+using static Tests.Fights;
 
 namespace Tests
 {
@@ -14,9 +16,7 @@ namespace Tests
         const string HeroHp = Hud + "LT/content/player/hero0/power/hp/power";
         const string Attack = "click " + Hud + "RB/content/skillitem/skill0/Btn/Btn0";
         const string Story = "UI Root/storyui(Clone)/content/CB/content/";
-        const string StoryNext = "click " + Story + "Next";
         const string EnemyInfo = "UI Root/enemyinfo(Clone)/content/CC/content/";
-        const string EnemyInfoOk = "click " + EnemyInfo + "prop/btn2";
         const string Pause = "UI Root/pauseui(Clone)/content/CC/";
         const string MsgBox = "UI Root/msgboxui(Clone)/content/CC/";
         const string Relive = "UI Root/reliveui(Clone)/content/CC/";
@@ -60,58 +60,9 @@ namespace Tests
             return c;
         }
 
-        /// <summary>A new player's guided rounds: an attack, the story's Next twice and whatever the guide highlights.</summary>
-        static List<string> GuidedRounds(int rounds)
-        {
-            List<string> c = new List<string>();
-            for (int i = 0; i < rounds; i++)
-            {
-                c.AddRange(new[] { Attack, "wait 0.3", StoryNext, StoryNext });
-                foreach (string g in new[] { "LB/InputManager", "RB/Btn0", "RB/Btn2", "RB/Btn3", "CB/hero1/hero", "CC/card", "CC/btn" })
-                {
-                    c.Add(Guide + g);
-                }
-            }
-            return c;
-        }
 
-        static string[] Cmds(params IEnumerable<string>[] parts)
-        {
-            return parts.SelectMany(p => p).ToArray();
-        }
 
-        /// <summary>The output split at each "scene" command's line: one list a show, its first line the scene's name.</summary>
-        static List<List<string>> Shows(List<string> lines)
-        {
-            List<List<string>> shows = new List<List<string>>();
-            foreach (string l in lines)
-            {
-                if (l.StartsWith("no active object"))
-                {
-                    continue;
-                }
-                if (!l.StartsWith("UI Root/"))
-                {
-                    shows.Add(new List<string>());
-                }
-                if (shows.Count > 0)
-                {
-                    shows[shows.Count - 1].Add(l);
-                }
-            }
-            return shows;
-        }
 
-        static string Label(List<string> lines, string path)
-        {
-            string line = PlayerProcess.Line(lines, path);
-            if (line == null)
-            {
-                return null;
-            }
-            int start = line.IndexOf("label \"") + 7;
-            return line.Substring(start, line.IndexOf('"', start) - start);
-        }
 
         static bool Shows(List<string> lines, string path)
         {
@@ -123,12 +74,6 @@ namespace Tests
             return lines.Any(l => l.StartsWith("UI Root/" + root + "/"));
         }
 
-        static UserInfo Info(string dir)
-        {
-            UserInfo info = null;
-            Saves.Change(dir, () => info = DBUserInfoManager.GetUserInfo(SystemInfo.deviceUniqueIdentifier));
-            return info;
-        }
 
         static int ItemCount(string dir, int itemId)
         {
@@ -166,7 +111,7 @@ namespace Tests
         {
             string dir = Saves.PastGuide();
 
-            List<List<string>> shows = Shows(Saves.InMainCity(dir, Cmds(StartFight(1), new[] {
+            List<List<string>> shows = Fights.Shows(Saves.InMainCity(dir, Cmds(StartFight(1), new[] {
                 StoryNext, StoryNext, "wait 2", EnemyInfoOk, "wait 1", "scene", "show",
                 "click " + Hud + "RT/stop", "wait 3", "scene", "show",
                 "click " + Pause + "btncontinue", "wait 2", "scene", "show",
@@ -190,7 +135,7 @@ namespace Tests
             string dir = Saves.PastGuide();
             Saves.Change(dir, () => Saves.AddItem(1000010, 4005, 1));
 
-            List<List<string>> shows = Shows(Saves.InMainCity(dir, Cmds(StartFight(1), new[] {
+            List<List<string>> shows = Fights.Shows(Saves.InMainCity(dir, Cmds(StartFight(1), new[] {
                 StoryNext, StoryNext, "wait 2", EnemyInfoOk, "wait 60", "scene", "show",
                 "click " + MsgBox + "btncontinue", "wait 1", "scene", "show",
                 "wait 60", "scene", "show",
@@ -220,7 +165,7 @@ namespace Tests
             string dir = Saves.PastGuide();
             Saves.Change(dir, () => Saves.AddItem(1000010, 4005, 2));
 
-            List<List<string>> shows = Shows(Saves.InMainCity(dir, Cmds(StartFight(1), new[] {
+            List<List<string>> shows = Fights.Shows(Saves.InMainCity(dir, Cmds(StartFight(1), new[] {
                 StoryNext, StoryNext, "wait 2", EnemyInfoOk, "wait 60", "scene", "show",
                 "click " + MsgBox + "btncontinue", "wait 2", "wait 60", "scene", "show",
                 "click " + MsgBox + "btnclose", "wait 2", "scene", "show", "wait 2" })));
@@ -240,7 +185,7 @@ namespace Tests
             SetUser(dir, new[] { "mission" }, new[] { "'1,0,0_0_0|1,3|2,3|3,0|;'" });
             SetHeroLevel(dir, 15);
 
-            List<List<string>> shows = Shows(Saves.InMainCity(dir, Cmds(StartFight(3), Attacks(350, 2, true), new[] { "wait 8", "scene", "show" })));
+            List<List<string>> shows = Fights.Shows(Saves.InMainCity(dir, Cmds(StartFight(3), Attacks(350, 2, true), new[] { "wait 8", "scene", "show" })));
 
             int warning = shows.FindIndex(s => Shows(s, "UI Root/bossui(Clone)/content/CC/content/Top"));
             int bar = shows.FindIndex(s => Shows(s, Hud + "RT/boss/name"));
@@ -258,7 +203,7 @@ namespace Tests
             SetUser(dir, new[] { "mission" }, new[] { "'1,0,0_0_0|1,3|2,3|3,0|;'" });
             SetHeroLevel(dir, 15);
 
-            List<List<string>> shows = Shows(Saves.InMainCity(dir, Cmds(StartFight(3), Attacks(350, 0, true), new[] {
+            List<List<string>> shows = Fights.Shows(Saves.InMainCity(dir, Cmds(StartFight(3), Attacks(350, 0, true), new[] {
                 "wait 8", "scene", "show", "click " + Award + "btnok", "wait 1", "scene", "show", "click " + Award + "btnclose", "wait 1",
                 "click " + Settle + "LT/topcommes/close/returnbtn", "wait 6",
                 "click " + Saves.MainCity + "LB/content/items01/pic", "wait 1", "click UI Root/backpackui(Clone)/content/LB/content/tab/3/off", "wait 1", "scene", "show", "wait 2" })));
@@ -289,7 +234,7 @@ namespace Tests
         {
             string dir = Saves.PastGuide();
 
-            List<List<string>> shows = Shows(Saves.InMainCity(dir, Cmds(StartFight(1), new[] {
+            List<List<string>> shows = Fights.Shows(Saves.InMainCity(dir, Cmds(StartFight(1), new[] {
                 "wait 1", "scene", "show", StoryNext, "scene", "show", StoryNext, "wait 1", "scene", "show" })));
 
             Assert.Equal("Squire Tom", Label(shows[0], Story + "Name"));
@@ -305,7 +250,7 @@ namespace Tests
         {
             string dir = Saves.PastGuide();
 
-            List<List<string>> shows = Shows(Saves.InMainCity(dir, Cmds(StartFight(1), new[] { StoryNext, StoryNext, "wait 10", "scene", "show", EnemyInfoOk, "wait 1", "scene", "show" },
+            List<List<string>> shows = Fights.Shows(Saves.InMainCity(dir, Cmds(StartFight(1), new[] { StoryNext, StoryNext, "wait 10", "scene", "show", EnemyInfoOk, "wait 1", "scene", "show" },
                 Attacks(40, 5, false))));
 
             Assert.Equal("Goblin Grunt", Label(shows[0], EnemyInfo + "name"));
@@ -324,7 +269,7 @@ namespace Tests
             string dir = Saves.PastGuide(2000, 0);
             SetUser(dir, new[] { "mission" }, new[] { "'" + ToStage23 + "'" });
 
-            List<List<string>> shows = Shows(Saves.InMainCity(dir, "click " + Saves.MainCity + "RB/content/items02", "wait 1", "scene", "show",
+            List<List<string>> shows = Fights.Shows(Saves.InMainCity(dir, "click " + Saves.MainCity + "RB/content/items02", "wait 1", "scene", "show",
                 "click " + Boxes + "reward3/pic", "wait 1", "scene", "show", "click " + StarBox + "mask", "wait 1",
                 "click " + Boxes + "reward2/pic", "wait 1", "scene", "show", "click " + StarBox + "content/CC/okbtn", "wait 1", "scene", "show", "wait 2"));
             UserInfo info = Info(dir);
@@ -350,7 +295,7 @@ namespace Tests
             string dir = Saves.PastGuide(2000, 0);
             SetUser(dir, new[] { "mission" }, new[] { "'1,0,0_0_0|1,3|2,3|3,3|;2,0,0_1_0|1,3|2,3|3,0|;'" });
 
-            List<List<string>> shows = Shows(Saves.InMainCity(dir, "click " + Saves.MainCity + "RB/content/items02", "wait 1",
+            List<List<string>> shows = Fights.Shows(Saves.InMainCity(dir, "click " + Saves.MainCity + "RB/content/items02", "wait 1",
                 "click " + Boxes + "reward2/pic", "wait 1", "scene", "show", "click " + StarBox + "content/CC/okbtn", "wait 1", "wait 2"));
 
             Assert.Contains("sprite boxempty", PlayerProcess.Line(shows[0], Boxes + "reward2/pic"));
@@ -370,7 +315,7 @@ namespace Tests
             SetUser(dir, new[] { "mission" }, new[] { "'" + ToStage23 + "'" });
             SetHeroLevel(dir, 15);
 
-            List<List<string>> shows = Shows(Saves.InMainCity(dir, Cmds(new[] { LabButton, "wait 1", "scene", "show", "click " + Lab + "RB/btn", "wait 6", "scene", "show" },
+            List<List<string>> shows = Fights.Shows(Saves.InMainCity(dir, Cmds(new[] { LabButton, "wait 1", "scene", "show", "click " + Lab + "RB/btn", "wait 6", "scene", "show" },
                 Attacks(300, 0, false), new[] { "wait 8", "scene", "show", "click " + LabSettle + "CC/btnagain", "wait 1", "scene", "show",
                     "click " + LabSettle + "LT/topcommes/close/returnbtn", "wait 6", "scene", "show", "wait 2" })));
             UserInfo info = Info(dir);
@@ -398,7 +343,7 @@ namespace Tests
             string dir = Saves.PastGuide(2000);
             SetUser(dir, new[] { "mission" }, new[] { "'" + ToStage23 + "'" });
 
-            List<List<string>> shows = Shows(Saves.InMainCity(dir, LabButton, "wait 1", "click " + Lab + "RB/btn", "wait 6",
+            List<List<string>> shows = Fights.Shows(Saves.InMainCity(dir, LabButton, "wait 1", "click " + Lab + "RB/btn", "wait 6",
                 "wait 60", "scene", "show", "click " + Relive + "btnclose", "wait 3", "scene", "show", "wait 2"));
             UserInfo info = Info(dir);
 
@@ -422,7 +367,7 @@ namespace Tests
             string yesterday = Saves.PastGuide();
             SetUser(yesterday, new[] { "mission", "labcount", "lastlogin" }, new[] { "'" + ToStage23 + "'", "1", Day(DateTime.Now.AddDays(-1)) });
 
-            List<List<string>> usedShows = Shows(Saves.InMainCity(used, LabButton, "wait 1", "scene", "show", "click " + Lab + "RB/btn", "wait 0.5", "scene", "show"));
+            List<List<string>> usedShows = Fights.Shows(Saves.InMainCity(used, LabButton, "wait 1", "scene", "show", "click " + Lab + "RB/btn", "wait 0.5", "scene", "show"));
             List<string> vipLines = Saves.InMainCity(vip, LabButton, "wait 1", "show");
             List<string> newDay = Saves.InMainCity(yesterday, LabButton, "wait 1", "show", "wait 2");
 
@@ -458,9 +403,9 @@ namespace Tests
 
             PlayerProcess.Run(dir, Cmds(login, GuidedRounds(80)));
             List<UserGuidesInfo> midway = GuideSteps(dir);
-            List<List<string>> again = Shows(PlayerProcess.Run(dir, Cmds(login, new[] { "scene", "show" }, GuidedRounds(170), new[] { "wait 2" })));
+            List<List<string>> again = Fights.Shows(PlayerProcess.Run(dir, Cmds(login, new[] { "scene", "show" }, GuidedRounds(170), new[] { "wait 2" })));
             List<UserGuidesInfo> afterFirst = GuideSteps(dir);
-            List<List<string>> resumed = Shows(PlayerProcess.Run(dir, Cmds(login, new[] { "scene", "show", StoryNext, "scene", "show" })));
+            List<List<string>> resumed = Fights.Shows(PlayerProcess.Run(dir, Cmds(login, new[] { "scene", "show", StoryNext, "scene", "show" })));
 
             Assert.Equal(0, midway.First(s => s.id == 0).ispass);
             Assert.Equal("FightForest", again[0][0]);

@@ -3,6 +3,8 @@ using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Tests.Saves;
+using static Tests.Fights;
 
 namespace Tests
 {
@@ -14,8 +16,6 @@ namespace Tests
         const string HeroHp = Hud + "LT/content/player/hero0/power/hp/power";
         const string Settle = "UI Root/settlementui(Clone)/content/";
         const string SkillName = "UI Root/fightskillui(Clone)/content/CC/content/yanleibaofa/wenzi/wenzi/Label";
-        const string StoryNext = "click UI Root/storyui(Clone)/content/CB/content/Next";
-        const string EnemyInfoOk = "click UI Root/enemyinfo(Clone)/content/CC/content/prop/btn2";
         const string Guide = "UI Root/userguideui(Clone)/content/";
 
         /// <summary>From the main city: the chapter map, a section of the normal or super map, its team screen's fight button.</summary>
@@ -61,58 +61,9 @@ namespace Tests
             return new[] { StoryNext, StoryNext, "wait 2", EnemyInfoOk, "scene", "show", "wait " + seconds };
         }
 
-        /// <summary>A new player's guided fights from the login: rounds of attack, story and whatever the guide highlights.</summary>
-        static List<string> GuidedRounds(int rounds)
-        {
-            List<string> c = new List<string>();
-            for (int i = 0; i < rounds; i++)
-            {
-                c.AddRange(new[] { "click " + Skills + "skill0/Btn/Btn0", "wait 0.3", StoryNext, StoryNext });
-                foreach (string g in new[] { "LB/InputManager", "RB/Btn0", "RB/Btn2", "RB/Btn3", "CB/hero1/hero", "CC/card", "CC/btn" })
-                {
-                    c.Add("click " + Guide + g);
-                }
-            }
-            return c;
-        }
 
-        static string[] Cmds(params IEnumerable<string>[] parts)
-        {
-            return parts.SelectMany(p => p).ToArray();
-        }
 
-        /// <summary>The show output split at each "scene" line: one list a show, its first line the scene's name.</summary>
-        static List<List<string>> Shows(List<string> lines)
-        {
-            List<List<string>> shows = new List<List<string>>();
-            foreach (string l in lines)
-            {
-                if (l.StartsWith("no active object"))
-                {
-                    continue;
-                }
-                if (!l.StartsWith("UI Root/"))
-                {
-                    shows.Add(new List<string>());
-                }
-                if (shows.Count > 0)
-                {
-                    shows[shows.Count - 1].Add(l);
-                }
-            }
-            return shows;
-        }
 
-        static string Label(List<string> lines, string path)
-        {
-            string line = PlayerProcess.Line(lines, path);
-            if (line == null)
-            {
-                return null;
-            }
-            int start = line.IndexOf("label \"") + 7;
-            return line.Substring(start, line.IndexOf('"', start) - start);
-        }
 
         static List<string> EnemyNames(List<string> show)
         {
@@ -120,12 +71,6 @@ namespace Tests
                 .Select(l => l.Substring(l.IndexOf('"') + 1).TrimEnd('"')).Where(n => n != "Ash Knight").ToList();
         }
 
-        static UserInfo Info(string dir)
-        {
-            UserInfo info = null;
-            Saves.Change(dir, () => info = DBUserInfoManager.GetUserInfo(SystemInfo.deviceUniqueIdentifier));
-            return info;
-        }
 
         static int ItemCount(string dir, int itemId)
         {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Tests.Saves;
 
 namespace Tests
 {
@@ -49,12 +50,6 @@ namespace Tests
                 new[] { state.ToString(), babyId.ToString(), start.ToString(), end.ToString() }, "cfgid", "100011", true));
         }
 
-        static UserInfo Info(string dir)
-        {
-            UserInfo info = null;
-            Saves.Change(dir, () => info = DBUserInfoManager.GetUserInfo(SystemInfo.deviceUniqueIdentifier));
-            return info;
-        }
 
         static BabyHangupObj Place(string dir, int cfgid)
         {

@@ -36,6 +36,14 @@ namespace Tests
             DBUserInfoManager.CloseLocalDB();
         }
 
+        /// <summary>The player's row of the save.</summary>
+        public static UserInfo Info(string dir)
+        {
+            UserInfo info = null;
+            Change(dir, () => info = DBUserInfoManager.GetUserInfo(SystemInfo.deviceUniqueIdentifier));
+            return info;
+        }
+
         /// <summary>Adds an item row (id, item config id, count) to the save.</summary>
         public static void AddItem(int id, int itemId, int num)
         {

@@ -4,6 +4,7 @@ using System.Linq;
 using LSharpDLL;
 using UnityEngine;
 using Xunit;
+using static Tests.Saves;
 
 namespace Tests
 {
@@ -45,12 +46,6 @@ namespace Tests
             return new[] { "click " + City + "LC/content/items03/pic", "wait 1", "click " + Shop + "LB/content/tab/" + tab + "/off" };
         }
 
-        static UserInfo Info(string dir)
-        {
-            UserInfo info = null;
-            Saves.Change(dir, () => info = DBUserInfoManager.GetUserInfo(SystemInfo.deviceUniqueIdentifier));
-            return info;
-        }
 
         static int Owned(string dir, int itemId)
         {
