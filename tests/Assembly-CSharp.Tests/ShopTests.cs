@@ -75,6 +75,10 @@ namespace Tests
             Assert.True(runner.Start());
             runner.Wait(3);
             ServiceManager.InitService();
+            // as in a new process, no screen is open: forget one an earlier test in this process left opening
+            GiftShoppingController.getInstance().GetUIInited = false;
+            SuitgiftbagController.getInstance().GetUIInited = false;
+            VipController.getInstance().GetUIInited = false;
             try
             {
                 play(runner, ServiceManager.ServiceScene.GetMainRole());
