@@ -1,8 +1,8 @@
 // Stand-ins for the phone SDKs (DXIGame: pay, ads, user centre; PelriNix: pay; RENBENEXGame:
 // CD-key, BBS, customer service, role data; FA: analytics and the exchange code) and the native
 // network module CSharpInterface. No billing, ad, account or game server can be had here:
-// a payment answers unpaid (PlayCallBack is never sent), the exchange-code server answers that
-// the code is not valid, no server is reachable; everything else is logged and does nothing.
+// a payment answers unpaid (PlayCallBack is never sent), the exchange-code and CD-key servers answer
+// that the code is not valid, no server is reachable; everything else is logged and does nothing.
 using UnityEngine;
 
 /// <summary>How an SDK answers the game: a message to the object "CSharpRoot", as UnitySendMessage does.</summary>
@@ -37,7 +37,12 @@ public static class PelriNix
 public static class RENBENEXGame
 {
     public static void SendRoleData(string kind) { Debug.Log("RENBENEXGame.SendRoleData " + kind); }
-    public static void ExchangeCDKEY() { Debug.Log("RENBENEXGame.ExchangeCDKEY (CD-key stand-in)"); }
+    /// <summary>The CD-key server can't be had: answered as FA.Exchange is, the code is not valid ("-1").</summary>
+    public static void ExchangeCDKEY()
+    {
+        Debug.Log("RENBENEXGame.ExchangeCDKEY: not valid (CD-key stand-in)");
+        SdkMessage.Send("ExchangeCallBack", "-1");
+    }
     public static void StartBBSActivity() { Debug.Log("RENBENEXGame.StartBBSActivity (BBS stand-in)"); }
     public static void GetCustomerService() { Debug.Log("RENBENEXGame.GetCustomerService (customer-service stand-in)"); }
 }

@@ -179,13 +179,18 @@ namespace Tests
         // ---- boss, drops and the fight award ----
 
         [Fact]
-        public void TheBossWarningShowsAtTheLastWaveBeforeTheBossBarAndTheFightIsWon()
+        public void TheBossWarningShowsAtTheLastWaveBeforeTheBossBarTheFightIsWonAndTheWinScreensDiamondShopClosesToTheMainCity()
         {
+            const string Shop = "UI Root/diamondshopui(Clone)/content/CC/content/";
             string dir = Saves.PastGuide();
             SetUser(dir, new[] { "mission" }, new[] { "'1,0,0_0_0|1,3|2,3|3,0|;'" });
             SetHeroLevel(dir, 15);
 
-            List<List<string>> shows = Fights.Shows(Saves.InMainCity(dir, Cmds(StartFight(3), Attacks(350, 2, true), new[] { "wait 8", "scene", "show" })));
+            List<List<string>> shows = Fights.Shows(Saves.InMainCity(dir, Cmds(StartFight(3), Attacks(350, 2, true), new[] { "wait 8", "scene", "show",
+                "click " + Settle + "LT/Baby/diamondBtn", "wait 1", "scene", "show", "click " + Shop + "btn/closebtn", "click " + Award + "btnclose",
+                "click " + Settle + "CC/btnnext", "wait 6", "scene", "show" })));
+            List<string> shop = shows[shows.Count - 2], city = shows[shows.Count - 1];
+            shows.RemoveRange(shows.Count - 2, 2);
 
             int warning = shows.FindIndex(s => Shows(s, "UI Root/bossui(Clone)/content/CC/content/Top"));
             int bar = shows.FindIndex(s => Shows(s, Hud + "RT/boss/name"));
@@ -194,6 +199,9 @@ namespace Tests
             Assert.True(bar >= warning);
             Assert.Equal("Goblin Chief", Label(shows[bar], Hud + "RT/boss/name"));
             Assert.True(Shows(shows[shows.Count - 1], Settle + "CC/win/title"));
+            Assert.Equal("1500 Diamonds", Label(shop, Shop + "ItemList/uiGrid/3/num"));
+            Assert.Equal("Main", city[0]);
+            Assert.False(Screen(city, "diamondshopui(Clone)"));
         }
 
         [Fact]

@@ -366,16 +366,17 @@ namespace Tests
         // ---- exchange, BBS, customer service ----
 
         [Fact]
-        public void TheExchangeBbsAndCustomerServiceButtonsAreAnsweredOutsideTheGame()
+        public void TheExchangeButtonHintsTheCodeIsInvalidAndBbsAndCustomerServiceAreAnsweredOutsideTheGame()
         {
             string dir = Saves.PastGuide();
 
-            List<List<string>> parts = Parts(Saves.InMainCity(dir, "wait 1", "show", Mark,
-                "click " + City + "LT/content/items04/pic", "click " + City + "LT/content/items05/pic", "click " + City + "LT/content/items06/pic", "wait 1", "show"));
+            List<List<string>> parts = Parts(Saves.InMainCity(dir, "wait 1", "show", Mark, "click " + City + "LT/content/items04/pic", "wait 0.2", "show", Mark,
+                "click " + City + "LT/content/items05/pic", "click " + City + "LT/content/items06/pic", "wait 1", "show"));
 
             for (int i = 4; i <= 6; i++)
                 Assert.EndsWith("click", PlayerProcess.Line(parts[0], City + "LT/content/items0" + i + "/pic"));
-            Assert.Equal(parts[0].Where(l => !l.StartsWith(OnlineLabel + "  ")), parts[1].Where(l => !l.StartsWith(OnlineLabel + "  ")));
+            Assert.Equal("Invalid gift code.", Fights.Label(parts[1], "UI Root/hintui(Clone)/label"));
+            Assert.Equal(parts[0].Where(l => !l.StartsWith(OnlineLabel + "  ")), parts[2].Where(l => !l.StartsWith(OnlineLabel + "  ") && !l.StartsWith("UI Root/hintui")));
         }
 
         [Fact]

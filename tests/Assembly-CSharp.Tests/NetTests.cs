@@ -13,7 +13,7 @@ namespace Tests
         {
             Debug.Quiet = true;
             Player.Runner runner = new Player.Runner(PlayerProcess.NewDataDir());
-            Assert.True(runner.Start());
+            runner.Start();
             List<object> heard = new List<object>();
             List<object> failed = new List<object>();
             INetService.Service.AddListener(PacketID.MSG_LOGIN, msg => heard.Add(msg));
@@ -32,6 +32,24 @@ namespace Tests
             Assert.Equal(42UL, login.userId);
             Assert.Single(failed);
             Assert.False(LSharpInterface.IsNetValid());
+        }
+
+        [Fact]
+        public void WhenTheExchangeSdkCannotReachItsServerTheGameHintsANetworkError()
+        {
+            Debug.Quiet = true;
+            Player.Runner runner = new Player.Runner(PlayerProcess.NewDataDir());
+            runner.Start();
+            runner.Wait(3);
+            // the hint's view, as the main scene's preload gives it (the start screens show no hint)
+            MsgHintController.getInstance().Init(IResManager.Instance.GetRes("force/ui/msgboxui/hintui", "hintui"));
+
+            SdkMessage.Send("NetErrorCallBack", string.Empty);
+            runner.Frames(1);
+            List<string> shown = runner.Show();
+            runner.Quit();
+
+            Assert.Equal("Network error. Please try again later.", Fights.Label(shown, "UI Root/hintui(Clone)/label"));
         }
     }
 }

@@ -54,6 +54,22 @@ public class CSharpRoot : MonoBehaviour
     {
         LSharpInterface.ExchangeCallBack(id);
     }
+
+    /// <summary>
+    /// 支付SDK的回调：支付成功，id为计费点
+    /// </summary>
+    void PlayCallBack(string id)
+    {
+        LSharpInterface.PlayCallBack(id);
+    }
+
+    /// <summary>
+    /// 兑换码SDK连接不上服务器
+    /// </summary>
+    void NetErrorCallBack()
+    {
+        LSharpInterface.NetErrorCallBack();
+    }
     #endregion
 
     #region 统计与账号
