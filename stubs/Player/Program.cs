@@ -14,11 +14,7 @@ namespace Player
             string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "player-data");
             for (int i = 0; i + 1 < args.Length; i++) if (args[i] == "--data") data = args[i + 1];
             Runner runner = new Runner(data);
-            if (!runner.Start())
-            {
-                Console.WriteLine("the game has no CSharpRoot yet: nothing to start");
-                return 0;
-            }
+            runner.Start();
             string line;
             while (!Engine.HasQuit && (line = Console.ReadLine()) != null)
             {

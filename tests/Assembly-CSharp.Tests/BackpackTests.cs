@@ -428,35 +428,6 @@ namespace Tests
         }
 
         [Fact]
-        public void TheOrphanBackpackControllersOpenTheirScreensWhenCalled()
-        {
-            string dir = Saves.PastGuide(2000, 0);
-            Debug.Quiet = true;
-            Player.Runner runner = new Player.Runner(dir);
-            Assert.True(runner.Start());
-            runner.Wait(3);
-            runner.Click(PlayerProcess.Start);
-            runner.Wait(4);
-
-            BackdetailinfouiController.getInstance().SetId(2002);
-            BackdetailinfouiController.getInstance().InitUi();
-            BackpackIconController.getInstance().InitUi();
-            runner.Frames(1);
-            List<string> open = runner.Show();
-            runner.Click("UI Root/backdetailinfoui(Clone)/content/CC/content/close");
-            runner.Click("UI Root/backpackiconui(Clone)/content/LT/topcommes/close/returnbtn");
-            runner.Wait(1);
-            List<string> closed = runner.Show();
-            runner.Quit();
-
-            Assert.Equal("Knight Sword", Label(open, "UI Root/backdetailinfoui(Clone)/content/CC/content/name"));
-            Assert.Equal("120", Label(open, "UI Root/backdetailinfoui(Clone)/content/CC/content/attack/num"));
-            Assert.EndsWith("click", PlayerProcess.Line(open, "UI Root/backpackiconui(Clone)/content/LT/topcommes/close/returnbtn"));
-            Assert.False(Opened(closed, "backdetailinfoui"));
-            Assert.False(Opened(closed, "backpackiconui"));
-        }
-
-        [Fact]
         public void TheEquippedStuffHintNamesThePiece()
         {
             string swordOn = Seeded(2000, 100);

@@ -258,7 +258,7 @@ namespace Tests
         {
             Debug.Quiet = true;
             Player.Runner runner = new Player.Runner(PlayerProcess.NewDataDir());
-            Assert.True(runner.Start());
+            runner.Start();
             runner.Wait(3);
 
             PartnerDetailController.getInstance().SetData(4000007);

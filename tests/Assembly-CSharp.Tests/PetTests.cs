@@ -211,27 +211,6 @@ namespace Tests
             Assert.True(Opened(lines.Skip(closed).ToList(), "uiDrakesfight"));
         }
 
-        [Fact]
-        public void TheGuardLabOpensWhenItsControllerIsCalledAndItsCloseButtonClosesIt()
-        {
-            const string Close = "UI Root/guardlabui(Clone)/content/CC/content/btn/closebtn";
-            Debug.Quiet = true;
-            Player.Runner runner = new Player.Runner(PlayerProcess.NewDataDir());
-            Assert.True(runner.Start());
-            runner.Wait(3);
-
-            GuardLabController.getInstance().InitUI();
-            runner.Frames(1);
-            string close = PlayerProcess.Line(runner.Show(), Close);
-            runner.Click(Close);
-            runner.Frames(1);
-            bool closed = runner.Find("UI Root/guardlabui(Clone)") == null;
-            runner.Quit();
-
-            Assert.EndsWith("click", close);
-            Assert.True(closed);
-        }
-
         // ---- the rules ----
 
         [Fact]

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LSharpDLL;
 using UnityEngine;
 using Xunit;
 using static Tests.Saves;
@@ -63,8 +62,8 @@ namespace Tests
 
         /// <summary>
         /// Runs the game in this process, where a test can send the billing SDK's success callback
-        /// (LSharpInterface.PlayCallBack). The game is started to the login screen and the save is loaded
-        /// by the call its start button makes (a second pass through the start button in one process is
+        /// as the SDK does: the message PlayCallBack to the object CSharpRoot. The game is started to the
+        /// login screen and the save is loaded by the call its start button makes (a second pass through the start button in one process is
         /// refused by the login's double-click guard); the screens are then opened by their controllers.
         /// Afterwards the save's queued writes are run out and every screen is closed.
         /// </summary>
@@ -72,7 +71,7 @@ namespace Tests
         {
             Debug.Quiet = true;
             Player.Runner runner = new Player.Runner(dir);
-            Assert.True(runner.Start());
+            runner.Start();
             runner.Wait(3);
             ServiceManager.InitService();
             // as in a new process, no screen is open: forget one an earlier test in this process left opening
@@ -263,7 +262,7 @@ namespace Tests
                 runner.Click(Suits + "btn/Rbtn");
                 runner.Click(Suits + "btn/btn");
                 Assert.Empty(role.GetAstrictshops());
-                LSharpInterface.PlayCallBack("Suit_Charge");
+                SdkMessage.Send("PlayCallBack", "Suit_Charge");
                 Assert.Equal("1025,", role.GetAstrictshop());
                 Assert.False(role.CheckSuitLimt());
             });
@@ -291,14 +290,14 @@ namespace Tests
                 GiftShoppingController.getInstance().InitUI();
                 runner.Wait(1);
                 runner.Click(pack + "btn");
-                LSharpInterface.PlayCallBack("Diamond_60");
+                SdkMessage.Send("PlayCallBack", "Diamond_60");
                 Assert.Equal(0, role.GetGold());
                 Assert.Empty(role.GetAstrictshops());
                 for (int i = 0; i < 3; i++)
                 {
                     Assert.True(role.CheckDiamon());
                     runner.Click(pack + "btn");
-                    LSharpInterface.PlayCallBack("Gold_300");
+                    SdkMessage.Send("PlayCallBack", "Gold_300");
                 }
                 Assert.False(role.CheckDiamon());
                 Assert.Equal(900, role.GetGold());
@@ -327,7 +326,7 @@ namespace Tests
                 runner.Wait(1);
                 runner.Click(VipPage + "btn");
                 Assert.Equal(0, role.GetVip());
-                LSharpInterface.PlayCallBack("Vip_1");
+                SdkMessage.Send("PlayCallBack", "Vip_1");
                 Assert.Equal(1, role.GetVip());
             });
             Assert.Equal(1, Info(dir).vip);

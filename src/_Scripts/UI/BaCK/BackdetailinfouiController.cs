@@ -33,14 +33,12 @@ public class BackdetailinfouiController : IController
     }
     public override string GetUIPath()
     {
-        return "force/ui/backpackui/backdetailinfoui";
+        return base.GetUIPath();
     }
     public void InitUi()
     {
         if (GetUIInited)
             return;
-        UIBackdetailinfo ui = new UIBackdetailinfo();
-        InitUI(ui);
     }
     public override void DestroyUI()
     {

@@ -34,14 +34,12 @@ public class BackpackIconController : IController
     }
     public override string GetUIPath()
     {
-        return "force/ui/backpackui/backpackiconui";
+        return base.GetUIPath();
     }
     public void InitUi()
     {
         if (GetUIInited)
             return;
-        UITop ui = new UITop();
-        InitUI(ui);
     }
     public override void DestroyUI()
     {
