@@ -1,6 +1,6 @@
 // Stand-in for Unity's object model (UnityEngine.Object, GameObject, Component, Transform,
 // Behaviour, MonoBehaviour): a real Transform tree, components, activation, Instantiate as a
-// deep copy, Destroy at the end of the frame, coroutines and Invoke, run by Engine's frames.
+// deep copy, Destroy at the end of the frame, coroutines, run by Engine's frames.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,9 +16,6 @@ namespace UnityEngine
         string mName = string.Empty;
 
         public virtual string name { get { return mName; } set { mName = value; } }
-        public HideFlags hideFlags;
-
-        public int GetInstanceID() { return mId; }
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.mDestroyed; }
         public static bool operator ==(Object a, Object b)
@@ -35,8 +32,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Engine.ScheduleDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
-        public static void DestroyImmediate(Object obj, bool allowAssets) { DestroyImmediate(obj); }
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj as GameObject ?? (obj is Component ? ((Component)obj).gameObject : null);
@@ -44,30 +39,11 @@ namespace UnityEngine
         }
 
         public static Object Instantiate(Object original) { return Instantiator.Clone(original, null); }
-        public static Object Instantiate(Object original, Transform parent) { return Instantiator.Clone(original, parent); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object o = Instantiator.Clone(original, null);
-            Transform t = o is GameObject ? ((GameObject)o).transform : ((Component)o).transform;
-            t.position = position;
-            t.rotation = rotation;
-            return o;
-        }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiator.Clone(original, null); }
-
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (GameObject go in Engine.AllSceneObjects())
-                if (go.activeInHierarchy) { Component c = go.GetComponent(type); if (c != null) return c; }
-            return null;
-        }
     }
 
-    public enum HideFlags { None = 0, HideAndDontSave = 61 }
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum Space { World, Self }
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+    public enum Space { Self }
 
     public sealed class GameObject : Object
     {
@@ -80,7 +56,6 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -95,7 +70,6 @@ namespace UnityEngine
         public Transform transform { get { return mTransform; } }
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return mActive; } }
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
         public bool activeInHierarchy
         {
             get
@@ -105,7 +79,6 @@ namespace UnityEngine
                 return !mAsset && !mDestroyed;
             }
         }
-        internal bool InScene { get { return !mAsset && !mDestroyed; } }
 
         public void SetActive(bool value)
         {
@@ -113,11 +86,6 @@ namespace UnityEngine
             bool was = activeInHierarchy;
             mActive = value;
             if (was != activeInHierarchy) Engine.ActivationChanged(this, !was);
-        }
-        public void SetActiveRecursively(bool value)
-        {
-            SetActive(value);
-            foreach (Transform c in mTransform.mChildren.ToArray()) c.gameObject.SetActiveRecursively(value);
         }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -137,11 +105,6 @@ namespace UnityEngine
             foreach (Component c in mComponents) if (!c.mDestroyed && type.IsInstanceOfType(c)) return c;
             return null;
         }
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in mComponents) if (!c.mDestroyed && c.GetType().Name == type) return c;
-            return null;
-        }
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
@@ -153,15 +116,6 @@ namespace UnityEngine
         {
             T[] all = GetComponentsInChildren<T>(includeInactive);
             return all.Length > 0 ? all[0] : default(T);
-        }
-        public Component GetComponentInChildren(Type type)
-        {
-            foreach (GameObject go in mTransform.Walk(false))
-            {
-                Component c = go.GetComponent(type);
-                if (c != null) return c;
-            }
-            return null;
         }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)
@@ -180,7 +134,6 @@ namespace UnityEngine
             return default(T);
         }
 
-        public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string method, object value) { SendMessage(method, value, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string method, object value, SendMessageOptions options)
         {
@@ -205,12 +158,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (GameObject go in Engine.AllSceneObjects()) if (go.activeInHierarchy && go.tag == tag) return go;
-            return null;
-        }
-        public static GameObject CreatePrimitive(PrimitiveType type) { return new GameObject(type.ToString()); }
     }
 
     public class Component : Object
@@ -220,20 +167,11 @@ namespace UnityEngine
         public GameObject gameObject { get { return mGameObject; } }
         public Transform transform { get { return mGameObject == null ? null : mGameObject.transform; } }
         public override string name { get { return mGameObject.name; } set { mGameObject.name = value; } }
-        public string tag { get { return mGameObject.tag; } set { mGameObject.tag = value; } }
 
         public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
-        public Component GetComponent(string type) { return mGameObject.GetComponent(type); }
-        public T[] GetComponents<T>() { return mGameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return mGameObject.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return mGameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return mGameObject.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return mGameObject.GetComponentInParent<T>(); }
-        public void SendMessage(string method) { mGameObject.SendMessage(method); }
-        public void SendMessage(string method, object value) { mGameObject.SendMessage(method, value); }
-        public void SendMessage(string method, object value, SendMessageOptions options) { mGameObject.SendMessage(method, value, options); }
 
         /// <summary>Called on the copy that Instantiate made, before its references are remapped.</summary>
         internal virtual void ResetCopy() { }
@@ -252,7 +190,6 @@ namespace UnityEngine
                 if (mGameObject != null && mGameObject.activeInHierarchy) Engine.EnabledChanged(this, value);
             }
         }
-        public bool isActiveAndEnabled { get { return mEnabled && mGameObject != null && mGameObject.activeInHierarchy; } }
     }
 
     public class YieldInstruction { }
@@ -262,8 +199,6 @@ namespace UnityEngine
         internal float mSeconds;
         public WaitForSeconds(float seconds) { mSeconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     public sealed class Coroutine : YieldInstruction
     {
@@ -272,21 +207,17 @@ namespace UnityEngine
         internal Coroutine mWaitFor;
         internal AsyncOperation mWaitOp;
         internal bool mDone;
-        internal string mMethod;
     }
 
     public class MonoBehaviour : Behaviour
     {
         internal bool mAwoken, mStarted;
         internal List<Coroutine> mCoroutines = new List<Coroutine>();
-        internal List<KeyValuePair<string, float[]>> mInvokes = new List<KeyValuePair<string, float[]>>();
-        public bool useGUILayout = true;
 
         internal override void ResetCopy()
         {
             mAwoken = mStarted = false;
             mCoroutines = new List<Coroutine>();
-            mInvokes = new List<KeyValuePair<string, float[]>>();
         }
 
         public Coroutine StartCoroutine(IEnumerator routine)
@@ -297,33 +228,6 @@ namespace UnityEngine
             if (!c.mDone) mCoroutines.Add(c);
             return c;
         }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-        public Coroutine StartCoroutine(string methodName, object value)
-        {
-            MethodInfo m = Engine.FindMethod(GetType(), methodName);
-            IEnumerator e = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[] { value });
-            Coroutine c = StartCoroutine(e);
-            c.mMethod = methodName;
-            return c;
-        }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) { routine.mDone = true; mCoroutines.Remove(routine); } }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in mCoroutines.ToArray()) if (c.mStack.Contains(routine)) StopCoroutine(c);
-        }
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine c in mCoroutines.ToArray()) if (c.mMethod == methodName) StopCoroutine(c);
-        }
-        public void StopAllCoroutines() { foreach (Coroutine c in mCoroutines.ToArray()) StopCoroutine(c); }
-
-        public void Invoke(string methodName, float time) { mInvokes.Add(new KeyValuePair<string, float[]>(methodName, new float[] { Time.time + time, -1f })); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { mInvokes.Add(new KeyValuePair<string, float[]>(methodName, new float[] { Time.time + time, repeatRate })); }
-        public void CancelInvoke() { mInvokes.Clear(); }
-        public void CancelInvoke(string methodName) { mInvokes.RemoveAll(p => p.Key == methodName); }
-        public bool IsInvoking(string methodName) { return mInvokes.Exists(p => p.Key == methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class Transform : Component, IEnumerable
@@ -338,12 +242,7 @@ namespace UnityEngine
         public Transform root { get { Transform t = this; while (t.mParent != null) t = t.mParent; return t; } }
         public int childCount { get { return mChildren.Count; } }
         public Transform GetChild(int index) { return mChildren[index]; }
-        public int GetSiblingIndex() { return mParent == null ? 0 : mParent.mChildren.IndexOf(this); }
-        public void SetAsFirstSibling() { if (mParent != null) { mParent.mChildren.Remove(this); mParent.mChildren.Insert(0, this); } }
-        public void SetAsLastSibling() { if (mParent != null) { mParent.mChildren.Remove(this); mParent.mChildren.Add(this); } }
-        public void SetSiblingIndex(int index) { if (mParent != null) { mParent.mChildren.Remove(this); mParent.mChildren.Insert(Math.Min(index, mParent.mChildren.Count), this); } }
 
-        public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == mParent) return;
@@ -361,8 +260,6 @@ namespace UnityEngine
             }
             if (was != mGameObject.activeInHierarchy) Engine.ActivationChanged(mGameObject, !was);
         }
-        public void DetachChildren() { foreach (Transform c in mChildren.ToArray()) c.parent = null; }
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.mParent) if (t == p) return true; return false; }
 
         public Vector3 position
         {
@@ -378,7 +275,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
@@ -388,29 +284,17 @@ namespace UnityEngine
             Vector3 s = lossyScale;
             return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
         }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
         public void Translate(Vector3 v) { Translate(v, Space.Self); }
         public void Translate(Vector3 v, Space space) { position += space == Space.Self ? rotation * v : v; }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
         public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
-        public void Rotate(Vector3 euler, Space space) { if (space == Space.Self) Rotate(euler); else rotation = Quaternion.Euler(euler) * rotation; }
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-        public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
         public void LookAt(Transform target) { LookAt(target.position); }
         public void LookAt(Vector3 target)
         {
             Vector3 d = target - position;
             if (d.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(d);
         }
-        public void LookAt(Vector3 target, Vector3 up) { LookAt(target); }
 
         /// <summary>Finds a child by a path of names; inactive children count, as in Unity.</summary>
         public Transform Find(string path)

@@ -1,5 +1,5 @@
 // Stand-in for Unity's player loop, scene loading, Time and Application: frames of 1/30 s
-// (FixedUpdate, Start, Update, Invoke, coroutines, LateUpdate, scene loads, destroys),
+// (FixedUpdate, Start, Update, coroutines, LateUpdate, scene loads, destroys),
 // scenes built from text views in Scenes/, the data folder as persistentDataPath.
 using System;
 using System.Collections;
@@ -82,12 +82,6 @@ namespace UnityEngine
             foreach (MonoBehaviour b in LiveBehaviours())
             {
                 if (!Alive(b)) continue;
-                foreach (KeyValuePair<string, float[]> inv in b.mInvokes.ToArray())
-                {
-                    if (inv.Value[0] > Time.time || !b.mInvokes.Contains(inv)) continue;
-                    if (inv.Value[1] < 0f) b.mInvokes.Remove(inv); else inv.Value[0] += inv.Value[1];
-                    Call(b, inv.Key, null);
-                }
                 foreach (Coroutine c in b.mCoroutines.ToArray())
                 {
                     Step(c);
@@ -338,18 +332,14 @@ namespace UnityEngine
         static float sTime, sReal, sFixedDelta = 0.02f;
         public static float timeScale = 1f;
         public static int frameCount;
-        public static float maximumDeltaTime = 1f / 3f;
 
         internal static void Reset() { sTime = sReal = 0f; frameCount = 0; timeScale = 1f; sFixedDelta = 0.02f; }
         internal static void BeginFrame() { sTime += Engine.FrameTime * timeScale; sReal += Engine.FrameTime; frameCount++; }
 
         public static float deltaTime { get { return sInFixed ? sFixedDelta : Engine.FrameTime * timeScale; } }
         public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
         public static float fixedDeltaTime { get { return sFixedDelta; } set { sFixedDelta = value; } }
         public static float time { get { return sTime; } }
-        public static float fixedTime { get { return sTime; } }
-        public static float timeSinceLevelLoad { get { return sTime; } }
         public static float unscaledTime { get { return sReal; } }
         public static float realtimeSinceStartup { get { return sReal; } }
     }
@@ -360,33 +350,18 @@ namespace UnityEngine
         internal int mFrames;
         public bool isDone;
         public float progress;
-        public bool allowSceneActivation = true;
-        public int priority;
     }
-
-    public enum RuntimePlatform { WindowsEditor, OSXEditor, Android, IPhonePlayer, WindowsPlayer, LinuxPlayer }
 
     public static class Application
     {
         public static int targetFrameRate = 30;
-        public static bool runInBackground;
         public static string version = "1.0";
-        public static string unityVersion = "4.6";
-        public static RuntimePlatform platform = RuntimePlatform.Android;
-        public static bool isMobilePlatform = true;
-        public static bool isEditor = false;
-        public static bool isPlaying = true;
 
         public static string persistentDataPath { get { return Engine.DataPath; } }
-        public static string temporaryCachePath { get { return Engine.DataPath; } }
-        public static string dataPath { get { return Engine.ContentPath; } }
-        public static string streamingAssetsPath { get { return Path.Combine(Engine.ContentPath, "Assets", "Resources"); } }
         public static string loadedLevelName { get { return Engine.SceneName; } }
-        public static int loadedLevel { get { return Engine.LevelIndex; } }
 
         public static void LoadLevel(string name) { Engine.RequestLoad(name, false); }
         public static AsyncOperation LoadLevelAsync(string name) { return Engine.RequestLoad(name, true); }
         public static void Quit() { Engine.Quit(); }
-        public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
     }
 }

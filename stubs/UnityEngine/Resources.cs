@@ -18,7 +18,6 @@ namespace UnityEngine
         internal static void ClearCache() { sCache.Clear(); }
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
-        public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
         public static Object Load(string path, Type type)
         {
             if (string.IsNullOrEmpty(path)) return null;
@@ -55,9 +54,6 @@ namespace UnityEngine
                     return new TextAsset(File.ReadAllBytes(file)) { name = name };
             }
         }
-
-        public static void UnloadAsset(Object asset) { }
-        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
     }
 
     /// <summary>Builds a GameObject tree from a text view.</summary>
@@ -137,10 +133,7 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly byte[] mBytes;
-        public TextAsset() : this(new byte[0]) { }
-        public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text)) { }
         internal TextAsset(byte[] bytes) { mBytes = bytes; }
-        public byte[] bytes { get { return mBytes; } }
         public string text
         {
             get
@@ -151,16 +144,10 @@ namespace UnityEngine
         }
     }
 
-    public enum TextureWrapMode { Repeat, Clamp }
-    public enum FilterMode { Point, Bilinear, Trilinear }
-    public enum TextureFormat { ARGB32 = 5, RGB24 = 3, RGBA32 = 4 }
-
     public class Texture : Object
     {
         internal string mResourcePath;
         public int width, height;
-        public TextureWrapMode wrapMode;
-        public FilterMode filterMode;
         /// <summary>The Resources path this texture was loaded from (what the player's show prints).</summary>
         public string ResourcePath { get { return mResourcePath ?? name; } }
     }
@@ -168,15 +155,11 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
-        public void Apply() { }
     }
 
     public class RenderTexture : Texture
     {
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
-        public bool Create() { return true; }
-        public void Release() { }
     }
 
     public class AudioClip : Object

@@ -69,7 +69,6 @@ public static class CSharpInterface
     public static void InitNet(string ip, int port) { Debug.Log("CSharpInterface.InitNet " + ip + ":" + port + ": no server (network stand-in)"); }
     public static void CloseNet() { }
     public static void SendC2S(BetterList<byte> buffer, int start, int len) { Debug.Log("CSharpInterface.SendC2S " + len + " bytes: no server"); }
-    public static void SendC2S(byte[] buffer, int start, int len) { Debug.Log("CSharpInterface.SendC2S " + len + " bytes: no server"); }
 }
 
 namespace PigeonCoopToolkit.Effects.Trails

@@ -1,7 +1,6 @@
 // Stand-in for Mono.Data.Sqlite (Unity's SQLite binding): the same names, handing on to the
 // NuGet package Microsoft.Data.Sqlite, which carries its own native SQLite.
 using System;
-using System.Data;
 using Ms = Microsoft.Data.Sqlite;
 
 namespace Mono.Data.Sqlite
@@ -17,7 +16,6 @@ namespace Mono.Data.Sqlite
             if (cs.StartsWith("URI=file:", StringComparison.OrdinalIgnoreCase)) cs = "Data Source=" + cs.Substring(9);
             mConn = new Ms.SqliteConnection(cs);
         }
-        public ConnectionState State { get { return mConn.State; } }
         public void Open() { mConn.Open(); }
         public void Close() { mConn.Close(); }
         public void Dispose() { mConn.Dispose(); }
@@ -30,7 +28,6 @@ namespace Mono.Data.Sqlite
         internal readonly Ms.SqliteTransaction mTx;
         internal SqliteTransaction(Ms.SqliteTransaction tx) { mTx = tx; }
         public void Commit() { mTx.Commit(); }
-        public void Rollback() { mTx.Rollback(); }
         public void Dispose() { mTx.Dispose(); }
     }
 
@@ -40,8 +37,6 @@ namespace Mono.Data.Sqlite
         SqliteConnection mConnection;
         SqliteTransaction mTransaction;
 
-        public SqliteCommand() : this(null, null) { }
-        public SqliteCommand(string commandText) : this(commandText, null) { }
         public SqliteCommand(string commandText, SqliteConnection connection)
         {
             mCmd = new Ms.SqliteCommand();
@@ -60,7 +55,6 @@ namespace Mono.Data.Sqlite
             set { mTransaction = value; mCmd.Transaction = value == null ? null : value.mTx; }
         }
         public int ExecuteNonQuery() { return mCmd.ExecuteNonQuery(); }
-        public object ExecuteScalar() { return mCmd.ExecuteScalar(); }
         public SqliteDataReader ExecuteReader() { return new SqliteDataReader(mCmd.ExecuteReader()); }
         public void Dispose() { mCmd.Dispose(); }
     }
@@ -70,21 +64,8 @@ namespace Mono.Data.Sqlite
         readonly Ms.SqliteDataReader mReader;
         internal SqliteDataReader(Ms.SqliteDataReader reader) { mReader = reader; }
         public bool Read() { return mReader.Read(); }
-        public bool HasRows { get { return mReader.HasRows; } }
-        public int FieldCount { get { return mReader.FieldCount; } }
-        public bool IsClosed { get { return mReader.IsClosed; } }
-        public object this[int i] { get { return mReader[i]; } }
-        public object this[string name] { get { return mReader[name]; } }
-        public string GetName(int i) { return mReader.GetName(i); }
-        public object GetValue(int i) { return mReader.GetValue(i); }
-        public bool IsDBNull(int i) { return mReader.IsDBNull(i); }
         public string GetString(int i) { return mReader.GetString(i); }
         public int GetInt32(int i) { return mReader.GetInt32(i); }
-        public long GetInt64(int i) { return mReader.GetInt64(i); }
-        public short GetInt16(int i) { return mReader.GetInt16(i); }
-        public float GetFloat(int i) { return mReader.GetFloat(i); }
-        public double GetDouble(int i) { return mReader.GetDouble(i); }
-        public bool GetBoolean(int i) { return mReader.GetBoolean(i); }
         public void Close() { mReader.Close(); }
         public void Dispose() { mReader.Dispose(); }
     }

@@ -9,10 +9,10 @@ public class iTween : MonoBehaviour
 {
     public enum EaseType
     {
-        easeInQuad, easeOutQuad, easeInOutQuad, easeInCubic, easeOutCubic, easeInOutCubic, easeInQuart, easeOutQuart,
-        easeInOutQuart, easeInQuint, easeOutQuint, easeInOutQuint, easeInSine, easeOutSine, easeInOutSine, easeInExpo,
-        easeOutExpo, easeInOutExpo, easeInCirc, easeOutCirc, easeInOutCirc, linear, spring, easeInBounce, easeOutBounce,
-        easeInOutBounce, easeInBack, easeOutBack, easeInOutBack, easeInElastic, easeOutElastic, easeInOutElastic, punch
+        easeInQuad, easeOutQuad, easeInCubic, easeOutCubic, easeOutQuart,
+        easeOutQuint, easeInSine, easeOutSine, easeInOutSine,
+        easeOutExpo, easeInOutCirc, linear, spring,
+        easeOutBack
     }
     enum Kind { Move, Scale, Rotate }
 
@@ -35,16 +35,10 @@ public class iTween : MonoBehaviour
     public static void ScaleTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Scale, false); }
     public static void ScaleFrom(GameObject target, Hashtable args) { Launch(target, args, Kind.Scale, true); }
     public static void RotateTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Rotate, false); }
-    public static void MoveTo(GameObject target, Vector3 position, float time) { MoveTo(target, Hash("position", position, "time", time)); }
-    public static void ScaleTo(GameObject target, Vector3 scale, float time) { ScaleTo(target, Hash("scale", scale, "time", time)); }
 
     public static void Stop(GameObject target)
     {
         foreach (iTween t in target.GetComponents<iTween>()) Destroy(t);
-    }
-    public static void Stop(GameObject target, bool includeChildren)
-    {
-        foreach (iTween t in includeChildren ? target.GetComponentsInChildren<iTween>(true) : target.GetComponents<iTween>()) Destroy(t);
     }
 
     static float F(object o) { return Convert.ToSingle(o); }
