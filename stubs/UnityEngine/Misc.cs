@@ -226,10 +226,8 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        bool mPlaying;
-        public void Play() { mPlaying = true; }
+        public void Play() { }
         public void Clear() { }
-        public bool isPlaying { get { return mPlaying; } }
     }
 
     /// <summary>Moves its transform straight towards its destination at its speed each frame.</summary>

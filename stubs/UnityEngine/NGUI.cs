@@ -84,26 +84,10 @@ public class UIScrollView : MonoBehaviour
 public class UIScrollBar : MonoBehaviour
 {
     float mValue;
-    public List<EventDelegate> onChange = new List<EventDelegate>();
     public float value
     {
         get { return mValue; }
-        set { float v = Mathf.Clamp01(value); if (v == mValue) return; mValue = v; EventDelegate.Execute(onChange); }
-    }
-}
-
-/// <summary>NGUI's callback list entry: a parameterless callback.</summary>
-public class EventDelegate
-{
-    public delegate void Callback();
-    readonly Callback mCallback;
-    public bool oneShot;
-    public EventDelegate(Callback call) { mCallback = call; }
-    public void Execute() { if (mCallback != null) mCallback(); }
-    public static void Execute(List<EventDelegate> list)
-    {
-        if (list == null) return;
-        foreach (EventDelegate d in list.ToArray()) { d.Execute(); if (d.oneShot) list.Remove(d); }
+        set { mValue = Mathf.Clamp01(value); }
     }
 }
 
@@ -165,7 +149,6 @@ public class UITweener : MonoBehaviour
     public float delay;
     public float duration = 1f;
     public bool ignoreTimeScale = true;
-    public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     public void PlayForward() { Play(true); }
     public void PlayReverse() { Play(false); }
@@ -207,11 +190,7 @@ public class UITweener : MonoBehaviour
         }
         else if (mFactor >= 1f || mFactor <= 0f) { mFactor = Mathf.Clamp01(mFactor); finished = true; }
         Sample(mFactor, finished);
-        if (finished)
-        {
-            enabled = false;
-            EventDelegate.Execute(onFinished);
-        }
+        if (finished) enabled = false;
     }
 }
 
