@@ -77,7 +77,7 @@ public class UIScrollView : MonoBehaviour
     public void Scroll(float delta)
     {
         float d = delta * 100f;
-        MoveRelative(movement == Movement.Horizontal ? new Vector3(d, 0, 0) : new Vector3(0, d, 0));
+        MoveRelative(new Vector3(d, 0, 0));
     }
 }
 

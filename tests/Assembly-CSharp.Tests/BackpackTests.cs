@@ -103,11 +103,6 @@ namespace Tests
             return Labels(lines, "UI Root/hintui(Clone)", "/label");
         }
 
-        static bool Opened(List<string> lines, string ui)
-        {
-            return lines.Any(l => l.StartsWith("UI Root/" + ui + "(Clone)/"));
-        }
-
         /// <summary>A config file as the game ships it.</summary>
         static XDocument Config(string name)
         {
@@ -127,24 +122,9 @@ namespace Tests
             return new[] { (int)row.Attribute("gold"), (int)row.Attribute("diamond") };
         }
 
-        static List<ItemObject> Items(string dir)
-        {
-            List<ItemObject> items = null;
-            Saves.Change(dir, () => items = DBUserInfoManager.GetUserItems());
-            return items;
-        }
-
         static ItemObject Row(List<ItemObject> items, int id)
         {
             return items.FirstOrDefault(i => i.id == id);
-        }
-
-
-        static List<NpcObject> Npcs(string dir)
-        {
-            List<NpcObject> npcs = null;
-            Saves.Change(dir, () => npcs = DBUserInfoManager.GetUserNpcs());
-            return npcs;
         }
 
         // ---- the jobs ----
@@ -261,8 +241,8 @@ namespace Tests
             List<List<string>> shows = Play(dir, Then(OpenCompose, Show, "click " + C + "CC/heropanel/stuffcards/graycard1", "wait 1", Show));
 
             Assert.Equal("Storm Archer", Label(shows[0], C + "CC/heropanel/stuffcards/graycard1/name"));
-            Assert.False(Opened(shows[1], "composeui"));
-            Assert.True(Opened(shows[1], "lotteryui"));
+            Assert.False(Fights.Screen(shows[1], "composeui(Clone)"));
+            Assert.True(Fights.Screen(shows[1], "lotteryui(Clone)"));
         }
 
         [Fact]

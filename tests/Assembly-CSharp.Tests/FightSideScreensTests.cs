@@ -33,70 +33,11 @@ namespace Tests
         /// <summary>Mission records: chapter 1 won with 9 stars; chapter 2's first two sections with 3 stars each (2-3 open).</summary>
         const string ToStage23 = "1,0,0_0_0|1,3|2,3|3,3|;2,0,0_0_0|1,3|2,3|3,0|;";
 
-        /// <summary>From the main city: the chapter map, a normal section of chapter 1, its team screen's fight button.</summary>
-        static List<string> StartFight(int section)
-        {
-            return new List<string> { "click " + Saves.MainCity + "RB/content/items02", "wait 1", "click " + Map + "CC/normal/1/levels/" + section, "wait 1",
-                "click UI Root/uiteamfomation(Clone)/content/RC/rightcibtetb/heroInfo/fightbtn", "wait 6" };
-        }
-
-        /// <summary>Rounds of attacks, every 5th also clicking on through a story or an enemy card; "scene" and "show" every showEvery rounds.</summary>
-        static List<string> Attacks(int rounds, int showEvery, bool clickOn)
-        {
-            List<string> c = new List<string>();
-            for (int i = 1; i <= rounds; i++)
-            {
-                c.Add(Attack);
-                c.Add("wait 0.4");
-                if (clickOn && i % 5 == 1)
-                {
-                    c.AddRange(new[] { StoryNext, StoryNext, EnemyInfoOk });
-                }
-                if (showEvery > 0 && i % showEvery == 0)
-                {
-                    c.AddRange(new[] { "scene", "show" });
-                }
-            }
-            return c;
-        }
-
-
-
-
-
-        static bool Shows(List<string> lines, string path)
-        {
-            return PlayerProcess.Line(lines, path) != null;
-        }
-
-        static bool Screen(List<string> lines, string root)
-        {
-            return lines.Any(l => l.StartsWith("UI Root/" + root + "/"));
-        }
-
-
-        static int ItemCount(string dir, int itemId)
-        {
-            int num = 0;
-            Saves.Change(dir, () => num = DBUserInfoManager.GetUserItems().Where(i => i.itemid == itemId).Sum(i => i.itemnum));
-            return num;
-        }
-
         static List<UserGuidesInfo> GuideSteps(string dir)
         {
             List<UserGuidesInfo> steps = null;
             Saves.Change(dir, () => steps = DBUserInfoManager.GetUserGuides());
             return steps;
-        }
-
-        static void SetUser(string dir, string[] cols, string[] values)
-        {
-            Saves.Change(dir, () => DBUserInfoManager.UpdateInfo("UserInfoTable", cols, values, "level", "1", true));
-        }
-
-        static void SetHeroLevel(string dir, int level)
-        {
-            Saves.Change(dir, () => DBUserInfoManager.UpdateInfo("UserNpcTable", new[] { "strengthlevel" }, new[] { level.ToString() }, "id", "900001", true));
         }
 
         static string Day(DateTime d)
@@ -111,7 +52,7 @@ namespace Tests
         {
             string dir = Saves.PastGuide();
 
-            List<List<string>> shows = Fights.Shows(Saves.InMainCity(dir, Cmds(StartFight(1), new[] {
+            List<List<string>> shows = Shows(Saves.InMainCity(dir, Cmds(StartFight(false, 1), new[] {
                 StoryNext, StoryNext, "wait 2", EnemyInfoOk, "wait 1", "scene", "show",
                 "click " + Hud + "RT/stop", "wait 3", "scene", "show",
                 "click " + Pause + "btncontinue", "wait 2", "scene", "show",
@@ -135,7 +76,7 @@ namespace Tests
             string dir = Saves.PastGuide();
             Saves.Change(dir, () => Saves.AddItem(1000010, 4005, 1));
 
-            List<List<string>> shows = Fights.Shows(Saves.InMainCity(dir, Cmds(StartFight(1), new[] {
+            List<List<string>> shows = Shows(Saves.InMainCity(dir, Cmds(StartFight(false, 1), new[] {
                 StoryNext, StoryNext, "wait 2", EnemyInfoOk, "wait 60", "scene", "show",
                 "click " + MsgBox + "btncontinue", "wait 1", "scene", "show",
                 "wait 60", "scene", "show",
@@ -165,7 +106,7 @@ namespace Tests
             string dir = Saves.PastGuide();
             Saves.Change(dir, () => Saves.AddItem(1000010, 4005, 2));
 
-            List<List<string>> shows = Fights.Shows(Saves.InMainCity(dir, Cmds(StartFight(1), new[] {
+            List<List<string>> shows = Shows(Saves.InMainCity(dir, Cmds(StartFight(false, 1), new[] {
                 StoryNext, StoryNext, "wait 2", EnemyInfoOk, "wait 60", "scene", "show",
                 "click " + MsgBox + "btncontinue", "wait 2", "wait 60", "scene", "show",
                 "click " + MsgBox + "btnclose", "wait 2", "scene", "show", "wait 2" })));
@@ -186,7 +127,7 @@ namespace Tests
             SetUser(dir, new[] { "mission" }, new[] { "'1,0,0_0_0|1,3|2,3|3,0|;'" });
             SetHeroLevel(dir, 15);
 
-            List<List<string>> shows = Fights.Shows(Saves.InMainCity(dir, Cmds(StartFight(3), Attacks(350, 2, true), new[] { "wait 8", "scene", "show",
+            List<List<string>> shows = Shows(Saves.InMainCity(dir, Cmds(StartFight(false, 3), Attacks(350, 2, true), new[] { "wait 8", "scene", "show",
                 "click " + Settle + "LT/Baby/diamondBtn", "wait 1", "scene", "show", "click " + Shop + "btn/closebtn", "click " + Award + "btnclose",
                 "click " + Settle + "CC/btnnext", "wait 6", "scene", "show" })));
             List<string> shop = shows[shows.Count - 2], city = shows[shows.Count - 1];
@@ -211,7 +152,7 @@ namespace Tests
             SetUser(dir, new[] { "mission" }, new[] { "'1,0,0_0_0|1,3|2,3|3,0|;'" });
             SetHeroLevel(dir, 15);
 
-            List<List<string>> shows = Fights.Shows(Saves.InMainCity(dir, Cmds(StartFight(3), Attacks(350, 0, true), new[] {
+            List<List<string>> shows = Shows(Saves.InMainCity(dir, Cmds(StartFight(false, 3), Attacks(350, 0, true), new[] {
                 "wait 8", "scene", "show", "click " + Award + "btnok", "wait 1", "scene", "show", "click " + Award + "btnclose", "wait 1",
                 "click " + Settle + "LT/topcommes/close/returnbtn", "wait 6",
                 "click " + Saves.MainCity + "LB/content/items01/pic", "wait 1", "click UI Root/backpackui(Clone)/content/LB/content/tab/3/off", "wait 1", "scene", "show", "wait 2" })));
@@ -242,7 +183,7 @@ namespace Tests
         {
             string dir = Saves.PastGuide();
 
-            List<List<string>> shows = Fights.Shows(Saves.InMainCity(dir, Cmds(StartFight(1), new[] {
+            List<List<string>> shows = Shows(Saves.InMainCity(dir, Cmds(StartFight(false, 1), new[] {
                 "wait 1", "scene", "show", StoryNext, "scene", "show", StoryNext, "wait 1", "scene", "show" })));
 
             Assert.Equal("Squire Tom", Label(shows[0], Story + "Name"));
@@ -258,7 +199,7 @@ namespace Tests
         {
             string dir = Saves.PastGuide();
 
-            List<List<string>> shows = Fights.Shows(Saves.InMainCity(dir, Cmds(StartFight(1), new[] { StoryNext, StoryNext, "wait 10", "scene", "show", EnemyInfoOk, "wait 1", "scene", "show" },
+            List<List<string>> shows = Shows(Saves.InMainCity(dir, Cmds(StartFight(false, 1), new[] { StoryNext, StoryNext, "wait 10", "scene", "show", EnemyInfoOk, "wait 1", "scene", "show" },
                 Attacks(40, 5, false))));
 
             Assert.Equal("Goblin Grunt", Label(shows[0], EnemyInfo + "name"));
@@ -277,7 +218,7 @@ namespace Tests
             string dir = Saves.PastGuide(2000, 0);
             SetUser(dir, new[] { "mission" }, new[] { "'" + ToStage23 + "'" });
 
-            List<List<string>> shows = Fights.Shows(Saves.InMainCity(dir, "click " + Saves.MainCity + "RB/content/items02", "wait 1", "scene", "show",
+            List<List<string>> shows = Shows(Saves.InMainCity(dir, "click " + Saves.MainCity + "RB/content/items02", "wait 1", "scene", "show",
                 "click " + Boxes + "reward3/pic", "wait 1", "scene", "show", "click " + StarBox + "mask", "wait 1",
                 "click " + Boxes + "reward2/pic", "wait 1", "scene", "show", "click " + StarBox + "content/CC/okbtn", "wait 1", "scene", "show", "wait 2"));
             UserInfo info = Info(dir);
@@ -303,7 +244,7 @@ namespace Tests
             string dir = Saves.PastGuide(2000, 0);
             SetUser(dir, new[] { "mission" }, new[] { "'1,0,0_0_0|1,3|2,3|3,3|;2,0,0_1_0|1,3|2,3|3,0|;'" });
 
-            List<List<string>> shows = Fights.Shows(Saves.InMainCity(dir, "click " + Saves.MainCity + "RB/content/items02", "wait 1",
+            List<List<string>> shows = Shows(Saves.InMainCity(dir, "click " + Saves.MainCity + "RB/content/items02", "wait 1",
                 "click " + Boxes + "reward2/pic", "wait 1", "scene", "show", "click " + StarBox + "content/CC/okbtn", "wait 1", "wait 2"));
 
             Assert.Contains("sprite boxempty", PlayerProcess.Line(shows[0], Boxes + "reward2/pic"));
@@ -323,7 +264,7 @@ namespace Tests
             SetUser(dir, new[] { "mission" }, new[] { "'" + ToStage23 + "'" });
             SetHeroLevel(dir, 15);
 
-            List<List<string>> shows = Fights.Shows(Saves.InMainCity(dir, Cmds(new[] { LabButton, "wait 1", "scene", "show", "click " + Lab + "RB/btn", "wait 6", "scene", "show" },
+            List<List<string>> shows = Shows(Saves.InMainCity(dir, Cmds(new[] { LabButton, "wait 1", "scene", "show", "click " + Lab + "RB/btn", "wait 6", "scene", "show" },
                 Attacks(300, 0, false), new[] { "wait 8", "scene", "show", "click " + LabSettle + "CC/btnagain", "wait 1", "scene", "show",
                     "click " + LabSettle + "LT/topcommes/close/returnbtn", "wait 6", "scene", "show", "wait 2" })));
             UserInfo info = Info(dir);
@@ -351,7 +292,7 @@ namespace Tests
             string dir = Saves.PastGuide(2000);
             SetUser(dir, new[] { "mission" }, new[] { "'" + ToStage23 + "'" });
 
-            List<List<string>> shows = Fights.Shows(Saves.InMainCity(dir, LabButton, "wait 1", "click " + Lab + "RB/btn", "wait 6",
+            List<List<string>> shows = Shows(Saves.InMainCity(dir, LabButton, "wait 1", "click " + Lab + "RB/btn", "wait 6",
                 "wait 60", "scene", "show", "click " + Relive + "btnclose", "wait 3", "scene", "show", "wait 2"));
             UserInfo info = Info(dir);
 
@@ -375,7 +316,7 @@ namespace Tests
             string yesterday = Saves.PastGuide();
             SetUser(yesterday, new[] { "mission", "labcount", "lastlogin" }, new[] { "'" + ToStage23 + "'", "1", Day(DateTime.Now.AddDays(-1)) });
 
-            List<List<string>> usedShows = Fights.Shows(Saves.InMainCity(used, LabButton, "wait 1", "scene", "show", "click " + Lab + "RB/btn", "wait 0.5", "scene", "show"));
+            List<List<string>> usedShows = Shows(Saves.InMainCity(used, LabButton, "wait 1", "scene", "show", "click " + Lab + "RB/btn", "wait 0.5", "scene", "show"));
             List<string> vipLines = Saves.InMainCity(vip, LabButton, "wait 1", "show");
             List<string> newDay = Saves.InMainCity(yesterday, LabButton, "wait 1", "show", "wait 2");
 
@@ -411,9 +352,9 @@ namespace Tests
 
             PlayerProcess.Run(dir, Cmds(login, GuidedRounds(80)));
             List<UserGuidesInfo> midway = GuideSteps(dir);
-            List<List<string>> again = Fights.Shows(PlayerProcess.Run(dir, Cmds(login, new[] { "scene", "show" }, GuidedRounds(170), new[] { "wait 2" })));
+            List<List<string>> again = Shows(PlayerProcess.Run(dir, Cmds(login, new[] { "scene", "show" }, GuidedRounds(170), new[] { "wait 2" })));
             List<UserGuidesInfo> afterFirst = GuideSteps(dir);
-            List<List<string>> resumed = Fights.Shows(PlayerProcess.Run(dir, Cmds(login, new[] { "scene", "show", StoryNext, "scene", "show" })));
+            List<List<string>> resumed = Shows(PlayerProcess.Run(dir, Cmds(login, new[] { "scene", "show", StoryNext, "scene", "show" })));
 
             Assert.Equal(0, midway.First(s => s.id == 0).ispass);
             Assert.Equal("FightForest", again[0][0]);

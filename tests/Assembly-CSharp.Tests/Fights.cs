@@ -3,7 +3,7 @@ using System.Linq;
 
 namespace Tests
 {
-    /// <summary>Commands and readings shared by the fight tests.</summary>
+    /// <summary>Commands and show readings shared by the tests.</summary>
     public static class Fights
     {
         public const string StoryNext = "click UI Root/storyui(Clone)/content/CB/content/Next";
@@ -19,6 +19,43 @@ namespace Tests
                 foreach (string g in new[] { "LB/InputManager", "RB/Btn0", "RB/Btn2", "RB/Btn3", "CB/hero1/hero", "CC/card", "CC/btn" })
                 {
                     c.Add("click UI Root/userguideui(Clone)/content/" + g);
+                }
+            }
+            return c;
+        }
+
+        /// <summary>From the main city: the chapter map, a section of chapter 1's normal or super map, its team screen's fight button.</summary>
+        public static List<string> StartFight(bool super, int section)
+        {
+            const string Map = "UI Root/gamelevelsui(Clone)/content/";
+            List<string> c = new List<string> { "click " + Saves.MainCity + "RB/content/items02", "wait 1" };
+            if (super)
+            {
+                c.Add("click " + Map + "CB/bottom/btns/btn02");
+                c.Add("wait 0.5");
+            }
+            c.Add("click " + Map + "CC/" + (super ? "super" : "normal") + "/1/levels/" + section);
+            c.Add("wait 1");
+            c.Add("click UI Root/uiteamfomation(Clone)/content/RC/rightcibtetb/heroInfo/fightbtn");
+            c.Add("wait 6");
+            return c;
+        }
+
+        /// <summary>Rounds of attacks, every 5th also clicking on through a story or an enemy card; "scene" and "show" every showEvery rounds.</summary>
+        public static List<string> Attacks(int rounds, int showEvery, bool clickOn)
+        {
+            List<string> c = new List<string>();
+            for (int i = 1; i <= rounds; i++)
+            {
+                c.Add("click UI Root/fightui(Clone)/content/RB/content/skillitem/skill0/Btn/Btn0");
+                c.Add("wait 0.4");
+                if (clickOn && i % 5 == 1)
+                {
+                    c.AddRange(new[] { StoryNext, StoryNext, EnemyInfoOk });
+                }
+                if (showEvery > 0 && i % showEvery == 0)
+                {
+                    c.AddRange(new[] { "scene", "show" });
                 }
             }
             return c;
@@ -61,6 +98,24 @@ namespace Tests
             }
             int start = line.IndexOf("label \"") + 7;
             return line.Substring(start, line.IndexOf('"', start) - start);
+        }
+
+        /// <summary>Whether a show holds the object at this path.</summary>
+        public static bool Shows(List<string> lines, string path)
+        {
+            return PlayerProcess.Line(lines, path) != null;
+        }
+
+        /// <summary>Whether a show holds anything under "UI Root/" + root (a screen: "name(Clone)").</summary>
+        public static bool Screen(List<string> lines, string root)
+        {
+            return lines.Any(l => l.StartsWith("UI Root/" + root + "/"));
+        }
+
+        /// <summary>Whether a hint beginning with this text is shown.</summary>
+        public static bool Hinted(List<string> lines, string text)
+        {
+            return lines.Any(l => l.StartsWith("UI Root/hintui(Clone)") && l.Contains("label \"" + text));
         }
     }
 }

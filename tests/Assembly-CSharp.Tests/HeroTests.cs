@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Tests.Saves;
 
 namespace Tests
 {
@@ -55,25 +56,9 @@ namespace Tests
             return "label \"" + text + "\"";
         }
 
-        static UserInfo SavedUser(string dir)
-        {
-            UserInfo info = null;
-            Saves.Change(dir, () => info = DBUserInfoManager.GetUserInfo(SystemInfo.deviceUniqueIdentifier));
-            return info;
-        }
-
         static NpcObject SavedHero(string dir, int id)
         {
-            List<NpcObject> npcs = null;
-            Saves.Change(dir, () => npcs = DBUserInfoManager.GetUserNpcs());
-            return npcs.Single(n => n.id == id);
-        }
-
-        static List<ItemObject> SavedItems(string dir)
-        {
-            List<ItemObject> items = null;
-            Saves.Change(dir, () => items = DBUserInfoManager.GetUserItems());
-            return items;
+            return Npcs(dir).Single(n => n.id == id);
         }
 
         [Fact]
@@ -106,7 +91,7 @@ namespace Tests
 
             Assert.Contains("texture force/icons/item/2004", PlayerProcess.Line(lines, Card + "weapon/pic"));
             Assert.Contains(Label("440"), PlayerProcess.Line(lines, H + "prop/attack/num"));
-            Assert.Equal(900001, SavedItems(dir).Single(i => i.id == 800002).equipheroid);
+            Assert.Equal(900001, Items(dir).Single(i => i.id == 800002).equipheroid);
 
             lines = Saves.InMainCity(dir, OpenTeam, "wait 2", "show", "click " + Card + "weapon", "wait 1",
                 "click UI Root/equipmentdetailui(Clone)/content/CC/content/btn/unload", "wait 2", Then, "show");
@@ -114,7 +99,7 @@ namespace Tests
             Assert.Contains("texture force/icons/item/2004", PlayerProcess.Line(lines, Card + "weapon/pic"));
             Assert.NotNull(Last(lines, Card + "weapon/addpic"));
             Assert.Contains(Label("120"), Last(lines, H + "prop/attack/num"));
-            Assert.Equal(0, SavedItems(dir).Single(i => i.id == 800002).equipheroid);
+            Assert.Equal(0, Items(dir).Single(i => i.id == 800002).equipheroid);
         }
 
         [Fact]
@@ -152,7 +137,7 @@ namespace Tests
             Assert.Contains(Label("132"), Last(lines, H + "prop/attack/num"));
             Assert.Contains(Label("600"), Last(lines, H + "cost/money/num"));
             Assert.Equal(2, SavedHero(dir, 900001).level);
-            Assert.Equal(1700, SavedUser(dir).coin);
+            Assert.Equal(1700, Info(dir).coin);
 
             lines = Saves.InMainCity(dir, OpenTeam, "wait 2", "show");
 
@@ -171,7 +156,7 @@ namespace Tests
             Assert.Contains(Label("Lv.1/60"), PlayerProcess.Line(lines, H + "level/num"));
             Assert.Contains(Label("200"), PlayerProcess.Line(lines, Coin));
             Assert.Equal(1, SavedHero(dir, 900001).level);
-            Assert.Equal(200, SavedUser(dir).coin);
+            Assert.Equal(200, Info(dir).coin);
         }
 
         [Fact]
@@ -189,7 +174,7 @@ namespace Tests
             Assert.Contains(Label("Lv.7/60"), Last(lines, H + "level/num"));
             Assert.Contains(Label("3200"), Last(lines, Coin));
             Assert.Equal(7, SavedHero(dir, 900001).level);
-            Assert.Equal(3200, SavedUser(dir).coin);
+            Assert.Equal(3200, Info(dir).coin);
         }
 
         [Fact]
@@ -282,7 +267,7 @@ namespace Tests
         public void ReachingLevelThreeOffersTheLevelGiftWhoseItemsHaveDetailsAndWhichPays()
         {
             string dir = TeamSave(2000);
-            int items = SavedItems(dir).Count;
+            int items = Items(dir).Count;
 
             List<string> lines = Saves.InMainCity(dir, LevelUpOnce.Concat(new[] { "click " + H + "btn", "wait 2", "show",
                 "click " + Gift + "0", "wait 1", "show", "click " + Gift + "btn", "wait 2", Then, "show" }).ToArray());
@@ -295,24 +280,24 @@ namespace Tests
             Assert.Contains(Label("11100"), Last(lines, Coin));
             Assert.Contains(Label("20"), Last(lines, Diamonds));
             Assert.Null(Last(lines, Gift + "btn"));
-            UserInfo info = SavedUser(dir);
+            UserInfo info = Info(dir);
             Assert.Equal(11100, info.coin);
             Assert.Equal(20, info.gold);
             Assert.Equal(3, info.heroawardlevel);
-            Assert.Equal(items + 1, SavedItems(dir).Count);
+            Assert.Equal(items + 1, Items(dir).Count);
         }
 
         [Fact]
         public void ALevelGiftAlreadyGivenIsNotOfferedAgain()
         {
             string dir = TeamSave(2000);
-            Saves.Change(dir, () => DBUserInfoManager.UpdateInfo("UserInfoTable", new[] { "heroawardlevel" }, new[] { "3" }, "level", "1", true));
+            SetUser(dir, new[] { "heroawardlevel" }, new[] { "3" });
 
             List<string> lines = Saves.InMainCity(dir, LevelUpOnce.Concat(new[] { "click " + H + "btn", "wait 2", "show" }).ToArray());
 
             Assert.Contains(Label("Lv.3/60"), PlayerProcess.Line(lines, H + "level/num"));
             Assert.Null(PlayerProcess.Line(lines, Gift + "btn"));
-            UserInfo info = SavedUser(dir);
+            UserInfo info = Info(dir);
             Assert.Equal(1100, info.coin);
             Assert.Equal(0, info.gold);
         }

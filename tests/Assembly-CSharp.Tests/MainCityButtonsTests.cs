@@ -4,6 +4,8 @@ using System.Linq;
 using LSharpDLL;
 using UnityEngine;
 using Xunit;
+using static Tests.Saves;
+using static Tests.Fights;
 
 namespace Tests
 {
@@ -48,11 +50,6 @@ namespace Tests
             return save;
         }
 
-        static void SetUser(string dir, string[] cols, string[] values)
-        {
-            Saves.Change(dir, () => DBUserInfoManager.UpdateInfo("UserInfoTable", cols, values, "level", "1", true));
-        }
-
         static void AddTask(int id, int type, int tag, string progress)
         {
             DBUserInfoManager.InsertInfo("UserTaskTable", new[] { id.ToString(), type.ToString(), tag.ToString(), "'" + progress + "'" }, true);
@@ -73,16 +70,6 @@ namespace Tests
         static string Day(DateTime d)
         {
             return d.Year + "-" + d.Month + "-" + d.Day;
-        }
-
-        static bool Shows(List<string> lines, string path)
-        {
-            return PlayerProcess.Line(lines, path) != null;
-        }
-
-        static bool Screen(List<string> lines, string root)
-        {
-            return lines.Any(l => l.StartsWith("UI Root/" + root + "/"));
         }
 
         // ---- sign-in ----
@@ -375,7 +362,7 @@ namespace Tests
 
             for (int i = 4; i <= 6; i++)
                 Assert.EndsWith("click", PlayerProcess.Line(parts[0], City + "LT/content/items0" + i + "/pic"));
-            Assert.Equal("Invalid gift code.", Fights.Label(parts[1], "UI Root/hintui(Clone)/label"));
+            Assert.Equal("Invalid gift code.", Label(parts[1], "UI Root/hintui(Clone)/label"));
             Assert.Equal(parts[0].Where(l => !l.StartsWith(OnlineLabel + "  ")), parts[2].Where(l => !l.StartsWith(OnlineLabel + "  ") && !l.StartsWith("UI Root/hintui")));
         }
 

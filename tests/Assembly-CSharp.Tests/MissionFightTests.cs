@@ -18,75 +18,16 @@ namespace Tests
         const string SkillName = "UI Root/fightskillui(Clone)/content/CC/content/yanleibaofa/wenzi/wenzi/Label";
         const string Guide = "UI Root/userguideui(Clone)/content/";
 
-        /// <summary>From the main city: the chapter map, a section of the normal or super map, its team screen's fight button.</summary>
-        static List<string> StartFight(bool super, int section)
-        {
-            List<string> c = new List<string> { "click " + Saves.MainCity + "RB/content/items02", "wait 1" };
-            if (super)
-            {
-                c.Add("click " + Map + "CB/bottom/btns/btn02");
-                c.Add("wait 0.5");
-            }
-            c.Add("click " + Map + "CC/" + (super ? "super" : "normal") + "/1/levels/" + section);
-            c.Add("wait 1");
-            c.Add("click UI Root/uiteamfomation(Clone)/content/RC/rightcibtetb/heroInfo/fightbtn");
-            c.Add("wait 6");
-            return c;
-        }
-
-        /// <summary>Rounds of attacks, every 5th also clicking on through a story or an enemy card; "scene" and "show" every showEvery rounds.</summary>
-        static List<string> Attack(int rounds, int showEvery)
-        {
-            List<string> c = new List<string>();
-            for (int i = 1; i <= rounds; i++)
-            {
-                c.Add("click " + Skills + "skill0/Btn/Btn0");
-                c.Add("wait 0.4");
-                if (i % 5 == 1)
-                {
-                    c.AddRange(new[] { StoryNext, StoryNext, EnemyInfoOk });
-                }
-                if (showEvery > 0 && i % showEvery == 0)
-                {
-                    c.AddRange(new[] { "scene", "show" });
-                }
-            }
-            c.Add("wait 8");
-            return c;
-        }
-
         /// <summary>The story at the start of a fight clicked through, a show, then these seconds without attacking.</summary>
         static string[] Idle(int seconds)
         {
             return new[] { StoryNext, StoryNext, "wait 2", EnemyInfoOk, "scene", "show", "wait " + seconds };
         }
 
-
-
-
-
         static List<string> EnemyNames(List<string> show)
         {
             return show.Where(l => l.StartsWith("UI Root/Camera/hp(Clone)") && l.Contains("/name  label"))
                 .Select(l => l.Substring(l.IndexOf('"') + 1).TrimEnd('"')).Where(n => n != "Ash Knight").ToList();
-        }
-
-
-        static int ItemCount(string dir, int itemId)
-        {
-            int num = 0;
-            Saves.Change(dir, () => num = DBUserInfoManager.GetUserItems().Where(i => i.itemid == itemId).Sum(i => i.itemnum));
-            return num;
-        }
-
-        static void SetMissions(string dir, string missions)
-        {
-            Saves.Change(dir, () => DBUserInfoManager.UpdateInfo("UserInfoTable", new[] { "mission" }, new[] { "'" + missions + "'" }, "level", "1", true));
-        }
-
-        static void SetHeroLevel(string dir, int level)
-        {
-            Saves.Change(dir, () => DBUserInfoManager.UpdateInfo("UserNpcTable", new[] { "strengthlevel" }, new[] { level.ToString() }, "id", "900001", true));
         }
 
         [Fact]
@@ -113,8 +54,8 @@ namespace Tests
         {
             string dir = Saves.PastGuide();
 
-            List<List<string>> shows = Shows(Saves.InMainCity(dir, Cmds(StartFight(false, 1), new[] { "scene" }, Attack(60, 0),
-                new[] { "scene", "show", "click " + Settle + "CC/btnnext", "wait 6", "scene", "show", "wait 2" })));
+            List<List<string>> shows = Shows(Saves.InMainCity(dir, Cmds(StartFight(false, 1), new[] { "scene" }, Attacks(60, 0, true),
+                new[] { "wait 8", "scene", "show", "click " + Settle + "CC/btnnext", "wait 6", "scene", "show", "wait 2" })));
             List<List<string>> again = Shows(Saves.InMainCity(dir, "click " + Saves.MainCity + "RB/content/items02", "wait 1", "scene", "show"));
             UserInfo info = Info(dir);
 
@@ -224,10 +165,10 @@ namespace Tests
         public void WavesComeInOrderTheBossLastAndAttacksBringItsHpBarsDown()
         {
             string dir = Saves.PastGuide();
-            SetMissions(dir, "1,0,0_0_0|1,3|2,3|3,0|;");
+            SetUser(dir, new[] { "mission" }, new[] { "'1,0,0_0_0|1,3|2,3|3,0|;'" });
             SetHeroLevel(dir, 20);
 
-            List<List<string>> shows = Shows(Saves.InMainCity(dir, Cmds(StartFight(false, 3), Attack(220, 2), new[] { "scene", "show", "wait 2" })));
+            List<List<string>> shows = Shows(Saves.InMainCity(dir, Cmds(StartFight(false, 3), Attacks(220, 2, true), new[] { "wait 8", "scene", "show", "wait 2" })));
 
             string[][] waves = { new[] { "Goblin Grunt", "Goblin Archer" }, new[] { "Bomb Beetle", "Cave Bat" }, new string[0] };
             List<string> seen = new List<string>();
@@ -266,10 +207,10 @@ namespace Tests
         {
             // super 1-1 (smission_conf): star_time 1,180;2,120;3,70, drop_gold 500, star_get 1: 300 coins, 2: 500 coins, 3: 10 diamonds
             string dir = Saves.PastGuide();
-            SetMissions(dir, "1,1,0_0_0|1,3|2,0|3,0|;");
+            SetUser(dir, new[] { "mission" }, new[] { "'1,1,0_0_0|1,3|2,0|3,0|;'" });
             SetHeroLevel(dir, 40);
 
-            List<string> lines = Saves.InMainCity(dir, Cmds(StartFight(true, 1), new[] { "wait 72" }, Attack(80, 0), new[] { "scene", "show", "wait 2" }));
+            List<string> lines = Saves.InMainCity(dir, Cmds(StartFight(true, 1), new[] { "wait 72" }, Attacks(80, 0, true), new[] { "wait 8", "scene", "show", "wait 2" }));
             UserInfo info = Info(dir);
 
             Assert.NotNull(PlayerProcess.Line(lines, Settle + "CC/win/title"));
@@ -305,7 +246,7 @@ namespace Tests
         public void TheNextChapterOpensWhenTheLastSectionHasStarsAndTheMapCountsEachSectionsStars()
         {
             string dir = Saves.PastGuide();
-            SetMissions(dir, "1,0,0_0_0|1,3|2,2|3,1|;");
+            SetUser(dir, new[] { "mission" }, new[] { "'1,0,0_0_0|1,3|2,2|3,1|;'" });
 
             List<List<string>> shows = Shows(Saves.InMainCity(dir, "click " + Saves.MainCity + "RB/content/items02", "wait 1", "scene", "show",
                 "click " + Map + "LC/left", "wait 2", "scene", "show",

@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Tests.Saves;
+using static Tests.Fights;
 
 namespace Tests
 {
@@ -50,7 +51,6 @@ namespace Tests
                 new[] { state.ToString(), babyId.ToString(), start.ToString(), end.ToString() }, "cfgid", "100011", true));
         }
 
-
         static BabyHangupObj Place(string dir, int cfgid)
         {
             List<BabyHangupObj> places = null;
@@ -58,35 +58,11 @@ namespace Tests
             return places.FirstOrDefault(p => p.cfgid == cfgid);
         }
 
-        static List<NpcObject> Npcs(string dir)
-        {
-            List<NpcObject> npcs = null;
-            Saves.Change(dir, () => npcs = DBUserInfoManager.GetUserNpcs());
-            return npcs;
-        }
-
-        static int ItemCount(string dir, int itemId)
-        {
-            List<ItemObject> items = null;
-            Saves.Change(dir, () => items = DBUserInfoManager.GetUserItems());
-            return items.Where(i => i.itemid == itemId).Sum(i => i.itemnum);
-        }
-
         static string Grade(string dir)
         {
             string grade = null;
             Saves.Change(dir, () => grade = PlayerPrefs.GetString("DengjiData"));
             return grade;
-        }
-
-        static bool Hinted(List<string> lines, string text)
-        {
-            return lines.Any(l => l.StartsWith("UI Root/hintui(Clone)") && l.Contains("label \"" + text));
-        }
-
-        static bool Opened(List<string> lines, string ui)
-        {
-            return lines.Any(l => l.StartsWith("UI Root/" + ui + "(Clone)/"));
         }
 
         static long Now()
@@ -112,8 +88,8 @@ namespace Tests
             Assert.NotNull(PlayerProcess.Line(lines, Saves.MainCity + "LB/content/items07/lock"));
             Assert.True(Hinted(lines, "Pet Expedition unlocks"));
             Assert.True(Hinted(lines, "Pet Arena unlocks"));
-            Assert.False(Opened(lines, "babyhangupui"));
-            Assert.False(Opened(lines, "uiDrakesfight"));
+            Assert.False(Screen(lines, "babyhangupui(Clone)"));
+            Assert.False(Screen(lines, "uiDrakesfight(Clone)"));
         }
 
         [Fact]
@@ -207,8 +183,8 @@ namespace Tests
             List<string> open = lines.Take(closed).ToList();
             for (int i = 1; i <= 5; i++)
                 Assert.Matches("label \".+\"", PlayerProcess.Line(open, Help + "txt" + i));
-            Assert.False(Opened(lines.Skip(closed).ToList(), "drakeHelpui"));
-            Assert.True(Opened(lines.Skip(closed).ToList(), "uiDrakesfight"));
+            Assert.False(Screen(lines.Skip(closed).ToList(), "drakeHelpui(Clone)"));
+            Assert.True(Screen(lines.Skip(closed).ToList(), "uiDrakesfight(Clone)"));
         }
 
         // ---- the rules ----
@@ -224,12 +200,12 @@ namespace Tests
 
             Assert.NotNull(PlayerProcess.Line(early, Saves.MainCity + "LB/content/items06/lock"));
             Assert.True(Hinted(early, "Pet Expedition unlocks"));
-            Assert.False(Opened(early, "babyhangupui"));
+            Assert.False(Screen(early, "babyhangupui(Clone)"));
             Assert.Null(PlayerProcess.Line(later, Saves.MainCity + "LB/content/items06/lock"));
             Assert.NotNull(PlayerProcess.Line(later, Saves.MainCity + "LB/content/items07/lock"));
             Assert.True(Hinted(later, "Pet Arena unlocks"));
-            Assert.False(Opened(later, "uiDrakesfight"));
-            Assert.True(Opened(later, "babyhangupui"));
+            Assert.False(Screen(later, "uiDrakesfight(Clone)"));
+            Assert.True(Screen(later, "babyhangupui(Clone)"));
         }
 
         [Fact]
@@ -327,7 +303,7 @@ namespace Tests
             Assert.True(Hinted(lines, "You have no pets available."));
             Assert.Null(PlayerProcess.Line(lines, Drakes + "CC/content/heihei/pipei/kaishipipei/time"));
             Assert.DoesNotContain(lines, l => l.StartsWith(Drakes + "CC/fight/"));
-            Assert.True(Opened(lines, "babygiftui"));
+            Assert.True(Screen(lines, "babygiftui(Clone)"));
         }
 
         [Fact]
@@ -384,12 +360,12 @@ namespace Tests
         public void ThePetGiftIsRefusedOnceBought()
         {
             string dir = Saves.PastGuide();
-            Saves.Change(dir, () => DBUserInfoManager.UpdateInfo("UserInfoTable", new[] { "astrictshop" }, new[] { "'1031,'" }, "level", "1", true));
+            SetUser(dir, new[] { "astrictshop" }, new[] { "'1031,'" });
 
             List<string> lines = Saves.InMainCity(dir, "click " + GiftButton, "wait 1", "show");
 
             Assert.True(Hinted(lines, "You have already bought this pack."));
-            Assert.False(Opened(lines, "babygiftui"));
+            Assert.False(Screen(lines, "babygiftui(Clone)"));
         }
     }
 }

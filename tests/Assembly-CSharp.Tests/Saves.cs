@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Tests
@@ -42,6 +43,40 @@ namespace Tests
             UserInfo info = null;
             Change(dir, () => info = DBUserInfoManager.GetUserInfo(SystemInfo.deviceUniqueIdentifier));
             return info;
+        }
+
+        /// <summary>The item rows of the save.</summary>
+        public static List<ItemObject> Items(string dir)
+        {
+            List<ItemObject> items = null;
+            Change(dir, () => items = DBUserInfoManager.GetUserItems());
+            return items;
+        }
+
+        /// <summary>How many of this item config id the save holds, over all its rows.</summary>
+        public static int ItemCount(string dir, int itemId)
+        {
+            return Items(dir).Where(i => i.itemid == itemId).Sum(i => i.itemnum);
+        }
+
+        /// <summary>The hero rows of the save.</summary>
+        public static List<NpcObject> Npcs(string dir)
+        {
+            List<NpcObject> npcs = null;
+            Change(dir, () => npcs = DBUserInfoManager.GetUserNpcs());
+            return npcs;
+        }
+
+        /// <summary>Sets columns of the player's row.</summary>
+        public static void SetUser(string dir, string[] cols, string[] values)
+        {
+            Change(dir, () => DBUserInfoManager.UpdateInfo("UserInfoTable", cols, values, "level", "1", true));
+        }
+
+        /// <summary>Sets the first hero's level.</summary>
+        public static void SetHeroLevel(string dir, int level)
+        {
+            Change(dir, () => DBUserInfoManager.UpdateInfo("UserNpcTable", new[] { "strengthlevel" }, new[] { level.ToString() }, "id", "900001", true));
         }
 
         /// <summary>Adds an item row (id, item config id, count) to the save.</summary>

@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 using static Tests.Saves;
+using static Tests.Fights;
 
 namespace Tests
 {
@@ -35,29 +36,14 @@ namespace Tests
             return lines.LastOrDefault(l => l.StartsWith(path + "  "));
         }
 
-        static bool Hinted(List<string> lines, string text)
-        {
-            return lines.Any(l => l.StartsWith("UI Root/hintui(Clone)") && l.EndsWith("label \"" + text + "\""));
-        }
-
         static string[] OpenShopTab(int tab)
         {
             return new[] { "click " + City + "LC/content/items03/pic", "wait 1", "click " + Shop + "LB/content/tab/" + tab + "/off" };
         }
 
-
-        static int Owned(string dir, int itemId)
-        {
-            int num = 0;
-            Saves.Change(dir, () => num = DBUserInfoManager.GetUserItems().Where(i => i.itemid == itemId).Sum(i => i.itemnum));
-            return num;
-        }
-
         static bool HasHero(string dir, int heroId)
         {
-            bool has = false;
-            Saves.Change(dir, () => has = DBUserInfoManager.GetUserNpcs().Any(n => n.npcId == heroId));
-            return has;
+            return Npcs(dir).Any(n => n.npcId == heroId);
         }
 
         /// <summary>
@@ -123,7 +109,7 @@ namespace Tests
             Assert.Contains("label \"50\"", PlayerProcess.Line(lines, BuyBox + "txtpurch"));
             Assert.Contains("label \"950\"", Last(lines, Shop + "RT/gold/Label"));
             Assert.Equal(950, Info(dir).gold);
-            Assert.Equal(12, Owned(dir, 4001));
+            Assert.Equal(12, ItemCount(dir, 4001));
         }
 
         [Fact]
@@ -139,7 +125,7 @@ namespace Tests
             UserInfo info = Info(dir);
             Assert.Equal(2000, info.coin);
             Assert.Equal(0, info.gold);
-            Assert.Equal(2, Owned(dir, 4001));
+            Assert.Equal(2, ItemCount(dir, 4001));
         }
 
         [Fact]
@@ -160,7 +146,7 @@ namespace Tests
             Assert.Contains("label \"300\"", PlayerProcess.Line(lines, NotEnough + "one/num"));
             Assert.Contains("label \"40\"", Last(lines, Shop + "RT/gold/Label"));
             Assert.Equal(40, Info(dir).gold);
-            Assert.Equal(2, Owned(dir, 4001));
+            Assert.Equal(2, ItemCount(dir, 4001));
         }
 
         [Fact]
@@ -176,7 +162,7 @@ namespace Tests
             Assert.Contains("label \"300000\"", PlayerProcess.Line(lines, NotEnough + "one/num"));
             Assert.Contains("label \"1000\"", Last(lines, Shop + "RT/coin/Label"));
             Assert.Equal(1000, Info(dir).coin);
-            Assert.Equal(0, Owned(dir, 5001));
+            Assert.Equal(0, ItemCount(dir, 5001));
         }
 
         [Fact]
@@ -268,7 +254,7 @@ namespace Tests
             });
             Assert.Equal("1025,", Info(dir).astrictshop);
             Assert.True(HasHero(dir, 3000013));
-            Assert.Equal(3, Owned(dir, 4006));
+            Assert.Equal(3, ItemCount(dir, 4006));
 
             lines = Saves.InMainCity(dir, "wait 1", "show", "scene", "click " + City + "LB/content/items08/pic", "wait 1",
                 "click " + Gifts + "tab/itemlist/uigrid/gifttab/1025/off", "click " + Gifts + "info/itemlist/uigrid/1025/btn", "wait 0.5", "show");
@@ -307,7 +293,7 @@ namespace Tests
             UserInfo info = Info(dir);
             Assert.Equal("1010,1010,1010,", info.astrictshop);
             Assert.Equal(900, info.gold);
-            Assert.Equal(16, Owned(dir, 2001));
+            Assert.Equal(16, ItemCount(dir, 2001));
 
             List<string> lines = InCity(dir, "click " + City + "LB/content/items08/pic", "wait 1",
                 "click " + Gifts + "tab/itemlist/uigrid/gifttab/1010/off", "click " + pack + "btn", "wait 0.5", "show");
@@ -317,7 +303,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TheVipLevelIsGrantedOnlyOnItsPayCallbackAndThenShowsAsOwned()
+        public void TheVipLevelIsGrantedOnlyOnItsPayCallbackAndThenShowsAsItemCount()
         {
             string dir = Saves.PastGuide(2000, 0);
             InProcess(dir, (runner, role) =>
@@ -376,7 +362,7 @@ namespace Tests
             Assert.True(Hinted(lines, "Purchase successful!"));
             Assert.True(Hinted(lines, "Not enough lab points."));
             Assert.Equal(350, Info(dir).labpoint);
-            Assert.Equal(3, Owned(dir, 4005));
+            Assert.Equal(3, ItemCount(dir, 4005));
             Assert.False(HasHero(dir, 3000016));
         }
 
@@ -392,8 +378,8 @@ namespace Tests
             Assert.Contains("label \"300\"", Last(lines, LabShop + "RT/integral/Label"));
             Assert.True(Hinted(lines, "Not enough lab points."));
             Assert.Equal(300, Info(dir).labpoint);
-            Assert.Equal(4, Owned(dir, 3102));
-            Assert.Equal(0, Owned(dir, 2003));
+            Assert.Equal(4, ItemCount(dir, 3102));
+            Assert.Equal(0, ItemCount(dir, 2003));
         }
     }
 }

@@ -16,11 +16,8 @@ namespace Tests
             Assert.EndsWith("click", PlayerProcess.Line(lines, PlayerProcess.Start));
             Assert.Contains("Fight", lines[lines.Count - 1]);
 
-            Engine.Reset(dir, "Start");
-            DBUserInfoManager.OpenLocalDB();
-            UserInfo info = DBUserInfoManager.GetUserInfo(SystemInfo.deviceUniqueIdentifier);
-            int items = DBUserInfoManager.GetUserItems().Count;
-            DBUserInfoManager.CloseLocalDB();
+            UserInfo info = Saves.Info(dir);
+            int items = Saves.Items(dir).Count;
             Assert.Equal(2000, info.coin);
             Assert.Equal(4000013, info.occ);
             Assert.Equal(5, items);
@@ -30,7 +27,7 @@ namespace Tests
         public void AReturningPlayerPastTheGuideBootsToTheMainCityWithTheSavedNameAndMoneyAndTheNotice()
         {
             string dir = Saves.PastGuide(777);
-            Saves.Change(dir, () => DBUserInfoManager.UpdateInfo("UserInfoTable", new[] { "username" }, new[] { "'Ann'" }, "level", "1", true));
+            Saves.SetUser(dir, new[] { "username" }, new[] { "'Ann'" });
 
             List<string> lines = PlayerProcess.Run(dir, "wait 3", "click " + PlayerProcess.Start, "wait 4", "scene", "show");
 
