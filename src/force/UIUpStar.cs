@@ -165,6 +165,17 @@ public class UIUpStar : UIBase {
 
         GiftCostData costdata = null;
 
+        if (mEquData.quality == 3)
+        {
+            costdata = ConfigManager.Instance.CostConfigClass.GetData("Equip_Evo4");
+            mPayCode = "Equip_Evo4";
+        }
+        else if (mEquData.quality == 4)
+        {
+            costdata = ConfigManager.Instance.CostConfigClass.GetData("Equip_Evo5");
+            mPayCode = "Equip_Evo5";
+        }
+
         var mcost = costdata.sale;
 
         Debug.Log("level :" + mEquData.quality + " level 2: " + mDataNext.quality);

@@ -175,6 +175,36 @@ namespace Tests
         }
 
         [Fact]
+        public void TheStarUpScreenShowsBothSidesAndItsPriceAndTheEquipmentRisesOnlyOnItsPayCallback()
+        {
+            string dir = Seeded(2000, 100, new[] { 9004, 2002, 1 });
+            const string U = "UI Root/upstar(Clone)/content/CC/content/";
+            string[] starUp = { "click " + E + "CC/content/upgrade/btn3", "wait 1" };
+
+            List<List<string>> shows = Play(dir, Then(OpenEquipment(0), Then(starUp, Show, "click " + U + "btn", "click " + U + "closebtn", "wait 1", Show)));
+
+            Assert.Equal(3, shows[0].Count(l => l.StartsWith(U + "L/stars/")));
+            Assert.Equal("120", Label(shows[0], U + "L/power/num"));
+            Assert.Equal(4, shows[0].Count(l => l.StartsWith(U + "R/stars/")));
+            Assert.Equal("200", Label(shows[0], U + "R/power/num"));
+            Assert.Equal("Only ¥4", Label(shows[0], U + "bbg/Sprite/num"));
+            Assert.DoesNotContain(shows[1], l => l.StartsWith("UI Root/upstar"));
+            Assert.Equal(2002, Row(Items(dir), 9004).itemid);
+
+            ShopTests.InProcess(dir, (runner, role) =>
+            {
+                EquipmentInfoController.getInstance().SetEquipment(role.GetItem(2002), 1);
+                EquipmentInfoController.getInstance().InitUI();
+                runner.Wait(1);
+                runner.Click(E + "CC/content/upgrade/btn3");
+                runner.Wait(1);
+                runner.Click(U + "btn");
+                SdkMessage.Send("PlayCallBack", "Equip_Evo4");
+            });
+            Assert.Equal(2003, Row(Items(dir), 9004).itemid);
+        }
+
+        [Fact]
         public void AGemSetInAnEquipmentIsSavedAndTakenOutAgain()
         {
             string dir = Seeded(2000, 100);

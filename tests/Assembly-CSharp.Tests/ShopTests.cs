@@ -53,7 +53,7 @@ namespace Tests
         /// refused by the login's double-click guard); the screens are then opened by their controllers.
         /// Afterwards the save's queued writes are run out and every screen is closed.
         /// </summary>
-        static void InProcess(string dir, Action<Player.Runner, RoleObject> play)
+        internal static void InProcess(string dir, Action<Player.Runner, RoleObject> play)
         {
             Debug.Quiet = true;
             Player.Runner runner = new Player.Runner(dir);
