@@ -179,9 +179,8 @@ namespace Tests
         {
             string dir = Seeded(2000, 100, new[] { 9004, 2002, 1 });
             const string U = "UI Root/upstar(Clone)/content/CC/content/";
-            string[] starUp = { "click " + E + "CC/content/upgrade/btn3", "wait 1" };
 
-            List<List<string>> shows = Play(dir, Then(OpenEquipment(0), Then(starUp, Show, "click " + U + "btn", "click " + U + "closebtn", "wait 1", Show)));
+            List<List<string>> shows = Play(dir, Then(OpenEquipment(0), "click " + E + "CC/content/upgrade/btn3", "wait 1", Show, "click " + U + "btn", "click " + U + "closebtn", "wait 1", Show));
 
             Assert.Equal(3, shows[0].Count(l => l.StartsWith(U + "L/stars/")));
             Assert.Equal("120", Label(shows[0], U + "L/power/num"));
