@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -44,8 +45,8 @@ public class SkillConfigVO : BaseConfigVO
 				data.id = id;
 				data.type = int.Parse(node2.Attributes.GetNamedItem("clientType").Value);
 				data.hp = int.Parse(node2.Attributes.GetNamedItem("hp").Value);
-				data.cd = float.Parse(node2.Attributes.GetNamedItem("cd").Value);
-				data.per = float.Parse(node2.Attributes.GetNamedItem("per").Value);
+				data.cd = float.Parse(node2.Attributes.GetNamedItem("cd").Value, CultureInfo.InvariantCulture);
+				data.per = float.Parse(node2.Attributes.GetNamedItem("per").Value, CultureInfo.InvariantCulture);
 				data.playanim = int.Parse(node2.Attributes.GetNamedItem("playanim").Value);
 				data.hitType = int.Parse(node2.Attributes.GetNamedItem("hitType").Value);
 				data.mp = int.Parse(node2.Attributes.GetNamedItem("mp").Value);
@@ -58,12 +59,12 @@ public class SkillConfigVO : BaseConfigVO
 				data.effect = node2.Attributes.GetNamedItem("effect").Value;
 				data.sound = node2.Attributes.GetNamedItem("sound").Value;
 				data.skillsound = node2.Attributes.GetNamedItem("skillsound").Value;
-				data.shaketime = float.Parse(node2.Attributes.GetNamedItem("shaketime").Value);
-				data.shakedelay = float.Parse(node2.Attributes.GetNamedItem("shakedelay").Value);
+				data.shaketime = float.Parse(node2.Attributes.GetNamedItem("shaketime").Value, CultureInfo.InvariantCulture);
+				data.shakedelay = float.Parse(node2.Attributes.GetNamedItem("shakedelay").Value, CultureInfo.InvariantCulture);
 				data.shaketype = node2.Attributes.GetNamedItem("shaketype").Value;
-				data.shakesize = float.Parse(node2.Attributes.GetNamedItem("shakesize").Value);
-				data.hurtframe = float.Parse(node2.Attributes.GetNamedItem("hurtframe").Value);
-				data.hurtdistance = float.Parse(node2.Attributes.GetNamedItem("hurtdistance").Value);
+				data.shakesize = float.Parse(node2.Attributes.GetNamedItem("shakesize").Value, CultureInfo.InvariantCulture);
+				data.hurtframe = float.Parse(node2.Attributes.GetNamedItem("hurtframe").Value, CultureInfo.InvariantCulture);
+				data.hurtdistance = float.Parse(node2.Attributes.GetNamedItem("hurtdistance").Value, CultureInfo.InvariantCulture);
 				data.hurtparam = node2.Attributes.GetNamedItem("hurtparam").Value;
 				data.bufftype = int.Parse(node2.Attributes.GetNamedItem("bufftype").Value);
 				data.buffmodel = node2.Attributes.GetNamedItem("buffmodel").Value;
@@ -95,7 +96,7 @@ public class SkillConfigVO : BaseConfigVO
 				{
 					string[] framenumber = frames[i].Split(',');
 					int key = int.Parse(framenumber[0]);
-					float value = float.Parse(framenumber[1]);
+					float value = float.Parse(framenumber[1], CultureInfo.InvariantCulture);
 					frameDic.Add(key, value);
 				}
 
