@@ -66,7 +66,7 @@ public class ComposeStuffCard {
 		    
 		    int _attack = ServiceManager.ServiceScene.GetMainRole().GetHeroAttack(data.herodata);
 		  	int _hp = ServiceManager.ServiceScene.GetMainRole().GetHeroHp(data.herodata);
-			  _power = LHelp.GetHeroPower(_data.attack,_data.hp);
+			  _power = LHelp.GetHeroPower(_attack,_hp);
 			}else
 			{
 				_power = LHelp.GetHeroPower(_data.attack,_data.hp);
