@@ -913,6 +913,11 @@ public class SkillMonoType4 : ISkillMono
                         }
                     }
                 }
+                if (time >= mFrameDic[1])
+                {
+                    state = 2;
+                    time = 0;
+                }
             }
             #endregion
         }
