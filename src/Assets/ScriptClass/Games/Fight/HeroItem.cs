@@ -61,7 +61,7 @@ public class HeroItem
         HeroItem newItem = new HeroItem();
         newItem.mHeroId = heroid;
         newItem.mIcom = icon;
-        newItem.mCurrentHp = maxhp;
+        newItem.mCurrentHp = currenthp;
         newItem.mPos = pos;
         newItem.mMaxHp = maxhp;
         newItem.transform = model.transform;
