@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// 角色动作配置：hero_conf、npc_conf的detail_id指向这里的id，每条含跑速和各段攻击
@@ -47,7 +48,7 @@ public class ActionDetailConfigVO : BaseConfigVO
             {
                 ActionDetailData vo = new ActionDetailData();
                 int id = int.Parse(node.Attributes.GetNamedItem("id").Value);
-                vo.runspeed = float.Parse(node.Attributes.GetNamedItem("runspeed").Value);
+                vo.runspeed = float.Parse(node.Attributes.GetNamedItem("runspeed").Value, CultureInfo.InvariantCulture);
                 vo.attackdatas = new List<AttackDetailData>();
 
                 //按顺序为第1、2、3...段攻击
@@ -58,28 +59,28 @@ public class ActionDetailConfigVO : BaseConfigVO
                     data.attackanim_name = attack.Attributes.GetNamedItem("attackanim_name").Value;
                     data.attack_mode = int.Parse(attack.Attributes.GetNamedItem("attack_mode").Value);
 
-                    data.attackanim_front = float.Parse(attack.Attributes.GetNamedItem("attackanim_front").Value);
-                    data.attackanim_behind = float.Parse(attack.Attributes.GetNamedItem("attackanim_behind").Value);
-                    data.attackanim_long = float.Parse(attack.Attributes.GetNamedItem("attackanim_long").Value);
+                    data.attackanim_front = float.Parse(attack.Attributes.GetNamedItem("attackanim_front").Value, CultureInfo.InvariantCulture);
+                    data.attackanim_behind = float.Parse(attack.Attributes.GetNamedItem("attackanim_behind").Value, CultureInfo.InvariantCulture);
+                    data.attackanim_long = float.Parse(attack.Attributes.GetNamedItem("attackanim_long").Value, CultureInfo.InvariantCulture);
                     data.attackframe_damge = int.Parse(attack.Attributes.GetNamedItem("attackframe_damge").Value);
                     data.attackframe_stand = int.Parse(attack.Attributes.GetNamedItem("attackframe_stand").Value);
                     data.attackframe_complete = int.Parse(attack.Attributes.GetNamedItem("attackframe_complete").Value);
 
                     data.attackshake_anim = attack.Attributes.GetNamedItem("attackshake_anim").Value;
-                    data.attackshake_size = float.Parse(attack.Attributes.GetNamedItem("attackshake_size").Value);
-                    data.attackshake_time = float.Parse(attack.Attributes.GetNamedItem("attackshake_time").Value);
+                    data.attackshake_size = float.Parse(attack.Attributes.GetNamedItem("attackshake_size").Value, CultureInfo.InvariantCulture);
+                    data.attackshake_time = float.Parse(attack.Attributes.GetNamedItem("attackshake_time").Value, CultureInfo.InvariantCulture);
 
                     data.hitfly_anim = int.Parse(attack.Attributes.GetNamedItem("hitfly_anim").Value);
                     data.hitfly_type = int.Parse(attack.Attributes.GetNamedItem("hitfly_type").Value);
-                    data.hitfly_time = float.Parse(attack.Attributes.GetNamedItem("hitfly_time").Value);
-                    data.hitfly_distance = float.Parse(attack.Attributes.GetNamedItem("hitfly_distance").Value);
+                    data.hitfly_time = float.Parse(attack.Attributes.GetNamedItem("hitfly_time").Value, CultureInfo.InvariantCulture);
+                    data.hitfly_distance = float.Parse(attack.Attributes.GetNamedItem("hitfly_distance").Value, CultureInfo.InvariantCulture);
 
-                    data.attackmove_distance = float.Parse(attack.Attributes.GetNamedItem("attackmove_distance").Value);
+                    data.attackmove_distance = float.Parse(attack.Attributes.GetNamedItem("attackmove_distance").Value, CultureInfo.InvariantCulture);
                     data.attackmove_type = int.Parse(attack.Attributes.GetNamedItem("attackmove_type").Value);
-                    data.attackmove_time = float.Parse(attack.Attributes.GetNamedItem("attackmove_time").Value);
+                    data.attackmove_time = float.Parse(attack.Attributes.GetNamedItem("attackmove_time").Value, CultureInfo.InvariantCulture);
 
-                    data.attackrange_distance = float.Parse(attack.Attributes.GetNamedItem("attackrange_distance").Value);
-                    data.attackrange_anger = float.Parse(attack.Attributes.GetNamedItem("attackrange_anger").Value);
+                    data.attackrange_distance = float.Parse(attack.Attributes.GetNamedItem("attackrange_distance").Value, CultureInfo.InvariantCulture);
+                    data.attackrange_anger = float.Parse(attack.Attributes.GetNamedItem("attackrange_anger").Value, CultureInfo.InvariantCulture);
                     vo.attackdatas.Add(data);
                 }
                 mLocalDic.Add(id, vo);
