@@ -56,7 +56,7 @@ public class BabyHangUpConfigVO : BaseConfigVO
                 vo.pricenum = int.Parse(node.Attributes.GetNamedItem("pricenum").Value);
                 vo.pricepay = node.Attributes.GetNamedItem("pricepay").Value;
                 vo.cleantype = int.Parse(node.Attributes.GetNamedItem("cleantype").Value);
-                vo.cleannum = float.Parse(node.Attributes.GetNamedItem("cleannum").Value);
+                vo.cleannum = float.Parse(node.Attributes.GetNamedItem("cleannum").Value, System.Globalization.CultureInfo.InvariantCulture);
                 vo.reward = node.Attributes.GetNamedItem("reward").Value;
                 vo.fixreward = node.Attributes.GetNamedItem("fixreward").Value;
                 vo.currencyreward = node.Attributes.GetNamedItem("currencyreward").Value;
