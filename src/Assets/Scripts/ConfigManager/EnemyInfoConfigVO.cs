@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Xml;
+using System.Globalization;
 
 public class EnemyInfoConfigVO : BaseConfigVO
 {
@@ -50,15 +51,15 @@ public class EnemyInfoConfigVO : BaseConfigVO
 
                 string sposition = node.Attributes.GetNamedItem("position").Value;
                 strs = sposition.Split(new char[] { ',' });
-                vo.position = new Vector3(float.Parse(strs[0]), float.Parse(strs[1]), float.Parse(strs[2]));
+                vo.position = new Vector3(float.Parse(strs[0], CultureInfo.InvariantCulture), float.Parse(strs[1], CultureInfo.InvariantCulture), float.Parse(strs[2], CultureInfo.InvariantCulture));
 
                 string ssize = node.Attributes.GetNamedItem("size").Value;
                 strs = ssize.Split(new char[] { ',' });
-                vo.size = new Vector3(float.Parse(strs[0]), float.Parse(strs[1]), float.Parse(strs[2]));
+                vo.size = new Vector3(float.Parse(strs[0], CultureInfo.InvariantCulture), float.Parse(strs[1], CultureInfo.InvariantCulture), float.Parse(strs[2], CultureInfo.InvariantCulture));
 
                 string sangel = node.Attributes.GetNamedItem("angel").Value;
                 strs = sangel.Split(new char[] { ',' });
-                vo.angel = new Vector3(float.Parse(strs[0]), float.Parse(strs[1]), float.Parse(strs[2]));
+                vo.angel = new Vector3(float.Parse(strs[0], CultureInfo.InvariantCulture), float.Parse(strs[1], CultureInfo.InvariantCulture), float.Parse(strs[2], CultureInfo.InvariantCulture));
 
                 mLocalDic.Add(vo.id,vo);
             }
