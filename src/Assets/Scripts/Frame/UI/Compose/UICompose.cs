@@ -669,6 +669,10 @@ public class UICompose : UITop
                 }
                 ServiceManager.AddItem(mPreItem.data.id, 1);
                 ServiceManager.CheckUserTask(7);
+                foreach (KeyValuePair<int, ComposeItem> compoemData in mEquitItems)
+                {
+                    compoemData.Value.CheckContent();
+                }
 
                 mGetCard.gameObject.SetActive(false);
                 mGetCard2.gameObject.SetActive(true);
