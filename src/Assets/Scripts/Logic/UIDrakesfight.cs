@@ -752,6 +752,8 @@ public class UIDrakesfight : UITop
             {
                 level--;
 
+                level1 = 1;
+
                 level2 = 1;
             }
 
