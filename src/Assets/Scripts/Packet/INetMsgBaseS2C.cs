@@ -57,7 +57,7 @@ public abstract class INetMsgBaseS2C
     public static INetMsgBaseS2C DeserialFromServer(byte[] buffer, int nStart, int len)
     {
         short shMsgID = System.BitConverter.ToInt16(buffer, nStart);
-        int nIndex = 2;
+        int nIndex = nStart + 2;
         INetMsgBaseS2C pMsgBase = Create_S2C(shMsgID, nIndex);
         if (pMsgBase != null)
         {
@@ -285,7 +285,7 @@ public class SMsgAddObj : INetMsgBaseS2C
     {
         ObjectId = PopLong(buffer);
         nType = PopShort(buffer);
-        int nLen = len;
+        int nLen = len - 10;
         if (0 < nLen)
         {
             m_PropBuf = new byte[nLen];
@@ -330,7 +330,7 @@ public class SMsgChangeProperty : INetMsgBaseS2C
     {
         ObjectId = PopLong(buffer);
         nType = PopByte(buffer);
-        int nLen = len;
+        int nLen = len - 9;
         if (0 < nLen)
         {
             m_PropBuf = new byte[nLen];
@@ -355,7 +355,7 @@ public class SMsgRecordTable : INetMsgBaseS2C
     public override void Deserial(byte[] buffer, int len)
     {
         tableCount = PopShort(buffer);
-        int nLen = len;
+        int nLen = len - 2;
         if (0 < nLen)
         {
             m_PropBuf = new byte[nLen];
