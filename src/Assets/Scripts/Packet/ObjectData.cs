@@ -463,7 +463,9 @@ public class CDataLong : IDataUnit
     {
         if (other == null || other.GetUnitType() != GetUnitType()) return null;
         CDataLong data = new CDataLong();
-        data.Data = (ulong)Mathf.Lerp(Data, ((CDataLong)other).Data, 1f - fOtherRate);
+        ulong otherData = ((CDataLong)other).Data;
+        double t = Mathf.Clamp01(1f - fOtherRate);
+        data.Data = Data <= otherData ? Data + (ulong)((otherData - Data) * t) : Data - (ulong)((Data - otherData) * t);
         return data;
 
     }
