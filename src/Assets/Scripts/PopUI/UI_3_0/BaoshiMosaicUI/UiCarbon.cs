@@ -849,7 +849,7 @@ public class CarbonChapter
 		int chapter = mMission.chapter;
 		int type = mMission.type;
 		Debug.LogError("chapterType:"+type);
-		CarbonMissionController.getInstance().SetClickCarbonInfo(chapter,section,type,mMission.sections[section-1].star);
+		CarbonMissionController.getInstance().SetClickCarbonInfo(chapter,section,type,section<=mMission.sections.Count?mMission.sections[section-1].star:0);
 		TeamFormationControllerNew.GetInstance().SetType(2);
 		TeamFormationControllerNew.GetInstance().InitUI();
 	}
