@@ -100,6 +100,15 @@ public static class SceneScriptManager {
                 break;
             }
         }
+        if (imonoBase == null) {
+            len = mSceneScriptListDontDestroyOnLoad.Count;
+            for (int i = 0; i < len; i++) {
+                if (mSceneScriptListDontDestroyOnLoad[i].ClassName == className) {
+                    imonoBase = mSceneScriptListDontDestroyOnLoad[i];
+                    break;
+                }
+            }
+        }
         return imonoBase;
     }
 
@@ -117,7 +126,7 @@ public static class SceneScriptManager {
                 break;
             }
         }
-        return b;
+        return b || GetIMonoBase(className) != null;
     }
 
     public static void OnSceneLoad()
@@ -200,7 +209,7 @@ public static class SceneScriptManager {
         }
 
         if (mSlowing) {
-            mSlowIndex += Time.fixedDeltaTime;
+            mSlowIndex += Time.unscaledDeltaTime;
             if (mSlowIndex >= mSlowTime) {
                 mSlowIndex = 0;
                 mSlowing = false;
