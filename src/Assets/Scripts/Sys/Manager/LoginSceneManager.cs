@@ -65,6 +65,7 @@ public class LoginSceneManager
 	}
     public void UnLoad()
     { 
+        mResLoaded = false;
         IResManager.Instance.UnLoadRes(mPreLoadList);
         mPreLoadList.Clear();
         mPreLoadList = null;
