@@ -186,7 +186,7 @@ public class ShopHero : UIDragItem
         if (_data.coin <= _maincoin && _data.gold <= _maingold)
         {
             string value = TextItemManager.getInstance().GetText("confirmshop");
-            MsgBoxController.getInstance().SetContent(string.Format(value, _data.gold, _name), confirm, cancel);
+            MsgBoxController.getInstance().SetContent(string.Format(value, _data.coin == 0 ? _data.gold : _data.coin, _name), confirm, cancel);
             MsgBoxController.getInstance().InitUI();
         }
         else if (_data.coin > _maincoin)
