@@ -343,7 +343,7 @@ private void RisEventListener()
         if (IAPPropID.IDContrains("Hero_Max", typeName))
         {
             PlayerUpgradeSuccessedSound();
-            int npcnum = SettleFightController.getInstance().GetFightNpcNum();
+            int npcnum = SettleLabelController.getInstance().GetFightNpcNum();
             NpcObject heroNpc = mFormationNpcs[npcnum];
             int level = heroNpc.level;
             heroNpc.level = 60;
@@ -356,7 +356,7 @@ private void RisEventListener()
 
     private void SuperUpGrade()
     {
-        int npcnum = SettleFightController.getInstance().GetFightNpcNum();
+        int npcnum = SettleLabelController.getInstance().GetFightNpcNum();
         NpcObject heroNpc = mFormationNpcs[npcnum];
         if (heroNpc.level < 60)
         {
