@@ -87,7 +87,7 @@ public class DetailShopVip
 		int vip = ServiceManager.ServiceScene.GetMainRole().GetVip();
 		int cost = ConfigManager.Instance.VipConfigClass.GetVipUpCostMonwy(data);
 		
-		if (vip>=1) {
+		if (vip>=data) {
 			mBtnRmbPic.parent.gameObject.SetActive(false);
 			mBtnIsBuy.SetActive(true);
 		}
@@ -376,6 +376,7 @@ public class DetailShopVip
 	
 	private void Confirm()
 	{
+		mcurrentlv = ServiceManager.ServiceScene.GetMainRole().GetVip();
 		ServiceManager.ServiceScene.GetMainRole().SetVip(data);
 		int a =  ServiceManager.ServiceScene.GetMainRole().GetVip();
 		
