@@ -367,6 +367,7 @@ public class UIHeroinfo : UITop
             mGold.text = string.Empty + mdata.coin;
             mDianond.text = string.Empty + mdata.gold;
             mUpgradeBtn.SetActive(true);
+            mSupperUpgradeBtn.SetActive(true);
             mRupgrade.FindChild("cost").gameObject.SetActive(true);
             mHintLevel.SetActive(false);
             mRlv.gameObject.SetActive(true);
