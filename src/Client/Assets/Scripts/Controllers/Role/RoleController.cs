@@ -1237,7 +1237,7 @@ public class RoleController : MonoBehaviour
 		}
 		AttackDamgeData data = new AttackDamgeData();
 		AttackDetailData actiondata = mActionDetail.attackdatas[type];
-		data.sound = GetCurrentAttackSound(type);
+		data.sound = GetCurrentAttackSound(type + 1);
 		data.shakeanim = actiondata.attackshake_anim;
 		data.shakesize = actiondata.attackshake_size;
 		data.shaketime = actiondata.attackshake_time;
