@@ -55,7 +55,7 @@ public class ClientEventDispatcher
         if (!mListeners.ContainsKey(msg))
             return;
 
-        List<ObjectDelegate> l = mListeners[msg];
+        List<ObjectDelegate> l = new List<ObjectDelegate>(mListeners[msg]);
 
         ObjectDelegate a;
         int i=0;
@@ -63,7 +63,7 @@ public class ClientEventDispatcher
         for (i = 0; i < l.Count; i++)
         {
             a = l[i];
-            if (a != null)
+            if (a != null && mListeners[msg].Contains(a))
             {
                 a(e);
             }
