@@ -339,7 +339,7 @@ public class UserGuideController : IController
 
             List<int> section = ServiceManager.ServiceScene.GetMainRole().GetMissionChapterSection(chapterId);
 
-            if (sectionId <= section[0] && subsectionId <= section[1])
+            if (sectionId < section[0] || (sectionId == section[0] && subsectionId <= section[1]))
             {
                 result = true;
             }
