@@ -27,6 +27,7 @@ public class PartnerCardItem : UIDragItem
         if (d == null)
         {
             Debug.LogError(Occid);
+            return;
         }
         int q = d.quality;
         mName.text = d.name;
