@@ -279,9 +279,11 @@ public class UIUserGuide : UIBase
             }
             mTextLabel = mParent.transform.FindChild("Label").GetComponent<UILabel>();
         }
-        mBtnNext = mContent.transform.FindChild("content/NextBtn").gameObject;
-        mBtnPre = mContent.transform.FindChild("content/PreBtn").gameObject;
-        mHintLabel = mContent.transform.FindChild("content/hint").gameObject;
+        RemoveListener();
+        mBtnNext = mParent.transform.FindChild("NextBtn").gameObject;
+        mBtnPre = mParent.transform.FindChild("PreBtn").gameObject;
+        RisEventListener();
+        mHintLabel = mParent.transform.FindChild("hint").gameObject;
         mPicTextrue = mContent.transform.FindChild("content/Pic").GetComponent<AsynTexture>();
     }
 
@@ -412,13 +414,16 @@ public class UIUserGuide : UIBase
 
         if (mOldParent != null && mClickUI != null)
         {
-            if (mData.triggertype == "click")
+            foreach (string type in mData.triggertype.Split('|'))
             {
-                UIEventListener.Get(go).onClick -= OnClickNext;
-            }
-            else if (mData.triggertype == "drag")
-            {
-                UIEventListener.Get(go).onDragOver -= OnClickNext;
+                if (type == "click")
+                {
+                    UIEventListener.Get(go).onClick -= OnClickNext;
+                }
+                else if (type == "drag")
+                {
+                    UIEventListener.Get(go).onDragOver -= OnClickNext;
+                }
             }
             mClickUI.transform.parent = mOldParent;
             mClickUI.transform.localPosition = mClickOldPos;
