@@ -89,7 +89,7 @@ public class NpcFightModel : IFightModel
 				role.SetDamageAction(mModel.transform.position, hurt, false, false, data);
 			}
 		}
-		if(baby != null)
+		if(baby != null && baby.GetModel() != null)
 		{
 			float dis = Vector3.Distance(baby.GetModel().transform.position, mModel.transform.position);
 			if(dis < 4)
