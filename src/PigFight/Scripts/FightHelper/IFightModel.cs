@@ -579,11 +579,11 @@ public class IFightModel
 			if(UserGuideController.getInstance().StartCheckFirstFight())
 			{
 				//新手引导时, 不掉血
-				if(this.type == 0 && currentHp < 0)
+				if(this.type == 0 && currentHp <= 0)
 					currentHp = 1;
 				if(UserGuideController.getInstance().GetStep() == 0 || UserGuideController.getInstance().GetStep() == 1)
 				{
-					if(UserGuideController.getInstance().FirstBoss() && boss == 1 && currentHp < 0)
+					if(UserGuideController.getInstance().FirstBoss() && boss == 1 && currentHp <= 0)
 						currentHp = 1;
 				}
 			}
