@@ -885,7 +885,7 @@ public class UITeamFormation : UITop
     private void GoShopGem()
     {
         List<int> mainMissionChapterSection = ServiceManager.ServiceScene.GetMainRole().GetMissionChapterSection(0);
-        if (mainMissionChapterSection[0] < 2 || mainMissionChapterSection[1] < 3)
+        if (mainMissionChapterSection[0] < 2 || (mainMissionChapterSection[0] == 2 && mainMissionChapterSection[1] < 3))
         {
             string text = TextItemManager.getInstance().GetText("guidelab_unlocksetin");
             MsgHintController.getInstance().Hint(text);
