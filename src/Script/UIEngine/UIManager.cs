@@ -160,7 +160,7 @@ public static class UIManager
             UIBase ui = mPopUIDic[uiPath];
             mPopUIDic.Remove(uiPath);
             int depth = ui.UIDepth;
-            UIPanelSortOrder -= 10;
+            if (ui.NeedSortOrder) UIPanelSortOrder -= 10;
             if (UIPanelSortOrder < 0) UIPanelSortOrder = 0;
             foreach (string key in mPopUIDic.Keys)
             {
