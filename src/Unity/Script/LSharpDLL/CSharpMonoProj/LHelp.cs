@@ -644,6 +644,7 @@ public class LHelp
                 if (Itemdata == null)
                 {
                     Debug.Log(arrlist[i].id);
+                    continue;
                 }
                 if (Itemdata.type == 3 || Itemdata.type == 4)
                 {
