@@ -100,7 +100,7 @@ public class BabyHangupController : IController
         RandomReward _outRew = new RandomReward();
         for (int i = 0; i < rankReward.Count; i++)
         {
-            if (rand > rankReward[i].Probability)
+            if (rand >= rankReward[i].Probability)
             {
                 rand -= rankReward[i].Probability;
             }
