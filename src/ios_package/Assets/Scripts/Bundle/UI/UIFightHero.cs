@@ -1240,10 +1240,11 @@ public class UIFightHero : UIBase {
 	{
 		if(isCdAll)
 		{
-			cdAll -= 1f/Time.deltaTime;
+			cdAll -= Time.deltaTime;
 			if(cdAll <= 0.01f)
 			{
 				isCdAll = false;
+				cdAll = 1f;
 			}
 		}
 	}
