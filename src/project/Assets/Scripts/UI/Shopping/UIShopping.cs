@@ -548,6 +548,18 @@ public class UIShopping : UITop
 
         RemoveListener();
 
+        for (int i = 0; i < mShopRecommendList.Count; i++)
+        {
+            mShopRecommendList[i].OnDestroy();
+            mShopRecommendList[i] = null;
+        }
+
+        for (int i = 0; i < mShopBabyList.Count; i++)
+        {
+            mShopBabyList[i].OnDestroy();
+            mShopBabyList[i] = null;
+        }
+
         for (int i = 0; i < mShopHeroList.Count; i++)
         {
             mShopHeroList[i].OnDestroy();
