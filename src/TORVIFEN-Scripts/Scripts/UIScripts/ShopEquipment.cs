@@ -223,7 +223,7 @@ public class ShopEquipment : UIDragItem
 		if(sd.coin <= coin && sd.gold <= gold)
 		{
 			string str = TextItemManager.getInstance().GetText("confirmshop");
-			MsgBoxController.getInstance().SetContent(string.Format(str,sd.gold,itemname), confirm,cancel);
+			MsgBoxController.getInstance().SetContent(string.Format(str,sd.coin == 0 ? sd.gold : sd.coin,itemname), confirm,cancel);
 			MsgBoxController.getInstance().InitUI();
 		}
 		else if(sd.coin > coin)

@@ -382,7 +382,7 @@ public class ShopRecommend : UIDragItem
 		else if (shopsData.coin <= coin && shopsData.gold <= gold)
 		{
 			string text3 = TextItemManager.getInstance().GetText("confirmshop");
-			MsgBoxController.getInstance().SetContent(string.Format(text3, shopsData.gold, text), new VoidDelegate(this.confirm), new VoidDelegate(this.cancel));
+			MsgBoxController.getInstance().SetContent(string.Format(text3, shopsData.coin == 0 ? shopsData.gold : shopsData.coin, text), new VoidDelegate(this.confirm), new VoidDelegate(this.cancel));
 			MsgBoxController.getInstance().InitUI();
 		}
 		else if (shopsData.coin > coin)
