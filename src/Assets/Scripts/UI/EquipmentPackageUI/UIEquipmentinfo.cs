@@ -293,7 +293,7 @@ public class UIEquipmentinfo : UITop
     private void GoShop()
     {
         List<int> cc = ServiceManager.ServiceScene.GetMainRole().GetMissionChapterSection(0);
-        if (cc[0] >= 2 && cc[1] >= 3)
+        if (cc[0] > 2 || (cc[0] == 2 && cc[1] >= 3))
         {
             IntegralShopController.getInstance().InitUI();
         }
