@@ -105,7 +105,7 @@ public class UserGuideVO : BaseConfigVO
 					string lightPath = childNode.Attributes.GetNamedItem("lightPath").Value;
 					data.lightPath = lightPath;
 
-					float clickDelay = float.Parse(childNode.Attributes.GetNamedItem("clickdaley").Value);
+					float clickDelay = float.Parse(childNode.Attributes.GetNamedItem("clickdaley").Value, System.Globalization.CultureInfo.InvariantCulture);
 					data.clickDelay = clickDelay;
 
 					string picpath = childNode.Attributes.GetNamedItem("picpath").Value;

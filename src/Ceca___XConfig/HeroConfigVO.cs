@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 using UnityEngine;
 
 public class HeroConfigVO : BaseConfigVO
@@ -75,8 +76,8 @@ public class HeroConfigVO : BaseConfigVO
 				string beattacksound = node.Attributes.GetNamedItem ("BeAttackSound").Value;
 				int levelmax =int.Parse(node.Attributes.GetNamedItem ("level_max").Value);
 				int detail = int.Parse(node.Attributes.GetNamedItem ("detail_id").Value);
-				float attack_pef =float.Parse(node.Attributes.GetNamedItem ("attackpef").Value)/100;
-				float defend_pef = float.Parse(node.Attributes.GetNamedItem ("defendpef").Value)/100;
+				float attack_pef =float.Parse(node.Attributes.GetNamedItem ("attackpef").Value, CultureInfo.InvariantCulture)/100;
+				float defend_pef = float.Parse(node.Attributes.GetNamedItem ("defendpef").Value, CultureInfo.InvariantCulture)/100;
 				int evolutionid = int.Parse(node.Attributes.GetNamedItem ("evolution").Value);
 				string aureole =node.Attributes.GetNamedItem ("aureole").Value;
             	HeroData mHeroData = new HeroData();

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 
 public class NpcConfigVO : BaseConfigVO {
 
@@ -44,10 +45,10 @@ public class NpcConfigVO : BaseConfigVO {
 				string desc = node.Attributes.GetNamedItem("desc").Value;
 				int attack = int.Parse(node.Attributes.GetNamedItem("Attack").Value);
 				
-				float attackcd = float.Parse(node.Attributes.GetNamedItem("AttackCD").Value);
+				float attackcd = float.Parse(node.Attributes.GetNamedItem("AttackCD").Value, CultureInfo.InvariantCulture);
 				attackcd /= 100;
 				
-				float attackDistance = float.Parse(node.Attributes.GetNamedItem("AttackDistance").Value);
+				float attackDistance = float.Parse(node.Attributes.GetNamedItem("AttackDistance").Value, CultureInfo.InvariantCulture);
 				attackDistance /= 100;
 				
 				int boomtime = int.Parse(node.Attributes.GetNamedItem("BoomTime").Value);
@@ -68,7 +69,7 @@ public class NpcConfigVO : BaseConfigVO {
 				string ast3 = node.Attributes.GetNamedItem("AttackSound3").Value;
 				string beast = node.Attributes.GetNamedItem("BeAttackSound").Value;
 
-				float scale = float.Parse(node.Attributes.GetNamedItem("scale").Value);
+				float scale = float.Parse(node.Attributes.GetNamedItem("scale").Value, CultureInfo.InvariantCulture);
 				int detailID = int.Parse(node.Attributes.GetNamedItem("detail_id").Value);
 				int hpbarnum = int.Parse(node.Attributes.GetNamedItem("HpBarNum").Value);
 				
@@ -80,7 +81,7 @@ public class NpcConfigVO : BaseConfigVO {
 				
 				float warning_time = 3f;
 				if(node.Attributes.GetNamedItem("warning_time") != null){
-					warning_time = float.Parse(node.Attributes.GetNamedItem("warning_time").Value);
+					warning_time = float.Parse(node.Attributes.GetNamedItem("warning_time").Value, CultureInfo.InvariantCulture);
 				}
 				
 				NpcData vo = new NpcData();
@@ -118,17 +119,17 @@ public class NpcConfigVO : BaseConfigVO {
 				vo.skillname = skill_desc;
 				
 				if(node.Attributes.GetNamedItem("h") != null){
-					float h = float.Parse(node.Attributes.GetNamedItem("h").Value);
+					float h = float.Parse(node.Attributes.GetNamedItem("h").Value, CultureInfo.InvariantCulture);
 					h /= 100;
 					vo.h = h;
 				}
 				if(node.Attributes.GetNamedItem("s") != null){
-					float s = float.Parse(node.Attributes.GetNamedItem("s").Value);
+					float s = float.Parse(node.Attributes.GetNamedItem("s").Value, CultureInfo.InvariantCulture);
 					s /= 100;
 					vo.s = s;
 				}
 				if(node.Attributes.GetNamedItem("v") != null){
-					float v = float.Parse(node.Attributes.GetNamedItem("v").Value);
+					float v = float.Parse(node.Attributes.GetNamedItem("v").Value, CultureInfo.InvariantCulture);
 					v /= 100;
 					vo.v = v;
 				}

@@ -50,7 +50,7 @@ public class ChargeConfigVO : BaseConfigVO
                 ChargeData vo = new ChargeData();
                 vo.id = int.Parse(node.Attributes.GetNamedItem("id").Value);
                 vo.name = node.Attributes.GetNamedItem("name").Value;
-                vo.sale = float.Parse(node.Attributes.GetNamedItem("sale").Value);
+                vo.sale = float.Parse(node.Attributes.GetNamedItem("sale").Value, System.Globalization.CultureInfo.InvariantCulture);
                 vo.items = node.Attributes.GetNamedItem("items").Value;
                 vo.giftpic = node.Attributes.GetNamedItem("giftpic").Value;
                 //类型 0普通礼包 1套装礼包

@@ -48,7 +48,7 @@ public class CostConfigVO : BaseConfigVO
             {
                 string showPay = node.Attributes.GetNamedItem("id").Value;
                 string sname = node.Attributes.GetNamedItem("name").Value;
-                float sale = float.Parse(node.Attributes.GetNamedItem("sale").Value);
+                float sale = float.Parse(node.Attributes.GetNamedItem("sale").Value, System.Globalization.CultureInfo.InvariantCulture);
                 GiftCostData vo = new GiftCostData();
                 vo.name = sname;
                 vo.showPay = showPay;

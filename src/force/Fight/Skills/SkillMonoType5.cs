@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 public class SkillMonoType5 : ISkillMono
 {
     private bool mAttackPlayed;
@@ -35,8 +36,8 @@ public class SkillMonoType5 : ISkillMono
         time = 0;
         mShakeTime = 0;
         flydata = mAttackModel.GetController().GetCurrentAttackFlyData(mSkillData.hitType);
-        mForwardTime = float.Parse(data.param.Split('_')[0]);
-        mForwardDistance = float.Parse(data.param.Split('_')[1]);
+        mForwardTime = float.Parse(data.param.Split('_')[0], CultureInfo.InvariantCulture);
+        mForwardDistance = float.Parse(data.param.Split('_')[1], CultureInfo.InvariantCulture);
     }
 
     void TriggerEnterCallBack(int id)
@@ -213,7 +214,7 @@ public class SkillMonoType5 : ISkillMono
                                 string buffAB = ComTool.GetABNameByPath(buffPath);
                                 UnityEngine.Object buffPrefab = IResManager.Instance.GetRes(buffPath, buffAB);
                                 GameObject buffModel = GameObjectTool.Instantiate(buffPrefab) as GameObject;
-                                IBuffBase buff = IBuffBase.CreateBuff(mSkillData.bufftype, float.Parse(mSkillData.hurtparam), buffModel, mBeAttackList[i]);
+                                IBuffBase buff = IBuffBase.CreateBuff(mSkillData.bufftype, float.Parse(mSkillData.hurtparam, CultureInfo.InvariantCulture), buffModel, mBeAttackList[i]);
                                 mBeAttackList[i].AddBuff(buff);
                             }
                             mBeAttackList[i].SetDamageAction(mAttackModelPosion, hurt, false, false, flydata);

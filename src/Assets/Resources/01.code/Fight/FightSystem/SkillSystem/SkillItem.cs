@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using System;
 
 public class SkillItem : UIBase
@@ -202,7 +203,7 @@ public class SkillMonoType0 : ISkillMono
     {
         base.Init(data, model);
         mCamp = mAttackModel.camp;
-        mSpeed = float.Parse(data.hurtparam);
+        mSpeed = float.Parse(data.hurtparam, CultureInfo.InvariantCulture);
         mStartPos = model.GetPosition();
         mStartForward = model.GetModel().transform.forward;
         mAttack = model.attack;
@@ -318,7 +319,7 @@ public class SkillMonoType1 : ISkillMono
     {
         base.Init(data, model);
         mCamp = mAttackModel.camp;
-        mSpeed = float.Parse(data.hurtparam);
+        mSpeed = float.Parse(data.hurtparam, CultureInfo.InvariantCulture);
         mStartPos = model.GetPosition();
         mStartForward = model.GetModel().transform.forward;
         mAttack = model.attack;
@@ -552,7 +553,7 @@ public class SkillMonoType2 : ISkillMono
                                     string abName = ComTool.GetABNameByPath(path);
                                     UnityEngine.Object o = IResManager.Instance.GetRes(path, abName);
                                     GameObject o1 = GameObjectTool.Instantiate(o);
-                                    IBuffBase mBuff = IBuffBase.CreateBuff(mSkillData.bufftype, float.Parse(mSkillData.hurtparam), o1, mBeAttackList[i]);
+                                    IBuffBase mBuff = IBuffBase.CreateBuff(mSkillData.bufftype, float.Parse(mSkillData.hurtparam, CultureInfo.InvariantCulture), o1, mBeAttackList[i]);
                                     mBeAttackList[i].AddBuff(mBuff);
                                 }
                                 #endregion
@@ -904,7 +905,7 @@ public class SkillMonoType4 : ISkillMono
                                     string abName = ComTool.GetABNameByPath(path);
                                     UnityEngine.Object o = IResManager.Instance.GetRes(path, abName);
                                     GameObject o1 = GameObjectTool.Instantiate(o);
-                                    IBuffBase mBuff = IBuffBase.CreateBuff(mSkillData.bufftype, float.Parse(mSkillData.hurtparam), o1, mBeAttackList[i]);
+                                    IBuffBase mBuff = IBuffBase.CreateBuff(mSkillData.bufftype, float.Parse(mSkillData.hurtparam, CultureInfo.InvariantCulture), o1, mBeAttackList[i]);
                                     mBeAttackList[i].AddBuff(mBuff);
                                 }
                                 #endregion
