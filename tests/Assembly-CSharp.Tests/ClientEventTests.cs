@@ -11,6 +11,9 @@ namespace Tests
             ClientEventDispatcher dispatcher = new ClientEventDispatcher();
             List<object> heard = new List<object>();
             ObjectDelegate listener = data => heard.Add(data);
+            ObjectDelegate once = null;
+            once = data => { heard.Add("once"); dispatcher.RemoveEventListener("Event_UIReFresh", once); };
+            dispatcher.AddEventListener("Event_UIReFresh", once);
             dispatcher.AddEventListener("Event_UIReFresh", listener);
 
             dispatcher.DispatchEvent("Event_UIReFresh", 7);
@@ -18,7 +21,8 @@ namespace Tests
             dispatcher.RemoveEventListener("Event_UIReFresh", listener);
             dispatcher.DispatchEvent("Event_UIReFresh", 9);
 
-            Assert.Equal(new object[] { 7 }, heard.ToArray());
+            // a listener that removes itself while the event is dispatched: the next one still hears it
+            Assert.Equal(new object[] { "once", 7 }, heard.ToArray());
         }
     }
 }

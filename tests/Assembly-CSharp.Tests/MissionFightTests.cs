@@ -148,7 +148,7 @@ namespace Tests
             PlayerProcess.Run(dir, Cmds(login, GuidedRounds(200), new[] { "wait 2" }));
             List<UserGuidesInfo> steps = null;
             Saves.Change(dir, () => steps = DBUserInfoManager.GetUserGuides());
-            List<List<string>> shows = Shows(PlayerProcess.Run(dir, Cmds(login, new[] { "scene", "show" }, GuidedRounds(200), new[] { "scene", "show", "wait 2" })));
+            List<List<string>> shows = Shows(PlayerProcess.Run(dir, Cmds(login, new[] { "scene", "show" }, GuidedRounds(200), new[] { "scene", "show", "click UI Root/randomnameui(Clone)/content/CC/content/btn", "wait 1", "scene", "show", "wait 2" })));
             List<UserGuidesInfo> after = null;
             Saves.Change(dir, () => after = DBUserInfoManager.GetUserGuides());
 
@@ -158,6 +158,8 @@ namespace Tests
             Assert.StartsWith("An ambush", Label(shows[0], "UI Root/storyui(Clone)/content/CB/content/Label"));
             Assert.Equal("Main", shows[1][0]);
             Assert.Equal("Enter a name", Label(shows[1], "UI Root/randomnameui(Clone)/content/CC/content/Name"));
+            // confirming before a name is drawn keeps the screen open: the prompt is no name
+            Assert.Equal("Enter a name", Label(shows[2], "UI Root/randomnameui(Clone)/content/CC/content/Name"));
             Assert.Equal(1, after.First(s => s.id == 1).ispass);
         }
 

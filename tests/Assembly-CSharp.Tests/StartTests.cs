@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -35,6 +36,27 @@ namespace Tests
             Assert.Contains("label \"Ann\"", PlayerProcess.Line(lines, "UI Root/uimaincity(Clone)/content/LT/content/hero/heroname/label"));
             Assert.Contains("label \"777\"", PlayerProcess.Line(lines, "UI Root/uimaincity(Clone)/content/CT/content/golditems/txt"));
             Assert.Contains("label \"Notice\"", PlayerProcess.Line(lines, "UI Root/noticeui(Clone)/content/CC/GameObject/LabelTitle"));
+        }
+
+        [Fact]
+        public void OnADeviceWhoseNumbersUseADecimalCommaTheConfigsDecimalsReadAsWritten()
+        {
+            CultureInfo device = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                ShopTests.InProcess(Saves.PastGuide(), (runner, role) =>
+                {
+                    Assert.Equal(1.5f, ConfigManager.Instance.SkillConfigClass.GetSkillData(1001).per);
+                    Assert.Equal(0.2f, ConfigManager.Instance.ActionDetailConfigClass.GetData(1001).attackdatas[0].attackanim_front);
+                    Assert.Equal(1.5f, ConfigManager.Instance.NpcConfigClass.GetNpcData(2000002).warning_time);
+                    Assert.Equal(0.3f, ConfigManager.Instance.UserGuideClasee.GetAllSteps()[0].mUserSteps[0].clickDelay);
+                });
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = device;
+            }
         }
     }
 }
