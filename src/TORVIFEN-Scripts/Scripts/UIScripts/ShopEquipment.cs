@@ -257,8 +257,8 @@ public class ShopEquipment : UIDragItem
 		ServiceManager.ServiceScene.GetMainRole().AddGold(-sd.gold);
 		ServiceManager.AddItem(data, 1);
 		CSharpRoot.Instance.BuyItem (data+"", 1, 10);
-		ServiceManager.CheckUserTask(5);
-		ServiceManager.CheckUserTask(7);
+		ServiceManager.CheckUserTask(ETaskType.EQUIP_QUILITY);
+		ServiceManager.CheckUserTask(ETaskType.EQUIPMENT_QUILITY);
 		ShopController.getInstance().PlayBuySuccessedSound();
 	}
 	

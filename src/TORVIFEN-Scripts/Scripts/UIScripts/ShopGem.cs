@@ -203,7 +203,7 @@ public class ShopGem : UIDragItem
 		ServiceManager.ServiceScene.GetMainRole().AddGold(-sd.gold);
 		ServiceManager.AddItem(data, 1);
 		CSharpRoot.Instance.BuyItem (data+"", 1, 10);
-		ServiceManager.CheckUserTask(5);
+		ServiceManager.CheckUserTask(ETaskType.EQUIP_QUILITY);
 		ShopController.getInstance().PlayBuySuccessedSound();
 	}
 	

@@ -1126,7 +1126,7 @@ public class RoleObject : IBaseObject
             {
                 mNpcs[i].isFormation = pos;
                 ServiceManager.UpdateNpcInfo(mNpcs[i]);
-                ServiceManager.CheckUserTask(4);
+                ServiceManager.CheckUserTask(ETaskType.COMBAT_POWER);
                 IClientEventManager.ClientDispatcher.DispatchEvent("Event_PowerChange", null);
 
                 if (pos == 1)
@@ -1167,8 +1167,8 @@ public class RoleObject : IBaseObject
              
                 data.level ++;
                 ServiceManager.UpdateNpcInfo(data);
-                ServiceManager.CheckUserTask(2);
-                ServiceManager.CheckUserTask(4); 
+                ServiceManager.CheckUserTask(ETaskType.HERO_LEVEL);
+                ServiceManager.CheckUserTask(ETaskType.COMBAT_POWER); 
                 IClientEventManager.ClientDispatcher.DispatchEvent("Event_PowerChange", null);
                 IClientEventManager.ClientDispatcher.DispatchEvent("Event_HeroLevelUp", data.id);
             if (data.isBaby == 0)
@@ -1193,8 +1193,8 @@ public class RoleObject : IBaseObject
         }
         data.level = level ;
         ServiceManager.UpdateNpcInfo(data);
-        ServiceManager.CheckUserTask(2);
-        ServiceManager.CheckUserTask(4);
+        ServiceManager.CheckUserTask(ETaskType.HERO_LEVEL);
+        ServiceManager.CheckUserTask(ETaskType.COMBAT_POWER);
         IClientEventManager.ClientDispatcher.DispatchEvent("Event_PowerChange", null);
         IClientEventManager.ClientDispatcher.DispatchEvent("Event_UIReFresh", 1);
         if (data.isBaby == 0)
@@ -1215,7 +1215,7 @@ public class RoleObject : IBaseObject
         {
             data.addlevel++;
             ServiceManager.UpdateItemInfo(data);
-            ServiceManager.CheckUserTask(3);
+            ServiceManager.CheckUserTask(ETaskType.EQUIP_LEVEL);
             IClientEventManager.ClientDispatcher.DispatchEvent("Event_PowerChange", null);
 
             IClientEventManager.ClientDispatcher.DispatchEvent("Event_EquipLevelUp", data.id);
@@ -1231,7 +1231,7 @@ public class RoleObject : IBaseObject
         {
             data.addlevel = 59;
             ServiceManager.UpdateItemInfo(data);
-            ServiceManager.CheckUserTask(3);
+            ServiceManager.CheckUserTask(ETaskType.EQUIP_LEVEL);
             IClientEventManager.ClientDispatcher.DispatchEvent("Event_UIReFresh", 2);
             IClientEventManager.ClientDispatcher.DispatchEvent("Event_PowerChange", null);
 

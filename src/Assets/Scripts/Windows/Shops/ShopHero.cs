@@ -234,7 +234,7 @@ public class ShopHero : UIDragItem
         //添加到背包
         ServiceManager.AddNPC(data);
 
-        ServiceManager.CheckUserTask(6);
+        ServiceManager.CheckUserTask(ETaskType.HERO_QUILITY);
     }
 
     void coinshop()

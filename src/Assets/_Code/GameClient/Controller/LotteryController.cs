@@ -89,9 +89,9 @@ public class LotteryController : IController
             ServiceManager.AddNPC(item.itemid);
         }
 
-        ServiceManager.CheckUserTask(5);
-        ServiceManager.CheckUserTask(6);
-        ServiceManager.CheckUserTask(7);
+        ServiceManager.CheckUserTask(ETaskType.EQUIP_QUILITY);
+        ServiceManager.CheckUserTask(ETaskType.HERO_QUILITY);
+        ServiceManager.CheckUserTask(ETaskType.EQUIPMENT_QUILITY);
     }
 
     private int CheckMustGetReward(int count , int oldtype)

@@ -556,7 +556,7 @@ public class UICompose : UITop
                     ServiceManager.ServiceScene.GetMainRole().DelNpc(mPreItem.mStuffs[i].herodata.id);
                 }
                 ServiceManager.AddNPC(mPreItem.data.id);
-                ServiceManager.CheckUserTask(6);
+                ServiceManager.CheckUserTask(ETaskType.HERO_QUILITY);
                 mGetCard.gameObject.SetActive(true);
                 mGetCard2.gameObject.SetActive(false);
                 foreach (KeyValuePair<int, ComposeItem> compoemData in mHeroItems)
@@ -668,7 +668,7 @@ public class UICompose : UITop
                     ServiceManager.ServiceScene.GetMainRole().DelItem(mPreItem.mStuffs[i].equitdata.itemid, 1);
                 }
                 ServiceManager.AddItem(mPreItem.data.id, 1);
-                ServiceManager.CheckUserTask(7);
+                ServiceManager.CheckUserTask(ETaskType.EQUIPMENT_QUILITY);
                 foreach (KeyValuePair<int, ComposeItem> compoemData in mEquitItems)
                 {
                     compoemData.Value.CheckContent();

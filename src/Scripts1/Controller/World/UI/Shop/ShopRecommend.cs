@@ -427,7 +427,7 @@ public class ShopRecommend : UIDragItem
 			ServiceManager.ServiceScene.GetMainRole().AddGold(-this.shopsdata.gold);
 			ShopController.getInstance().PlayBuySuccessedSound();
 			ServiceManager.AddNPC(this.data);
-			ServiceManager.CheckUserTask(6);
+			ServiceManager.CheckUserTask(ETaskType.HERO_QUILITY);
 		}
 		else if (this.shopsdata.tab == 2)
 		{
@@ -440,8 +440,8 @@ public class ShopRecommend : UIDragItem
 			ServiceManager.ServiceScene.GetMainRole().AddGold(-this.shopsdata.gold);
 			ServiceManager.AddItem(this.data, 1);
 			CSharpRoot.Instance.BuyItem(this.data.ToString(), 1, 10.0);
-			ServiceManager.CheckUserTask(5);
-			ServiceManager.CheckUserTask(7);
+			ServiceManager.CheckUserTask(ETaskType.EQUIP_QUILITY);
+			ServiceManager.CheckUserTask(ETaskType.EQUIPMENT_QUILITY);
 			ShopController.getInstance().PlayBuySuccessedSound();
 		}
 		else if (this.shopsdata.tab == 4)
@@ -453,7 +453,7 @@ public class ShopRecommend : UIDragItem
 			ServiceManager.ServiceScene.GetMainRole().AddGold(-this.shopsdata.gold);
 			ServiceManager.AddItem(this.data, 1);
 			CSharpRoot.Instance.BuyItem(this.data.ToString(), 1, 10.0);
-			ServiceManager.CheckUserTask(5);
+			ServiceManager.CheckUserTask(ETaskType.EQUIP_QUILITY);
 			ShopController.getInstance().PlayBuySuccessedSound();
 		}
 	}
