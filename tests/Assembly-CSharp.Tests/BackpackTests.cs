@@ -7,7 +7,7 @@ using static Tests.Saves;
 
 namespace Tests
 {
-    /// <summary>Issue 8: the backpack, equipment growth, gems and compose, run in the player from the main city.</summary>
+    /// <summary>The backpack, equipment growth, gems and compose, run in the player from the main city.</summary>
     public class BackpackTests
     {
         const string B = "UI Root/backpackui(Clone)/content/";

@@ -8,7 +8,7 @@ using static Tests.Fights;
 
 namespace Tests
 {
-    /// <summary>Issue 6: the fight's side screens (pause, relive, boss warning, drops, award, story, enemy info, star boxes), the label fights and the guided first fights.</summary>
+    /// <summary>The fight's side screens (pause, relive, boss warning, drops, award, story, enemy info, star boxes), the label fights and the guided first fights.</summary>
     public class FightSideScreensTests
     {
         const string Hud = "UI Root/fightui(Clone)/content/";

@@ -9,7 +9,7 @@ using static Tests.Fights;
 
 namespace Tests
 {
-    /// <summary>Issue 10: sign-in, tasks, online award, lottery, settings, exchange/BBS/customer service.</summary>
+    /// <summary>Sign-in, tasks, online award, lottery, settings, exchange/BBS/customer service.</summary>
     public class MainCityButtonsTests
     {
         const string City = Saves.MainCity;

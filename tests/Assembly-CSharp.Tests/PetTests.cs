@@ -8,7 +8,7 @@ using static Tests.Fights;
 
 namespace Tests
 {
-    /// <summary>Issue 11: the pet hang-up, the pet gift, the drake fights (pet arena) and the guard lab.</summary>
+    /// <summary>The pet hang-up, the pet gift, the drake fights (pet arena) and the guard lab.</summary>
     public class PetTests
     {
         const string Hangup = "UI Root/babyhangupui(Clone)/content/";

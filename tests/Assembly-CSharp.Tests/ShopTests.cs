@@ -8,7 +8,7 @@ using static Tests.Fights;
 
 namespace Tests
 {
-    /// <summary>Issue 9: shops, gift packs, VIP and payments.</summary>
+    /// <summary>Shops, gift packs, VIP and payments.</summary>
     public class ShopTests
     {
         const string City = Saves.MainCity;
