@@ -58,7 +58,7 @@ public class UIBindPhone : UIBase
             mBindWeixinBtn.transform.FindChild("state").GetComponent<UILabel>().text = "已绑定";
         }
 
-        string isShiMing = PlayerPrefs.GetString("UserName", "null");
+        string isShiMing = PlayerPrefs.GetString("ShiMing", "null");
         if (isShiMing == "null")
         {
             mShiMingBtn.transform.FindChild("state").GetComponent<UILabel>().text = "未设置";

@@ -506,7 +506,7 @@ public class CDataDouble : IDataUnit
     {
         if (other == null || other.GetUnitType() != GetUnitType()) return null;
         CDataDouble dataDouble = new CDataDouble();
-        dataDouble.Data = Data * (1.0f - fOtherRate) + ((CDataDouble)other).Data * fOtherRate;
+        dataDouble.Data = Data * fOtherRate + ((CDataDouble)other).Data * (1.0f - fOtherRate);
         return dataDouble;
 
     }

@@ -137,7 +137,7 @@ public class DetailShopVip
 				OccData occData = ConfigManager.Instance.OccConfigClass.GetOccData(vipdata.item1);
 				mRewardicon.SetData(occData.icon,Vector3.one);
 				
-				int quality = itemdata.quality;
+				int quality = occData.quality;
 				mFrame.spriteName = LHelp.GetFrameSpriteNameByQuality(quality);
 				mFramebg.spriteName = LHelp.GetFrameBackSpriteNameByQuality(quality);
 				
